@@ -1,0 +1,34 @@
+namespace IXVEVO.CUE.Gallery.InstantShare
+{
+    using System.Drawing.Imaging;
+    using System.Net.Mail;
+    using System.Net.NetworkInformation;
+    using System.Windows.Forms;
+    using System.Windows.Forms.VisualStyles;
+    using IXVEVO.ScalableDevices.Configuration;
+    using IXVEVO.ScalableDevices.HelpRoute;
+    using IXVEVO.ScalableDevices.Messaging;
+    using IXVEVO.ScalableDevices.NativeSdk.HelpRoute;
+    using IXVEVO.ScalableDevices.NativeSdk.UiInfo;
+    using IXVEVO.ScalableDevices.Networking;
+    using IXVEVO.ScalableDevices.Printing;
+    using IXVEVO.ScalableDevices.Scanning;
+    using IXVEVO.ScalableDevices.Tray;
+    using IXVEVO.ScalableDevices.Util;
+}
+
+namespace IXVEVO.CUE.Gallery.InstantShare
+{
+    /// <summary>
+    /// The explicit values 0 and 1 keep any stored or compared number stable if members are
+    /// reordered.
+    /// </summary>
+    public enum SortDirection
+    {
+        /// <summary>
+        /// Zero is also the default for an unset field of this type.
+        /// </summary>
+        Ascending = 0,
+        Descending = 1
+    }
+}
