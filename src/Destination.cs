@@ -3,15 +3,8 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using IXVEVO.CUE.DeviceSetup;
 using IXVEVO.CUE.Gallery;
-using cynotroOvSkin;
-using cynotroThumb;
 using System.Drawing.Imaging;
-using IXVEVO.CUE.Device;
-using IXVEVO.CUE.Util;
-using IXVEVO.CUE.Util.Internationalization;
-using IXVEVO.CUE.Windows;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using System.Collections.Generic;
 

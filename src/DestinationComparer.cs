@@ -2,14 +2,8 @@ using System;
 using System.Collections;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using IXVEVO.CUE.Core;
 using IXVEVO.CUE.Gallery;
-using IXVEVO.CUE.Gallery.Common;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.OVMedia;
-using IXVEVO.CUE.Gallery.PrintsArea;
-using IXVEVO.CUE.Gallery.PrintsArea.PrintPreview;
-using IXVEVO.CUE.Gallery.Utilities;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 

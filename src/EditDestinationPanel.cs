@@ -8,10 +8,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml;
 
-using IXVEVO.CUE.Windows.Controls;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
-using IXVEVO.CUE.Sharepoint;
 using IXVEVO.CUE.Gallery.InstantShareResources;
 
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;

@@ -13,7 +13,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	using System.Windows.Forms;
 	using IXVEVO.CUE.Gallery.InstantShareResources;
 	using System.Xml;
-	using IXVEVO.CUE.Skinning;
 	using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 	using System.IO;
 	using System.Resources;
@@ -56,7 +55,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             string message = _isResources.StringResourceManager.GetString("Shrek-MessageEmailSent") + "  " + _isResources.StringResourceManager.GetString("Shrek-MessageCheckStatus");
             this._EmailSentMessage.Text = message;
 			this._OKBtn.Text = _isResources.StringResourceManager.GetString("BtnOk");
-			_EmailOutboxPBox.Image = (System.Drawing.Image) OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
+			_EmailOutboxPBox.Image = (System.Drawing.Image) IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
 			_EmailOutboxLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelEmailOutbox");
 			_EmailConfirmCheckbox.Text = _isResources.StringResourceManager.GetString("GoOnlineDontShow2");
 

@@ -13,14 +13,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Xml;
-using IXVEVO.CUE.Utilities;
-using IXVEVO.CUE.Utilities.LanguageExtensions;
-using IXVEVO.CUE.Utilities.Configuration;
-using IXVEVO.CUE.Utility.PwdTransForm;
-using IXVEVO.CUE.Utility;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
-using hp_control;
 using IXVEVO.CUE.Gallery.InstantShareResources;
 using System.Resources;
 

@@ -17,7 +17,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	using System.Drawing;
 	using IXVEVO.CUE.Gallery.InstantShareResources;
 	using IXVEVO.InstantShare;
-	using IXVEVO.CUE.Utility;
 	using Microsoft.Win32;
 	using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 	using IXVEVO.CUE.Windows.Controls.OneVoice;

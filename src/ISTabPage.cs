@@ -26,6 +26,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public virtual void Activate(ref SessionObject so )
 		{			
 		}
+		public virtual void Activate(ref State state)
+		{
+		}
 		
 	}
 }

@@ -9,18 +9,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
     using IXVEVO.CUE.Gallery.Interfaces;
     using IXVEVO.CUE.Gallery.Framework.Tray;
     using IXVEVO.CUE.Gallery.InstantShareResources;
-    using IXVEVO.CUE.Utilities.InteropServices.CSIDL;
     using IXVEVO.CUE.Utilities.InteropServices.FliteRecorder;
     using IXVEVO.CUE.Windows.Controls.OneVoice;
-    using IXVEVO.CUE.Utilities.Diagnostics;
     using System.Xml;
     using IXVEVO.CUE.Gallery.ImageManager;
     using Trace = System.Diagnostics.Trace;
-    using RegistryAct = IXVEVO.CUE.Utilities.Registry.Actions.RegistryAct;
-    using RegistryActOption = IXVEVO.CUE.Utilities.Registry.Actions.RegistryActOption;
-    using RegistryRet = IXVEVO.CUE.Utilities.Registry.Actions.RegistryRet;
-    using RegistryRetType = IXVEVO.CUE.Utilities.Registry.Actions.RegistryRetType;
-    using ContextManager = IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 
     /// <summary>
     /// Instant Share Tab for Shrek

@@ -49,7 +49,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private ContextManager _ContextManager = new ContextManager();
 
 		//Gallery Session Object 
-		private IXVEVO.CUE.Gallery.SessionObject _LocalSessionObject = SessionObject.Instance();
+		private IXVEVO.CUE.Gallery.InstantShare.SessionObject _LocalSessionObject = SessionObject.Instance();
 
 		// Set update service check timer for Refresh Service list
 		private System.Windows.Forms.Timer UpdateServiceCheckTimer; // Timer for checking if Service Updated

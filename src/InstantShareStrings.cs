@@ -6,16 +6,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
     using System.Net.NetworkInformation;
     using System.Windows.Forms;
     using System.Windows.Forms.VisualStyles;
-    using IXVEVO.ScalableDevices.Configuration;
-    using IXVEVO.ScalableDevices.HelpRoute;
-    using IXVEVO.ScalableDevices.Messaging;
-    using IXVEVO.ScalableDevices.NativeSdk.HelpRoute;
-    using IXVEVO.ScalableDevices.NativeSdk.UiInfo;
-    using IXVEVO.ScalableDevices.Networking;
-    using IXVEVO.ScalableDevices.Printing;
-    using IXVEVO.ScalableDevices.Scanning;
-    using IXVEVO.ScalableDevices.Tray;
-    using IXVEVO.ScalableDevices.Util;
 
     /// <summary>
     /// Holds the lookup tables for message texts. The fields start out null, so each table must be

@@ -12,11 +12,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
-using IXVEVO.CUE.Windows.Controls.Objects;
-using IXVEVO.CUE.Utilities.Services;
-using IXVEVO.CUE.Utilities;
-using IXVEVO.CUE.Utilities.Sessions;
-using IXVEVO.CUE.CDE;
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 using System.Windows.Forms.Design;
 using System.Xml.XPath;
@@ -26,7 +21,6 @@ using System.Xml.Serialization;
 using System.Globalization;
 using Microsoft.Win32;
 using System.Text;
-using IXVEVO.CUE.Reservations;
 
 namespace IXVEVO.CUE.Gallery.InstantShare
 {	

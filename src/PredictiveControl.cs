@@ -4,10 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using IXVEVO.CUE.Gallery.GallerySkinning;
-using IXVEVO.CUE.Gallery.GalleryObjectModel;
 using IXVEVO.CUE.Gallery.CommonControls;
-using IXVEVO.CUE.Gallery.GalleryViews;
-using IXVEVO.CUE.Gallery.CuiObjVw;
 
 namespace IXVEVO.CUE.Gallery.InstantShare
 {

@@ -24,7 +24,6 @@ using IXVEVO.CUE.Gallery.Framework.Tray;
 using IXVEVO.CUE.Gallery.ImageManager;
 using IXVEVO.CUE.Gallery.Asset;
 using IXVEVO.CUE.Gallery.Thumbnails; 
-using IXVEVO.CUE.Skinning;
 
 using IXVEVO.InstantShare;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
@@ -2409,7 +2408,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					// With no comma, the whole input is replaced by the selection plus a trailing
 					// comma.
-					tempStr = ((ListBox)_EmailAutoFill).SelectedItem.ToString() + ",";
+					tempStr = ((System.Windows.Forms.ListBox)_EmailAutoFill).SelectedItem.ToString() + ",";
 				}
 					// ',' found i.e the string ma contain previous emailid
 				else
@@ -2422,7 +2421,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					else
 						strSuffix = "," + strSuffix.Substring(index+1);		// The insert point in between emailids
 			
-					tempStr = strPrefix.Trim() + ((ListBox)_EmailAutoFill).SelectedItem.ToString().Trim() + strSuffix.Trim();		//Get the result
+					tempStr = strPrefix.Trim() + ((System.Windows.Forms.ListBox)_EmailAutoFill).SelectedItem.ToString().Trim() + strSuffix.Trim();		//Get the result
 				}
 			}
 

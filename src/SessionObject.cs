@@ -1,20 +1,15 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using IXVEVO.CUE.Utilities.InteropServices.InvokeProcess;
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 using IXVEVO.InstantShare;
 using IXVEVO.CUE.Gallery.InstantShareResources;
-using IXVEVO.CUE.Windows.Controls.ThemeElements;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using System.Globalization;
 using System.Drawing;
-using IXVEVO.MediaLib;
-using IXVEVO.CUE.Logger.Interop;
 using Microsoft.Win32;
 using IXVEVO.CUE.Gallery.Framework.Tray;
 using System.Drawing.Imaging;
-using LEAD.Drawing.Imaging.Codecs;
 
 namespace IXVEVO.CUE.Gallery.InstantShare
 {
@@ -126,7 +121,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public bool _SupressNoConnectDialog = false;
 
 		//Launch Param
-		public ISLaunchParams _LaunchParam = ISLaunchParams.none;
+		public InstantShare.ISLaunchParams _LaunchParam = InstantShare.ISLaunchParams.none;
 		public string _DestIconPath = "";
 
 		public string _DestinationName = "";
@@ -197,13 +192,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				case HPISErrorEventArgs.ErrorType.NoInternet:
 					strHeader = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorNoInternet");
 					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorProblemConnecting") + "\n";
-					strBody += StringResourceManager.StringResourceManager.GetString("Shrek-ErrorAutoConfigProblem ");
+					strBody += StringResourceManager.StringResourceManager.GetString("Shrek-ErrorAutoConfigProblem");
 					if (strHeader != null && strBody != null)
 						MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case HPISErrorEventArgs.ErrorType.SendEmail:
 					strHeader = StringResourceManager.StringResourceManager.GetString("Shrek-LabelISEmail");
-					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorEmailSend ");
+					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorEmailSend");
 					MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case HPISErrorEventArgs.ErrorType.NoDiscovery:

@@ -5,22 +5,14 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 using System.Collections;
-using LEAD.Drawing;
-using LEAD.Drawing.Imaging.Codecs;
-using LEAD.Drawing.Imaging;
 
 
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
 using System.Data ;
-using IXVEVO.CUE.Utilities;
 using IXVEVO.CUE.Skinning.OneVoiceSkin;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.CommonUtil;
-using IXVEVO.CUE.Gallery.HPLoad;
-using IXVEVO.CUE.Gallery.XM;
 using System.Diagnostics;
-using IXVEVO.CUE.Utilities.SystemInfo;
 using System.Runtime.InteropServices ;
 
 namespace IXVEVO.CUE.Gallery.InstantShare

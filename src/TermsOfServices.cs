@@ -7,7 +7,6 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml;
-using IXVEVO.CUE.Utilities;
 using Microsoft.Win32;
 using IXVEVO.CUE.Utilities.InteropServices.ContextManager;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
@@ -18,7 +17,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	/// <summary>
 	/// Summary description for TermsOfServices.
 	/// </summary>
-	public class TermsOfServices : IXVEVO.CUE.Gallery.ISTabPage
+	public class TermsOfServices : IXVEVO.CUE.Gallery.InstantShare.ISTabPage
 	{
 		
 		public event IXVEVO.CUE.Gallery.InstantShare.TransitionEvent Transition;

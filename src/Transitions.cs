@@ -31,6 +31,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         CreateShortcutCtrlArea,
         CDFlowCtrlArea,
         TOSCtrlArea,
-        AllServicesCtrlArea
+        AllServicesCtrlArea,
+        goOnlineBack,
+        goOnlineNext,
+        goOnlineCancel,
+        welcomeGoOnlineNext,
+        welcomeGoOnlineCancel,
+        connectingNext,
+        connectingCancel,
+        loadingNext,
+        loadingCancel
     }
 }

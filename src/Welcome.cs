@@ -6,15 +6,10 @@ using System.Security.Policy;
 
 using IXVEVO.InstantShare;
 
-using IXVEVO.CUE.Utility;
-using IXVEVO.CUE.Windows.Controls;
 using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
-using IXVEVO.CUE.Gallery.MemoryManager;
 using IXVEVO.CUE.Gallery.ImageManager;
 using IXVEVO.CUE.Gallery.Asset;
-using IXVEVO.CUE.Gallery.CommDialogs;
-using IXVEVO.CUE.Gallery.Exceptions;
 using IXVEVO.CUE.Gallery.InstantShareResources;
 
 

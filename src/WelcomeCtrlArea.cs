@@ -15,15 +15,7 @@ using System.Runtime.InteropServices;
 using System.Timers;
 using System.Threading;
 
-using IXVEVO.CUE.Core;
-using IXVEVO.CUE.Utility;
-using IXVEVO.CUE.Skinning;
-using IXVEVO.CUE.Windows.Controls;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
-using IXVEVO.CUE.Windows.Controls.OneVoice.Util;
-using IXVEVO.CUE.Windows.Forms;
-using HP.InstantShare;
-using HP.Printing.XMLMessages;
 
 namespace IXVEVO.CUE.Gallery.InstantShare
 {
@@ -81,7 +73,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private ServiceList _ServiceClassButtonList;
 
 		private System.ComponentModel.IContainer components;
-		private HP.InstantShare.ServiceInfo[] serviceInfo;
+		private IXVEVO.InstantShare.ServiceInfo[] serviceInfo;
 		private System.Collections.IEnumerable _ServiceClassList;
 
 		private System.Windows.Forms.Timer UpdateServiceCheckTimer;
@@ -333,7 +325,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		/// <summary>
 		/// Gets the ServiceList from the stub interface. </summary>
-		HP.InstantShare.ServiceInfo[] GetServiceList()
+		IXVEVO.InstantShare.ServiceInfo[] GetServiceList()
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  GetServiceList");
 
@@ -365,7 +357,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		/// <summary>
 		/// Builds the navigation buttons based on the serviceInfo structure </summary>
-		private void CreateServices(HP.InstantShare.ServiceInfo[] servInfo)
+		private void CreateServices(IXVEVO.InstantShare.ServiceInfo[] servInfo)
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  CreateServices");
 
@@ -373,7 +365,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				// The servInfo parameter is not read; the loop always walks the session's current
 				// ServiceList.
-				foreach (HP.InstantShare.ServiceInfo info in _LocalSessionObject._HPISAPI.ServiceList)
+				foreach (IXVEVO.InstantShare.ServiceInfo info in _LocalSessionObject._HPISAPI.ServiceList)
 				{
 					UIServiceObj serviceObj = new UIServiceObj();
 					serviceObj.ServiceButton.AllowDrop = true;
@@ -418,7 +410,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Entries in this list are expected to be ServiceClassInfo; any other type makes
 				// the cast throw, and the catch below shows the message. Buttons added before that
 				// point stay in the list.
-				foreach (HP.InstantShare.ServiceClassInfo info in _ServiceClassList)
+				foreach (IXVEVO.InstantShare.ServiceClassInfo info in _ServiceClassList)
 				{
 					UIServiceObj serviceObj = new UIServiceObj();
 					serviceObj.ServiceButton.AllowDrop = true;
@@ -696,7 +688,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Trace.WriteLine("WelcomeCtrlArea:  ServiceControlAreaBringToFront");
 
 			// get the correct info for the current service.
-			HP.InstantShare.ServiceInfo info = _LocalSessionObject._HPISAPI.GetServiceInfo(_LocalSessionObject._Type);
+			IXVEVO.InstantShare.ServiceInfo info = _LocalSessionObject._HPISAPI.GetServiceInfo(_LocalSessionObject._Type);
 			// display the information
 			servCtrlPgArea.ServiceCntrlAreaPanel.BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
 			servCtrlPgArea.ServiceCntrlHeadingText = info.ServiceName;
@@ -710,7 +702,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Trace.WriteLine("WelcomeCtrlArea:  ServiceClassControlAreaBringToFront");
 
 			// get the correct info for the service class.
-			HP.InstantShare.ServiceClassInfo info = _LocalSessionObject._HPISAPI.GetServiceClassInfo(type);
+			IXVEVO.InstantShare.ServiceClassInfo info = _LocalSessionObject._HPISAPI.GetServiceClassInfo(type);
 
 			// display the information
 			servCtrlPgArea.ServiceCntrlAreaPanel.BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
@@ -893,7 +885,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// equality only works if the objects are the same instance
 				if (_ServiceClassButtonList[i].ServiceButton == sender) // objects should be the same
 				{
-					HP.InstantShare.ServiceClassInfo pClassInfo =
+					IXVEVO.InstantShare.ServiceClassInfo pClassInfo =
 						_LocalSessionObject._HPISAPI.GetServiceClassInfo(_ServiceClassButtonList[i].strServiceType);
 
 					// Send Email Intent should display two NabBox pages
@@ -1123,7 +1115,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// The cast assumes only ISServiceButton instances are wired to this handler.
 			ISServiceButton objSender = (ISServiceButton)sender;
 
-			HP.InstantShare.ServiceClassInfo classInfo = _LocalSessionObject._HPISAPI.GetServiceClassInfo(objSender._Type);
+			IXVEVO.InstantShare.ServiceClassInfo classInfo = _LocalSessionObject._HPISAPI.GetServiceClassInfo(objSender._Type);
 
 			try
 			{

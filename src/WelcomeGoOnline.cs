@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IXVEVO.CUE.Gallery.CommonControls;
-using IXVEVO.CUE.Gallery.CommonControls.LimitedL10N;
 using IXVEVO.CUE.Gallery.GallerySkinning;
 using IXVEVO.CUE.Gallery.InstantShareResources;
 using System.Xml;

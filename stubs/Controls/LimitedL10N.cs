@@ -1,0 +1,44 @@
+// Stand-in for the host's localisable control library (plain stand-in): each control is the
+// WinForms control of the same name.
+namespace IXVEVO.CUE.Windows.Controls.LimitedL10N
+{
+	public class Form : System.Windows.Forms.Form
+	{
+	}
+
+	public class Panel : System.Windows.Forms.Panel
+	{
+	}
+
+	public class Label : System.Windows.Forms.Label
+	{
+	}
+
+	public class LinkLabel : System.Windows.Forms.LinkLabel
+	{
+	}
+
+	public class PictureBox : System.Windows.Forms.PictureBox
+	{
+	}
+
+	public class CheckBox : System.Windows.Forms.CheckBox
+	{
+	}
+
+	public class RadioButton : System.Windows.Forms.RadioButton
+	{
+	}
+
+	public class TextBox : System.Windows.Forms.TextBox
+	{
+	}
+
+	public class ListBox : System.Windows.Forms.ListBox
+	{
+	}
+
+	public class ComboBox : System.Windows.Forms.ComboBox
+	{
+	}
+}

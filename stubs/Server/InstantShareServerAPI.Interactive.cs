@@ -1,0 +1,309 @@
+// Stand-in for the sharing server's client, InstantShareServerAPI (small working replacement).
+// This part: the interactive-service pages, served by an HttpListener on the loopback address
+// (port IS_SERVER_PORT), the form body that the tab posts to them, and the server status.
+using System;
+using System.Collections.Specialized;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Xml;
+
+namespace IXVEVO.InstantShare
+{
+	public partial class InstantShareServerAPI
+	{
+		#region Interactive services
+
+		// Paths of the pages. The tab ends its flow on a URL holding CompletedInstantShareFlow
+		// or CancelledInstantShareFlow, and takes the text after "helpUrl=" of a link as its help page.
+		private const string ServicePath = "/service";
+		private const string FinishPath = "/CompletedInstantShareFlow";
+		private const string CancelPath = "/CancelledInstantShareFlow";
+		private const string HelpPath = "/help";
+		private const string TermsPath = "/terms";
+
+		private HttpListener _Listener;
+		private string _InteractiveURL = "";
+		private string _ServerStatus = "";
+		private string _ServerStatusURL = "";
+
+		/// <summary>
+		/// The page that takes the posted file list, e.g. http://127.0.0.1:8642/service.
+		/// </summary>
+		public string InteractiveURL
+		{
+			get { return _InteractiveURL; }
+		}
+
+		/// <summary>
+		/// "OK" while the pages are served, otherwise why not.
+		/// </summary>
+		public string ServerStatus
+		{
+			get { return _ServerStatus; }
+		}
+
+		/// <summary>
+		/// "" while the pages are served, otherwise a file: URL of a page saying why not.
+		/// </summary>
+		public string ServerStatusURL
+		{
+			get { return _ServerStatusURL; }
+		}
+
+		/// <summary>
+		/// Starts the pages if they are not served yet; true when they are.
+		/// </summary>
+		public bool InitializeServerVariables()
+		{
+			return StartListener();
+		}
+
+		private bool StartListener()
+		{
+			lock (_Lock)
+			{
+				if (_Listener != null)
+				{
+					return true;
+				}
+				string baseUrl = "http://127.0.0.1:" + _Port.ToString() + "/";
+				HttpListener listener = new HttpListener();
+				try
+				{
+					listener.Prefixes.Add(baseUrl);
+					listener.Start();
+				}
+				catch (Exception e)
+				{
+					Trace.WriteLine("InstantShareServerAPI:  StartListener failed:  " + e.Message);
+					try
+					{
+						listener.Close();
+					}
+					catch
+					{
+					}
+					_InteractiveURL = "";
+					_ServerStatus = "The service pages could not be served on " + baseUrl + ": " + e.Message;
+					_ServerStatusURL = WriteStatusPage(_ServerStatus);
+					return false;
+				}
+				Trace.WriteLine("InstantShareServerAPI:  StartListener on " + baseUrl);
+				_Listener = listener;
+				_InteractiveURL = baseUrl + ServicePath.Substring(1);
+				_ServerStatus = "OK";
+				_ServerStatusURL = "";
+				Thread thread = new Thread(new ThreadStart(ListenerThread));
+				thread.IsBackground = true;
+				thread.Start();
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Writes a page giving the reason into the temp folder and returns its file: URL.
+		/// </summary>
+		private static string WriteStatusPage(string reason)
+		{
+			try
+			{
+				string path = Path.Combine(Path.GetTempPath(), "is_server_status.html");
+				File.WriteAllText(path, Page("Service not available", "<p>" + HttpUtility.HtmlEncode(reason) + "</p>"), Encoding.UTF8);
+				return new Uri(path).AbsoluteUri;
+			}
+			catch (Exception e)
+			{
+				Trace.WriteLine("InstantShareServerAPI:  WriteStatusPage failed:  " + e.Message);
+				return "";
+			}
+		}
+
+		/// <summary>
+		/// The form body that the tab posts (UTF-8, application/x-www-form-urlencoded) to
+		/// InteractiveURL: serviceType=N&amp;fileList=&lt;FileList XML&gt;.
+		/// </summary>
+		public string GetPostData(string fileList, string serviceType)
+		{
+			return "serviceType=" + HttpUtility.UrlEncode(serviceType, Encoding.UTF8)
+				+ "&fileList=" + HttpUtility.UrlEncode(fileList, Encoding.UTF8);
+		}
+
+		private void ListenerThread()
+		{
+			while (true)
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = _Listener.GetContext();
+				}
+				catch (Exception e)
+				{
+					Trace.WriteLine("InstantShareServerAPI:  ListenerThread stopped:  " + e.Message);
+					return;
+				}
+				try
+				{
+					Answer(context);
+				}
+				catch (Exception e)
+				{
+					Trace.WriteLine("InstantShareServerAPI:  ListenerThread, request failed:  " + e.Message);
+				}
+				finally
+				{
+					try
+					{
+						context.Response.Close();
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+
+		private void Answer(HttpListenerContext context)
+		{
+			HttpListenerRequest request = context.Request;
+			string path = request.Url.AbsolutePath;
+			Trace.WriteLine("InstantShareServerAPI:  Answer " + request.HttpMethod + " " + path);
+			string baseUrl = "http://127.0.0.1:" + _Port.ToString();
+			int status = 200;
+			string contentType = "text/html; charset=utf-8";
+			string body;
+
+			if (path == ServicePath && request.HttpMethod == "POST")
+			{
+				string form;
+				using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+				{
+					form = reader.ReadToEnd();
+				}
+				body = ServicePage(HttpUtility.ParseQueryString(form, Encoding.UTF8), baseUrl);
+			}
+			else if (path == FinishPath)
+			{
+				body = Page("Finished", "<p>Your photos were sent to the service.</p>");
+			}
+			else if (path == CancelPath)
+			{
+				body = Page("Cancelled", "<p>Nothing was sent.</p>");
+			}
+			else if (path.StartsWith(HelpPath + "/"))
+			{
+				int type;
+				ServiceInfo info = int.TryParse(path.Substring(HelpPath.Length + 1), out type) ? GetServiceInfo(type) : null;
+				if (info == null)
+				{
+					status = 404;
+					body = Page("Not found", "<p>No such service.</p>");
+				}
+				else
+				{
+					body = Page("Help: " + HttpUtility.HtmlEncode(info.ServiceName),
+						"<p>" + HttpUtility.HtmlEncode(info.Description) + "</p>"
+						+ "<p>Choose your photos in the tray before you open the service. It takes "
+						+ HttpUtility.HtmlEncode(info.FileTypes.Replace(",", ", ")) + " files of up to "
+						+ (info.MaxUploadFileSize / 1000000).ToString() + " MB each.</p>");
+				}
+			}
+			else if (path == TermsPath)
+			{
+				string termsFile = Path.Combine(_SharedDataDir, "hpis_terms.txt");
+				if (File.Exists(termsFile))
+				{
+					body = Page("Terms of use", "<pre>" + HttpUtility.HtmlEncode(File.ReadAllText(termsFile, Encoding.UTF8)) + "</pre>");
+				}
+				else
+				{
+					status = 404;
+					body = Page("Not found", "<p>The terms of use are missing.</p>");
+				}
+			}
+			else
+			{
+				status = 404;
+				body = Page("Not found", "<p>No page at " + HttpUtility.HtmlEncode(path) + ".</p>");
+			}
+
+			byte[] bytes = Encoding.UTF8.GetBytes(body);
+			context.Response.StatusCode = status;
+			context.Response.ContentType = contentType;
+			context.Response.ContentLength64 = bytes.Length;
+			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+		}
+
+		/// <summary>
+		/// The page of the chosen service: each posted photo is read (its upload) and named,
+		/// followed by the finish, cancel and help links.
+		/// </summary>
+		private string ServicePage(NameValueCollection form, string baseUrl)
+		{
+			int type;
+			ServiceInfo info = int.TryParse(form["serviceType"], out type) ? GetServiceInfo(type) : null;
+			string cancelLink = "<p><a href=\"" + baseUrl + CancelPath + "\">Cancel</a></p>";
+			if (info == null)
+			{
+				return Page("Service not available", "<p>There is no service " + HttpUtility.HtmlEncode(form["serviceType"]) + ".</p>" + cancelLink);
+			}
+
+			StringBuilder list = new StringBuilder();
+			int received = 0;
+			try
+			{
+				XmlDocument doc = new XmlDocument();
+				doc.XmlResolver = null;
+				doc.LoadXml(form["fileList"]);
+				list.Append("<ul>\n");
+				foreach (XmlNode node in doc.SelectNodes("descendant::FileProperties"))
+				{
+					XmlNode nameNode = node.SelectSingleNode("FileName");
+					XmlNode captionNode = node.SelectSingleNode("Caption");
+					if (nameNode == null)
+					{
+						continue;
+					}
+					string file = nameNode.InnerText;
+					string name = HttpUtility.HtmlEncode(Path.GetFileName(file.Replace('\\', '/')));
+					string caption = captionNode == null || captionNode.InnerText == "" ? "" : " (" + HttpUtility.HtmlEncode(captionNode.InnerText) + ")";
+					if (File.Exists(file))
+					{
+						long size = File.ReadAllBytes(file).LongLength;
+						list.Append("<li>" + name + caption + ": received, " + size.ToString() + " bytes</li>\n");
+						received++;
+					}
+					else
+					{
+						list.Append("<li>" + name + caption + ": not found</li>\n");
+					}
+				}
+				list.Append("</ul>\n");
+			}
+			catch (Exception e)
+			{
+				list.Append("<p>The list of photos could not be read: " + HttpUtility.HtmlEncode(e.Message) + "</p>\n");
+			}
+
+			string helpPage = baseUrl + HelpPath + "/" + info.ServiceType.ToString();
+			return Page(HttpUtility.HtmlEncode(info.ServiceName),
+				"<p>" + HttpUtility.HtmlEncode(info.Description) + "</p>\n"
+				+ "<p>" + received.ToString() + " photo(s) received:</p>\n"
+				+ list.ToString()
+				+ "<p><a href=\"" + baseUrl + FinishPath + "?serviceType=" + info.ServiceType.ToString() + "\">Finish</a></p>\n"
+				+ cancelLink + "\n"
+				+ "<p><a href=\"" + helpPage + "?helpUrl=" + helpPage + "\">Help</a></p>");
+		}
+
+		private static string Page(string title, string content)
+		{
+			return "<html><head><title>" + title + "</title></head>\n<body>\n<h1>" + title + "</h1>\n" + content + "\n</body></html>\n";
+		}
+
+		#endregion
+	}
+}
