@@ -15,4 +15,4 @@ dotnet build example/Example.csproj -nologo -v q || exit 1
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 rm -f tests/results.xml
-xvfb-run -a mono "$runner" tests/bin/Debug/net48/InstantShare.Tests.dll -noappdomain -parallel none -xml tests/results.xml
+xvfb-run -a mono "$runner" tests/bin/Debug/net48/InstantShare.Tests.dll -parallel none -xml tests/results.xml
