@@ -4,8 +4,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using IXVEVO.CUE.Gallery;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Skinning.OneVoiceSkin;
-using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 
 namespace IXVEVO.CUE.Gallery.InstantShare
 {

@@ -4,8 +4,6 @@
  */
 using System.Drawing;
 using System.Windows.Forms;
-using IXVEVO.CUE.Windows.Controls.LimitedL10N;
-using IXVEVO.CUE.Windows.Controls.OneVoice;
 
 
 namespace IXVEVO.CUE.Gallery.InstantShare

@@ -4,11 +4,8 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Security.Policy;
 
-using IXVEVO.InstantShare;
 
-using IXVEVO.CUE.Windows.Controls.LimitedL10N;
 using IXVEVO.CUE.Windows.Controls.OneVoice;
-using IXVEVO.CUE.Gallery.ImageManager;
 using IXVEVO.CUE.Gallery.Asset;
 using IXVEVO.CUE.Gallery.InstantShareResources;
 
