@@ -748,6 +748,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			else
 			{
 				//add only the currently selected image.
+				_OriginalFileList = _SessionObject._ImagePath[0];
 				AddImageToAttachmentArray(_SessionObject._Bitmap, _SessionObject._ImagePath[0], 1, false);
 				AddImagesToAttachmentPanel();
 			}
@@ -1903,8 +1904,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				}
 
 				bool status = false;
-				// The address cache is updated with the raw To text, not with the cleaned list.
-				status = EmailAddressCacheHandler.UpdateCache(_ToTextBox.Text);
+				// The address cache is updated with the cleaned list that PageValidation built.
+				status = EmailAddressCacheHandler.UpdateCache(NewToEmailList);
 				//check for errors in the update
 				if(status == true)
 				{
@@ -1921,9 +1922,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					Trace.IndentLevel = 2;
 				}
 
-				// Only the recipients are cleared after sending. The subject and message stay in
-				// the session.
+				// The recipients and the single-image bitmap are cleared after sending, so the
+				// next activation reads the tray again. The subject and message stay in the session.
 				_SessionObject._To = "";
+				_SessionObject._Bitmap = null;
 				//Raise the event here to switch to other screens.
 				TransEventArgs teaEmailSend = new TransEventArgs(Transitions.sendEmailSend,true,"","");
 				Transition(this, teaEmailSend);
