@@ -8,7 +8,8 @@ using System.Diagnostics;
 namespace IXVEVO.CUE.Gallery.ImageManager
 {
 	/// <summary>
-	/// The catalogue. Ids are given out in order, one per file (paths compared without case).
+	/// The catalogue. Ids are given out in order, one per file (paths compared without case, and
+	/// '\\' and '/' as the same separator, as the callers join paths with either).
 	/// </summary>
 	public class ImageManager
 	{
@@ -54,11 +55,11 @@ namespace IXVEVO.CUE.Gallery.ImageManager
 		{
 			lock (_Lock)
 			{
-				object id = _Ids[path];
+				object id = _Ids[Key(path)];
 				if (id == null)
 				{
 					id = _NextId++;
-					_Ids[path] = id;
+					_Ids[Key(path)] = id;
 				}
 				return (int)id;
 			}
@@ -115,21 +116,26 @@ namespace IXVEVO.CUE.Gallery.ImageManager
 		{
 			lock (_Lock)
 			{
-				object id = _Ids[path];
+				object id = _Ids[Key(path)];
 				if (id != null)
 				{
 					_Captions.Remove(id);
-					_Ids.Remove(path);
+					_Ids.Remove(Key(path));
 				}
 				RemoveRecentlyUsed(path);
 			}
+		}
+
+		private static string Key(string path)
+		{
+			return path.Replace('\\', '/');
 		}
 
 		private static void RemoveRecentlyUsed(string path)
 		{
 			for (int i = _RecentlyUsed.Count - 1; i >= 0; i--)
 			{
-				if (string.Compare((string)_RecentlyUsed[i], path, StringComparison.OrdinalIgnoreCase) == 0)
+				if (string.Compare(Key((string)_RecentlyUsed[i]), Key(path), StringComparison.OrdinalIgnoreCase) == 0)
 				{
 					_RecentlyUsed.RemoveAt(i);
 				}

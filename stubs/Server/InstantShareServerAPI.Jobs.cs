@@ -39,7 +39,8 @@ namespace IXVEVO.InstantShare
 		/// <summary>
 		/// Queues an e-mail with the photos of a FileList XML
 		/// (&lt;FileList&gt;&lt;FileProperties&gt;&lt;FileName/&gt;&lt;Caption/&gt;...&lt;/FileProperties&gt;...&lt;/FileList&gt;).
-		/// When startNow is true the job thread is started if it isn't running.
+		/// When startNow is true the job thread is started if it isn't running; otherwise the job
+		/// stays Queued until RestartJobThread.
 		/// </summary>
 		public Guid QueueJob(ServicePhotoShare job, string fileListXml, bool startNow)
 		{
@@ -52,7 +53,6 @@ namespace IXVEVO.InstantShare
 			{
 				_Jobs.Add(emailJob);
 				_PendingJobs.Enqueue(emailJob);
-				Monitor.PulseAll(_Lock);
 			}
 			if (startNow)
 			{
@@ -102,7 +102,6 @@ namespace IXVEVO.InstantShare
 						job.Status = "Queued";
 						job.ImagesCurrentNum = 0;
 						_PendingJobs.Enqueue(job);
-						Monitor.PulseAll(_Lock);
 					}
 				}
 			}
@@ -116,7 +115,7 @@ namespace IXVEVO.InstantShare
 		{
 			lock (_Lock)
 			{
-				if (_JobThread == null || !_JobThread.IsAlive)
+				if (_JobThread == null)
 				{
 					Trace.WriteLine("InstantShareServerAPI:  RestartJobThread, starting");
 					_JobThread = new Thread(new ThreadStart(JobThread));
@@ -126,6 +125,10 @@ namespace IXVEVO.InstantShare
 			}
 		}
 
+		/// <summary>
+		/// Works through the queue and ends when it is empty; a job queued later waits (Queued)
+		/// until RestartJobThread is called.
+		/// </summary>
 		private void JobThread()
 		{
 			while (true)
@@ -133,9 +136,10 @@ namespace IXVEVO.InstantShare
 				EmailJob job;
 				lock (_Lock)
 				{
-					while (_PendingJobs.Count == 0)
+					if (_PendingJobs.Count == 0)
 					{
-						Monitor.Wait(_Lock);
+						_JobThread = null;
+						return;
 					}
 					job = (EmailJob)_PendingJobs.Dequeue();
 					job.Status = "Uploading";
