@@ -22,12 +22,12 @@ namespace ExampleHost
 		public HostWindow(string[] photos, string args)
 		{
 			Text = "Photo Gallery";
-			ClientSize = new System.Drawing.Size(780, 640);
-			_ControlParent.SetBounds(0, 0, 200, 500);
+			ClientSize = new System.Drawing.Size(760, 552);
+			_ControlParent.SetBounds(0, 0, 200, 412);
 			_ControlParent.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
-			_WorkareaParent.SetBounds(200, 0, 580, 500);
+			_WorkareaParent.SetBounds(200, 0, 560, 412);
 			_WorkareaParent.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			_Tray.SetBounds(0, 500, 780, 118);
+			_Tray.SetBounds(0, 412, 760, 118);
 			_Tray.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			foreach (string photo in photos)
 			{

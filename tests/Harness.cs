@@ -88,10 +88,10 @@ namespace InstantShare.Tests
 
 		public TabHost(params string[] photos)
 		{
-			Window.ClientSize = new Size(780, 640);
-			ControlArea.SetBounds(0, 0, 200, 500);
-			WorkArea.SetBounds(200, 0, 580, 500);
-			Tray.SetBounds(0, 500, 780, 118);
+			Window.ClientSize = new Size(760, 552);
+			ControlArea.SetBounds(0, 0, 200, 412);
+			WorkArea.SetBounds(200, 0, 560, 412);
+			Tray.SetBounds(0, 412, 760, 118);
 			Window.Controls.Add(ControlArea);
 			Window.Controls.Add(WorkArea);
 			Window.Controls.Add(Tray);

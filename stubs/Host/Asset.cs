@@ -34,7 +34,9 @@ namespace IXVEVO.CUE.Gallery.Asset
 		{
 			try
 			{
-				using (Image source = Image.FromFile(path))
+				// Read through a stream: the host's paths may be joined with backslashes.
+				using (System.IO.Stream stream = System.IO.File.OpenRead(path))
+				using (Image source = Image.FromStream(stream))
 				{
 					double scale = Math.Min((double)width / source.Width, (double)height / source.Height);
 					if (scale > 1.0)
