@@ -253,6 +253,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public override void Activate(ref SessionObject so)
 		{
 			System.Diagnostics.Trace.WriteLine("ServiceInformation:  Activate");
+			_HeaderPanel.SessionObj = _SessionObject;
 			// Clearing first keeps rows from an earlier activation from piling up under the new
 			// ones.
 			_ScrollPanel.Controls.Clear();
