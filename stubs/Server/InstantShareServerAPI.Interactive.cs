@@ -1,12 +1,16 @@
 // Stand-in for the sharing server's client, InstantShareServerAPI (small working replacement).
-// This part: the interactive-service pages, served by an HttpListener on the loopback address
-// (port IS_SERVER_PORT), the form body that the tab posts to them, and the server status.
+// This part: the interactive-service pages, served over HTTP on the loopback address (port
+// IS_SERVER_PORT), the form body that the tab posts to them, and the server status. The same port
+// answers as an HTTP proxy (http_proxy=http://127.0.0.1:PORT) for the outside site's pages that the
+// tab links to: its terms page (from hpis_terms.txt) and its help pages (from the help folder).
 using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
 using System.Xml;
@@ -23,9 +27,9 @@ namespace IXVEVO.InstantShare
 		private const string FinishPath = "/CompletedInstantShareFlow";
 		private const string CancelPath = "/CancelledInstantShareFlow";
 		private const string HelpPath = "/help";
-		private const string TermsPath = "/terms";
+		private const string TermsPath = "/displayPage.asp";
 
-		private HttpListener _Listener;
+		private TcpListener _Listener;
 		private string _InteractiveURL = "";
 		private string _ServerStatus = "";
 		private string _ServerStatusURL = "";
@@ -71,22 +75,15 @@ namespace IXVEVO.InstantShare
 					return true;
 				}
 				string baseUrl = "http://127.0.0.1:" + _Port.ToString() + "/";
-				HttpListener listener = new HttpListener();
+				TcpListener listener = new TcpListener(IPAddress.Loopback, _Port);
 				try
 				{
-					listener.Prefixes.Add(baseUrl);
 					listener.Start();
 				}
 				catch (Exception e)
 				{
 					Trace.WriteLine("InstantShareServerAPI:  StartListener failed:  " + e.Message);
-					try
-					{
-						listener.Close();
-					}
-					catch
-					{
-					}
+					listener.Stop();
 					_InteractiveURL = "";
 					_ServerStatus = "The service pages could not be served on " + baseUrl + ": " + e.Message;
 					_ServerStatusURL = WriteStatusPage(_ServerStatus);
@@ -97,9 +94,9 @@ namespace IXVEVO.InstantShare
 				_InteractiveURL = baseUrl + ServicePath.Substring(1);
 				_ServerStatus = "OK";
 				_ServerStatusURL = "";
-				Thread thread = new Thread(new ThreadStart(ListenerThread));
+				Thread thread = new Thread(new ParameterizedThreadStart(ListenerThread));
 				thread.IsBackground = true;
-				thread.Start();
+				thread.Start(listener);
 				return true;
 			}
 		}
@@ -132,14 +129,14 @@ namespace IXVEVO.InstantShare
 				+ "&fileList=" + HttpUtility.UrlEncode(fileList, Encoding.UTF8);
 		}
 
-		private void ListenerThread()
+		private void ListenerThread(object listener)
 		{
 			while (true)
 			{
-				HttpListenerContext context;
+				TcpClient client;
 				try
 				{
-					context = _Listener.GetContext();
+					client = ((TcpListener)listener).AcceptTcpClient();
 				}
 				catch (Exception e)
 				{
@@ -148,7 +145,7 @@ namespace IXVEVO.InstantShare
 				}
 				try
 				{
-					Answer(context);
+					Answer(client.GetStream());
 				}
 				catch (Exception e)
 				{
@@ -156,35 +153,57 @@ namespace IXVEVO.InstantShare
 				}
 				finally
 				{
-					try
-					{
-						context.Response.Close();
-					}
-					catch
-					{
-					}
+					client.Close();
 				}
 			}
 		}
 
-		private void Answer(HttpListenerContext context)
+		/// <summary>
+		/// Reads one request (its line, headers and body) and writes the page; the connection then
+		/// closes. A request through the proxy names the whole address, any other only the path.
+		/// </summary>
+		private void Answer(NetworkStream stream)
 		{
-			HttpListenerRequest request = context.Request;
-			string path = request.Url.AbsolutePath;
-			Trace.WriteLine("InstantShareServerAPI:  Answer " + request.HttpMethod + " " + path);
+			stream.ReadTimeout = 10000;
+			string[] requestLine = ReadLine(stream).Split(' ');
+			int length = 0;
+			string line;
+			while ((line = ReadLine(stream)) != "")
+			{
+				int colon = line.IndexOf(':');
+				string name = colon < 0 ? line : line.Substring(0, colon).Trim();
+				string value = colon < 0 ? "" : line.Substring(colon + 1).Trim();
+				if (string.Compare(name, "Content-Length", true) == 0)
+				{
+					length = int.Parse(value);
+				}
+				else if (string.Compare(name, "Expect", true) == 0)
+				{
+					Write(stream, "HTTP/1.1 100 Continue\r\n\r\n");
+				}
+			}
+			byte[] form = new byte[length];
+			for (int read = 0; read < length; )
+			{
+				int count = stream.Read(form, read, length - read);
+				if (count <= 0)
+				{
+					throw new IOException("The request ended early.");
+				}
+				read += count;
+			}
+
+			string method = requestLine[0];
 			string baseUrl = "http://127.0.0.1:" + _Port.ToString();
+			Uri url = new Uri(new Uri(baseUrl), requestLine.Length > 1 ? requestLine[1] : "/");
+			string path = url.AbsolutePath;
+			Trace.WriteLine("InstantShareServerAPI:  Answer " + method + " " + url.AbsoluteUri);
 			int status = 200;
-			string contentType = "text/html; charset=utf-8";
 			string body;
 
-			if (path == ServicePath && request.HttpMethod == "POST")
+			if (path == ServicePath && method == "POST")
 			{
-				string form;
-				using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
-				{
-					form = reader.ReadToEnd();
-				}
-				body = ServicePage(HttpUtility.ParseQueryString(form, Encoding.UTF8), baseUrl);
+				body = ServicePage(HttpUtility.ParseQueryString(Encoding.UTF8.GetString(form), Encoding.UTF8), baseUrl);
 			}
 			else if (path == FinishPath)
 			{
@@ -197,8 +216,15 @@ namespace IXVEVO.InstantShare
 			else if (path.StartsWith(HelpPath + "/"))
 			{
 				int type;
-				ServiceInfo info = int.TryParse(path.Substring(HelpPath.Length + 1), out type) ? GetServiceInfo(type) : null;
-				if (info == null)
+				string name = Uri.UnescapeDataString(path.Substring(HelpPath.Length + 1));
+				ServiceInfo info = int.TryParse(name, out type) ? GetServiceInfo(type) : null;
+				// Any other name is a page of the help folder.
+				string helpFile = Path.Combine(_HelpDir, Path.GetFileName(name));
+				if (info == null && File.Exists(helpFile))
+				{
+					body = File.ReadAllText(helpFile, Encoding.UTF8);
+				}
+				else if (info == null)
 				{
 					status = 404;
 					body = Page("Not found", "<p>No such service.</p>");
@@ -212,12 +238,14 @@ namespace IXVEVO.InstantShare
 						+ (info.MaxUploadFileSize / 1000000).ToString() + " MB each.</p>");
 				}
 			}
-			else if (path == TermsPath)
+			else if (path == TermsPath && HttpUtility.ParseQueryString(url.Query)["file"] == "terms.html")
 			{
 				string termsFile = Path.Combine(_SharedDataDir, "hpis_terms.txt");
 				if (File.Exists(termsFile))
 				{
-					body = Page("Terms of use", "<pre>" + HttpUtility.HtmlEncode(File.ReadAllText(termsFile, Encoding.UTF8)) + "</pre>");
+					// Its lines as lines, its addresses as links.
+					string terms = HttpUtility.HtmlEncode(File.ReadAllText(termsFile, Encoding.UTF8)).Replace("\n", "<br>\n");
+					body = Page("Terms of use", "<p>" + Regex.Replace(terms, @"https?://[^\s<]+", "<a href=\"$0\">$0</a>") + "</p>");
 				}
 				else
 				{
@@ -232,10 +260,31 @@ namespace IXVEVO.InstantShare
 			}
 
 			byte[] bytes = Encoding.UTF8.GetBytes(body);
-			context.Response.StatusCode = status;
-			context.Response.ContentType = contentType;
-			context.Response.ContentLength64 = bytes.Length;
-			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			Write(stream, "HTTP/1.1 " + status.ToString() + (status == 200 ? " OK" : " Not Found") + "\r\n"
+				+ "Content-Type: text/html; charset=utf-8\r\n"
+				+ "Content-Length: " + bytes.Length.ToString() + "\r\n"
+				+ "Connection: close\r\n\r\n");
+			stream.Write(bytes, 0, bytes.Length);
+		}
+
+		/// <summary>
+		/// One line of the request head, without its line end; "" at the end of the stream.
+		/// </summary>
+		private static string ReadLine(NetworkStream stream)
+		{
+			StringBuilder line = new StringBuilder();
+			int b;
+			while ((b = stream.ReadByte()) >= 0 && b != '\n')
+			{
+				line.Append((char)b);
+			}
+			return line.ToString().TrimEnd('\r');
+		}
+
+		private static void Write(NetworkStream stream, string text)
+		{
+			byte[] bytes = Encoding.ASCII.GetBytes(text);
+			stream.Write(bytes, 0, bytes.Length);
 		}
 
 		/// <summary>

@@ -19,6 +19,7 @@ namespace IXVEVO.InstantShare
 	///   IS_MAIL_PICKUP_DIR    where e-mails are delivered (default &lt;base&gt;/mail)
 	///   IS_SERVER_PORT        loopback port of the interactive pages (default 8642)
 	///   IS_SHARED_DATA_DIR    holds hpis_terms.txt for the terms page (default &lt;base&gt;/shared)
+	///   IS_PROGRAM_DIR        its sibling folder help holds the help pages (default &lt;base&gt;/program)
 	/// </summary>
 	public partial class InstantShareServerAPI
 	{
@@ -33,6 +34,7 @@ namespace IXVEVO.InstantShare
 		private string _PickupDir;
 		private int _Port;
 		private string _SharedDataDir;
+		private string _HelpDir;
 
 		public static InstantShareServerAPI Instance()
 		{
@@ -53,6 +55,7 @@ namespace IXVEVO.InstantShare
 			_CataloguePath = Setting("IS_SERVICE_CATALOGUE", Path.Combine(Path.Combine(baseDir, "stubs"), "services.xml"));
 			_PickupDir = Setting("IS_MAIL_PICKUP_DIR", Path.Combine(baseDir, "mail"));
 			_SharedDataDir = Setting("IS_SHARED_DATA_DIR", Path.Combine(baseDir, "shared"));
+			_HelpDir = Path.Combine(Path.GetDirectoryName(Setting("IS_PROGRAM_DIR", Path.Combine(baseDir, "program")).TrimEnd('/', '\\')), "help");
 			if (!int.TryParse(Setting("IS_SERVER_PORT", "8642"), out _Port))
 			{
 				_Port = 8642;
