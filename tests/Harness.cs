@@ -21,6 +21,7 @@ namespace InstantShare.Tests
 		public static readonly string UserDir;
 		public static readonly string MailDir;
 		public static readonly string PhotoDir;
+		public static readonly string Catalogue;
 		public static readonly string BaseDir = AppDomain.CurrentDomain.BaseDirectory;
 
 		static Env()
@@ -36,7 +37,18 @@ namespace InstantShare.Tests
 			System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
 			probe.Start();
 			Environment.SetEnvironmentVariable("IS_SERVER_PORT", ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString());
+			// The outside site's pages come from the server stand-in, as the README's start command sets it.
+			Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString());
 			probe.Stop();
+			// A copy of the service catalogue, which tests may change.
+			Catalogue = Path.Combine(Root, "services.xml");
+			File.Copy(Path.Combine(BaseDir, "stubs", "services.xml"), Catalogue, true);
+			Directory.CreateDirectory(Path.Combine(Root, "icons"));
+			foreach (string icon in Directory.GetFiles(Path.Combine(BaseDir, "stubs", "icons")))
+			{
+				File.Copy(icon, Path.Combine(Root, "icons", Path.GetFileName(icon)), true);
+			}
+			Environment.SetEnvironmentVariable("IS_SERVICE_CATALOGUE", Catalogue);
 		}
 
 		/// <summary>Empties the user folder and writes hpis_config.xml from the shipped defaults.</summary>
