@@ -503,6 +503,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             this.Controls.Add (this.pnlCreateEasyShortcut) ;
             this.Controls.Add (this._DestinationsTitle) ;
             this.Controls.Add (this._DestinationsInstruction) ;
+            this.Controls.Add (this.lblChooseServicefromLeft) ;
             this.Controls.Add (this._HeaderPanel) ; 
 
 		} // End Activate
@@ -1180,7 +1181,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if ( destList[i].menu == (System.Windows.Forms.PictureBox)sender )
                 {
                     iDestContextMenuPopUpIndex = i ;
-                    this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( destList[i].outerPanel.Height-5, destList[i].outerPanel.Width-20));
+                    this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( destList[i].outerPanel.Width-20, destList[i].outerPanel.Height-5));
                     return ;
                 }
             }
@@ -1432,7 +1433,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
             System.Diagnostics.ProcessStartInfo si = new System.Diagnostics.ProcessStartInfo();
             si.FileName = strOpenPath + "player\\Flashpla.exe";
-            si.Arguments = strOpenPath + "flash\\hpistour.swf";
+            // Quoted so that the movie path reaches the player whole, spaces and backslashes included.
+            si.Arguments = "\"" + strOpenPath + "flash\\hpistour.swf\"";
             si.UseShellExecute = false;
             si.RedirectStandardOutput = false;
             si.RedirectStandardError = false;
@@ -1472,7 +1474,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
             System.Diagnostics.ProcessStartInfo si = new System.Diagnostics.ProcessStartInfo();
             si.FileName = strOpenPath + "player\\Flashpla.exe";
-            si.Arguments = strOpenPath + "flash\\hpistour.swf";
+            si.Arguments = "\"" + strOpenPath + "flash\\hpistour.swf\"";
             si.UseShellExecute = false;
             si.RedirectStandardOutput = false;
             si.RedirectStandardError = false;
