@@ -370,7 +370,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             string sShrekLocal = _ContextManager.GetPath(IXVEVO.CUE.Utilities.InteropServices.ContextManager.MacroStrings.SharedDataDir);
 
             //Populate the Icon Panel with the images from the shared data folder
-            string Localpath = sShrekLocal + "\\InstantShare";
+            // Joined with the system's separator: the paths go to the image loader and into
+            // Destinations.xml, and the image loader does not map backslashes under Mono.
+            string Localpath = Path.Combine(sShrekLocal, "InstantShare");
 
             // Any exception from the listing, such as a missing folder, is swallowed; ImagePath
             // then keeps its earlier value, null in the default constructor, and only a trace
@@ -936,14 +938,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 else
                 {
                     // Square: the box is fixed at 76 by 60 at offset (10, 10), and the thumbnail
-                    // is requested at the bitmap's own height and width.
+                    // is fitted to the box.
                     int calX = 10, calY = 10;
                     picPersonalizeImage.Location = new Point(calX, calY);
                     picPersonalizeImage.Size = new Size(iGrpImageWidth, iGrpImageHeight);
                     picPersonalizeImage.Image = 
                         Image.FromStream(CommonFunctions.CreateThumbNail(ImgPath,
                         ImgPath.Substring(ImgPath.LastIndexOf(".") + 1).ToUpper(),
-                        bmpTemp.Height, bmpTemp.Width));
+                        picPersonalizeImage.Height, picPersonalizeImage.Width));
                 }
             }
         }
