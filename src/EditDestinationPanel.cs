@@ -1513,11 +1513,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private void TourLink_Click(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
 			// The tour player and its movie are found relative to the program folder, one level up
-			// under "help". Both Click overloads start the same command.
+			// under "help". Both Click overloads start the same command. The movie path is quoted
+			// so that it reaches the player whole, spaces and backslashes included.
 			string strHelpDir = @_SessionObject._ProgramDir + "\\..\\help\\";
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = strHelpDir + "player\\Flashpla.exe";
-			psi.Arguments = strHelpDir + "flash\\hpistour.swf";
+			psi.Arguments = "\"" + strHelpDir + "flash\\hpistour.swf\"";
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = false;
 			psi.RedirectStandardError = false;
@@ -1535,7 +1536,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			string strHelpDir = @_SessionObject._ProgramDir + "\\..\\help\\";
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = strHelpDir + "player\\Flashpla.exe";
-			psi.Arguments = strHelpDir + "flash\\hpistour.swf";
+			psi.Arguments = "\"" + strHelpDir + "flash\\hpistour.swf\"";
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = false;
 			psi.RedirectStandardError = false;
