@@ -545,6 +545,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     // The email a link was selected from the images page
 					case "emailLink":
                         Trace.WriteLineIf(this._SessionObject._Debug,"Args:  emailLink");
+                        _SessionObject._Type = _SessionObject._HPISAPI.GetServiceClassInfo(SessionObject.CLIENT_EMAIL_SERVICECLASS).Services[0].ServiceType;
                         TransEventArgs teaEmail = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
 					    Transition(this, teaEmail);
 						break;
@@ -560,12 +561,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
  						    DialogResult result = MessageDialog.Show(isResources.StringResourceManager.GetString("Shrek-ErrorMessageAttemptingToLaunchNewTask"), isResources.StringResourceManager.GetString("ErrorFinish"),MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
 						    if ( result == DialogResult.Cancel )
 						    {
+                                _SessionObject._Type = _SessionObject._HPISAPI.GetServiceClassInfo(SessionObject.CLIENT_EMAIL_SERVICECLASS).Services[0].ServiceType;
                                 TransEventArgs teaEmail1 = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
 						        Transition(this, teaEmail1);
 						    }
                         }
                         else
                         {
+							_SessionObject._Type = _SessionObject._HPISAPI.GetServiceClassInfo(SessionObject.CLIENT_EMAIL_SERVICECLASS).Services[0].ServiceType;
 							TransEventArgs teaEmail2 = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
 						    Transition(this, teaEmail2);
                         }

@@ -397,7 +397,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// CreateSubKey opens the key if it exists and creates it otherwise. Writing under
 				// HKLM needs rights the user may lack, which ends in the catch.
 				regRemote = Registry.LocalMachine.CreateSubKey(@"Software\MellaDor\DigitalImaging\Services\Remote");
-				regRemote.SetValue("Region", region);
+				regRemote.SetValue("Country", region);
 				Trace.WriteLine("Region successfully written to registry.  Check HKLM\\Software\\MellaDor\\DigitalImaging\\Services\\Remote");
 			}
 			catch(Exception exReg)

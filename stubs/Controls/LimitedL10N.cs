@@ -40,5 +40,11 @@ namespace IXVEVO.CUE.Windows.Controls.LimitedL10N
 
 	public class ComboBox : System.Windows.Forms.ComboBox
 	{
+		// Mono keeps the list's item height when the font changes, which hides the items of a larger font.
+		protected override void OnFontChanged(System.EventArgs e)
+		{
+			base.OnFontChanged(e);
+			ItemHeight = Font.Height;
+		}
 	}
 }
