@@ -63,7 +63,7 @@ namespace InstantShare.Tests
 		}
 
 		/// <summary>Clicks "Check for new services" and returns the result that its dialog shows.</summary>
-		private static string CheckForNewServices(TabHost host)
+		internal static string CheckForNewServices(TabHost host)
 		{
 			string result = null;
 			Dialogs.Answer(shown =>
@@ -78,7 +78,7 @@ namespace InstantShare.Tests
 			return result;
 		}
 
-		private static void WriteCatalogue(string xml)
+		internal static void WriteCatalogue(string xml)
 		{
 			File.WriteAllText(Env.Catalogue, xml);
 			File.SetLastWriteTimeUtc(Env.Catalogue, DateTime.UtcNow.AddSeconds(++_CatalogueChanges));
