@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Xml;
 using IXVEVO.CUE.Gallery.ImageManager;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using IXVEVO.InstantShare;
 using Xunit;
 
@@ -15,11 +14,6 @@ namespace InstantShare.Tests
 {
 	public class EmailTests
 	{
-		private static string Text(string key)
-		{
-			return new Resources().StringResourceManager.GetString(key);
-		}
-
 		private static void Raise(Control control, string method, EventArgs args)
 		{
 			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
@@ -100,14 +94,14 @@ namespace InstantShare.Tests
 				Label toError = UI.Find<Label>(page, "_ToLabelErrMsg");
 				Dialogs.Answer(DialogResult.OK);
 				Send(page, "", "Refused");
-				Assert.Equal(Text("Shrek-ErrorInvalidEmail2"), toError.Text);
+				Assert.Equal(UI.Text("Shrek-ErrorInvalidEmail2"), toError.Text);
 				Send(page, "friend@example", "Refused");
-				Assert.Equal(Text("Shrek-ErrorInvalidEmail1"), toError.Text);
+				Assert.Equal(UI.Text("Shrek-ErrorInvalidEmail1"), toError.Text);
 				Assert.Empty(Dialogs.Seen);
 
 				Attached(page)[0].lblImageName.Text = "Tom & Jerry";
 				Send(page, "friend@example.org", "Refused");
-				Assert.Equal(Text("Shrek-ErrorCaptionInvalid"), Dialogs.Seen.Single().Text);
+				Assert.Equal(UI.Text("Shrek-ErrorCaptionInvalid"), Dialogs.Seen.Single().Text);
 				Assert.Equal("", toError.Text);
 
 				// The tile's close button removes the photo.
@@ -159,7 +153,7 @@ namespace InstantShare.Tests
 			using (TabHost host = new TabHost(Env.Photo("good.jpg"), Path.Combine(Env.PhotoDir, "notes.txt"), big,
 				Path.Combine(Env.PhotoDir, "empty.jpg"), Env.Photo("pic.bmp", 64, 48, ImageFormat.Bmp)).Activate("email"))
 			{
-				string[] messages = { Text("Shrek-ErrorInvalidImageFormat"), string.Format(Text("Shrek-MessagePhotoTooBig"), 10), Text("upload.error.451") };
+				string[] messages = { UI.Text("Shrek-ErrorInvalidImageFormat"), string.Format(UI.Text("Shrek-MessagePhotoTooBig"), 10), UI.Text("upload.error.451") };
 				Assert.Equal(messages.Length, Dialogs.Seen.Count);
 				for (int i = 0; i < messages.Length; i++)
 				{
@@ -191,8 +185,8 @@ namespace InstantShare.Tests
 				try
 				{
 					Send(ClickShortcut(host, "Family"), "family@example.com", "Outbox failed");
-					Assert.True(UI.WaitFor(() => Dialogs.Seen.Any(s => s.Title == Text("Shrek-LabelISEmail"))));
-					Assert.Equal(Text("Shrek-ErrorEmailSend"), Dialogs.Seen.Last().Text);
+					Assert.True(UI.WaitFor(() => Dialogs.Seen.Any(s => s.Title == UI.Text("Shrek-LabelISEmail"))));
+					Assert.Equal(UI.Text("Shrek-ErrorEmailSend"), Dialogs.Seen.Last().Text);
 				}
 				finally
 				{
@@ -207,12 +201,12 @@ namespace InstantShare.Tests
 					Func<string, string> row = subject => string.Join("|", UI.Field<SentEmailSubjectList>(outbox, "sentEmailSubList").Cast<SentEmailSubject>()
 						.Select((s, i) => s.SendEmailMsgLabel.Text.Trim() != subject ? null : UI.Field<SentEmailStatusList>(outbox, "sentEmailStatList")[i])
 						.Where(s => s != null).Select(s => s.btnRetry.Visible ? "Retry" : s.SendEmailStatusLabel.Text));
-					Assert.Equal(Text("Shrek-LabelSuccess"), row("Outbox sent"));
+					Assert.Equal(UI.Text("Shrek-LabelSuccess"), row("Outbox sent"));
 					Assert.Equal("Retry", row("Outbox failed"));
 					Control retry = UI.Field<SentEmailStatusList>(outbox, "sentEmailStatList").Cast<SentEmailStatusText>().Last(s => s.btnRetry.Visible).btnRetry;
 					UI.Click(retry);
 					Mail("Outbox failed");
-					Assert.True(UI.WaitFor(() => row("Outbox failed") == Text("Shrek-LabelSuccess")));
+					Assert.True(UI.WaitFor(() => row("Outbox failed") == UI.Text("Shrek-LabelSuccess")));
 				}
 				finally
 				{
@@ -246,7 +240,7 @@ namespace InstantShare.Tests
 				Dialogs.Answer(DialogResult.Cancel);
 				ServerError(HPISErrorEventArgs.ErrorType.NoConnection);
 				Assert.True(UI.WaitFor(() => Dialogs.Seen.Count == 1));
-				Assert.Equal(Text("GoOnlineHeader"), Dialogs.Seen[0].Title);
+				Assert.Equal(UI.Text("GoOnlineHeader"), Dialogs.Seen[0].Title);
 				UI.Pump(500);
 				Assert.Equal("Queued", Status("Waiting"));
 

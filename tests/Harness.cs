@@ -158,6 +158,12 @@ namespace InstantShare.Tests
 	/// <summary>Finding, reading and clicking controls as a user would.</summary>
 	public static class UI
 	{
+		/// <summary>A text of the string table.</summary>
+		public static string Text(string key)
+		{
+			return new IXVEVO.CUE.Gallery.InstantShareResources.Resources().StringResourceManager.GetString(key);
+		}
+
 		public static void Pump(int milliseconds = 50)
 		{
 			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);

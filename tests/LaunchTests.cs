@@ -2,7 +2,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using Xunit;
 
 namespace InstantShare.Tests
@@ -26,7 +25,7 @@ namespace InstantShare.Tests
 				}
 				Assert.Empty(Dialogs.Seen);
 
-				string notAvailable = new Resources().StringResourceManager.GetString("Shrek-ErrorServiceNotAvailable");
+				string notAvailable = UI.Text("Shrek-ErrorServiceNotAvailable");
 				foreach (string args in new[] { "serviceClassType=abc", "serviceClassType=99", "serviceType=" })
 				{
 					Dialogs.Answer(DialogResult.OK);
@@ -48,7 +47,7 @@ namespace InstantShare.Tests
 				{
 					Dialogs.Answer(DialogResult.Retry);
 					host.Activate("email");
-					Assert.Equal(new Resources().StringResourceManager.GetString("ErrorFinish"), Dialogs.Seen.Single().Title);
+					Assert.Equal(UI.Text("ErrorFinish"), Dialogs.Seen.Single().Title);
 					host.PageAs<ShowDestinationPanel>();
 					Dialogs.Answer(DialogResult.Cancel);
 					host.Activate("email");
@@ -69,7 +68,7 @@ namespace InstantShare.Tests
 			string second = Env.Photo("cd2.jpg");
 			using (TabHost host = new TabHost(first, second).Activate())
 			{
-				UI.Click(UI.All(host.ControlArea).OfType<ISServiceButton>().Single(b => b.Visible && b.Text == new Resources().StringResourceManager.GetString("Shrek-BtnCopyToCD")));
+				UI.Click(UI.All(host.ControlArea).OfType<ISServiceButton>().Single(b => b.Visible && b.Text == UI.Text("Shrek-BtnCopyToCD")));
 				ListBox photos = UI.Find<ListBox>(host.WorkArea, "_PhotoList");
 				Assert.Equal(new[] { first, second }, photos.Items.Cast<string>());
 				UI.Click(UI.Find<Button>(host.ControlArea, "_CancelButton"));

@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using IXVEVO.InstantShare;
 using Xunit;
 using ImageManager = IXVEVO.CUE.Gallery.ImageManager.ImageManager;
@@ -18,11 +17,6 @@ namespace InstantShare.Tests
 	public class OnlineTests
 	{
 		private static int _CatalogueChanges = 0;
-
-		private static string Text(string key)
-		{
-			return new Resources().StringResourceManager.GetString(key);
-		}
 
 		private static void ClickServiceButton(TabHost host, string text)
 		{
@@ -194,12 +188,12 @@ namespace InstantShare.Tests
 			string original = File.ReadAllText(Env.Catalogue);
 			using (TabHost host = new TabHost().Activate())
 			{
-				Assert.Equal(Text("Shrek-MessageNoNewServices"), CheckForNewServices(host));
+				Assert.Equal(UI.Text("Shrek-MessageNoNewServices"), CheckForNewServices(host));
 				try
 				{
 					WriteCatalogue(original.Replace("</ServiceCatalogue>", "<ServiceClass id=\"3\" intents=\"ShareTab\"><Name>Cards</Name><ShortName>Cards</ShortName>"
 						+ "<Service type=\"4\" intent=\"1\"><Name>Cards</Name><ShortName>Cards</ShortName><FileTypes>image/jpeg</FileTypes><MaxUploadFileSize>1000000</MaxUploadFileSize></Service></ServiceClass></ServiceCatalogue>"));
-					Assert.Equal(Text("Shrek-MessageUpdated"), CheckForNewServices(host));
+					Assert.Equal(UI.Text("Shrek-MessageUpdated"), CheckForNewServices(host));
 					Assert.Contains("Cards", UI.All(host.ControlArea).OfType<ISServiceButton>().Where(b => b.Visible).Select(b => b.Text));
 				}
 				finally
@@ -241,7 +235,7 @@ namespace InstantShare.Tests
 				Assert.StartsWith("About the terms of use", HelpPage(() => onLinkClicked.Invoke(terms, new object[] { new LinkClickedEventArgs(link) })));
 			}
 			Control preferences = new InstantSharePreferences().GetPageData(3);
-			Assert.Contains("TERMS OF USE", HelpPage(() => ClickLink(preferences, Text("Shrek-LabelTOS"))));
+			Assert.Contains("TERMS OF USE", HelpPage(() => ClickLink(preferences, UI.Text("Shrek-LabelTOS"))));
 		}
 	}
 }

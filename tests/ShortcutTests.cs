@@ -8,18 +8,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using Xunit;
 
 namespace InstantShare.Tests
 {
 	public class ShortcutTests
 	{
-		private static string Text(string key)
-		{
-			return new Resources().StringResourceManager.GetString(key);
-		}
-
 		private static void Raise(Control control, string method, EventArgs e)
 		{
 			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
@@ -165,7 +159,7 @@ namespace InstantShare.Tests
 				{
 					Save(edit, name, address);
 					Assert.Same(edit, host.Page);
-					Assert.Equal(Text(key), UI.Field<Label>(edit, label).Text);
+					Assert.Equal(UI.Text(key), UI.Field<Label>(edit, label).Text);
 					Assert.Equal(before, File.ReadAllText(Destinations));
 				};
 				refused("Friends", "anna@example.com", "_ImageLabelErrMsg", "Shrek-ErrorMissingImage");
@@ -212,7 +206,7 @@ namespace InstantShare.Tests
 			{
 				Dialogs.Answer(DialogResult.Cancel);
 				Menu(host, "Family", "_TextDeleteMenu");
-				Assert.Equal(Text("Shrek-MessageDeleteDestConfirm"), Dialogs.Seen.Single().Text);
+				Assert.Equal(UI.Text("Shrek-MessageDeleteDestConfirm"), Dialogs.Seen.Single().Text);
 				Assert.Equal(new[] { "Family", "Work" }, StartTests.Tiles(host));
 
 				Dialogs.Answer(DialogResult.OK);
@@ -264,7 +258,7 @@ namespace InstantShare.Tests
 				});
 				Assert.Equal(Directory.GetFiles(Path.Combine(Env.BaseDir, "shared", "InstantShare")).Length, tiles);
 				Assert.NotEqual(Size.Empty, gridPreview);
-				Assert.Contains(Dialogs.Seen, shown => shown.Text == Text("Shrek-ErrorInvalidImageFormat"));
+				Assert.Contains(Dialogs.Seen, shown => shown.Text == UI.Text("Shrek-ErrorInvalidImageFormat"));
 				Assert.True(openAfterBadFile);
 				// A square photo larger than the preview box is fitted to it.
 				Assert.True(photoPreview.Width <= 76 && photoPreview.Height <= 60, photoPreview.ToString());
@@ -302,7 +296,7 @@ namespace InstantShare.Tests
 						{
 							Dialogs.Answer(DialogResult.OK);
 							UI.Click(UI.Field<Label>(page, "_AddressBookLabel"));
-							Assert.Equal(error[1] == null ? new string[0] : new[] { Text(error[1]) }, Dialogs.Seen.Select(shown => shown.Text));
+							Assert.Equal(error[1] == null ? new string[0] : new[] { UI.Text(error[1]) }, Dialogs.Seen.Select(shown => shown.Text));
 						}
 					}
 				}

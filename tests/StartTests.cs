@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using Xunit;
 
 namespace InstantShare.Tests
@@ -33,10 +32,10 @@ namespace InstantShare.Tests
 			WriteShortcuts("Family", "Work");
 			using (TabHost host = new TabHost(Env.Photo("a.jpg"), Env.Photo("b.jpg")).Activate())
 			{
-				Assert.Equal(new Resources().StringResourceManager.GetString("TabText"), host.Title);
+				Assert.Equal(UI.Text("TabText"), host.Title);
 				Assert.Equal(new[] { "Family", "Work" }, Tiles(host));
 				string[] buttons = UI.All(host.ControlArea).OfType<ISServiceButton>().Where(b => b.Visible).Select(b => b.Text).ToArray();
-				Assert.Equal(new[] { "E-mail", "Prints", "Album", new Resources().StringResourceManager.GetString("Shrek-BtnCopyToCD") }, buttons);
+				Assert.Equal(new[] { "E-mail", "Prints", "Album", UI.Text("Shrek-BtnCopyToCD") }, buttons);
 			}
 		}
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using IXVEVO.CUE.Gallery.InstantShare;
-using IXVEVO.CUE.Gallery.InstantShareResources;
 using IXVEVO.CUE.Gallery.Interfaces;
 using Xunit;
 
@@ -71,9 +70,8 @@ namespace InstantShare.Tests
 			using (TabHost host = new TabHost().Activate())
 			{
 				InstantSharePreferences preferences = new InstantSharePreferences();
-				Resources resources = new Resources();
 				PreferencePage[] pages = preferences.GetPreferences();
-				Assert.Equal(new[] { "Shrek-PrefEmailFormat", "Shrek-PrefOnlineServices", "Shrek-PrefISSetup" }.Select(resources.StringResourceManager.GetString), pages.Select(p => p.PageName));
+				Assert.Equal(new[] { "Shrek-PrefEmailFormat", "Shrek-PrefOnlineServices", "Shrek-PrefISSetup" }.Select(UI.Text), pages.Select(p => p.PageName));
 				Control[] data = pages.Select(p => preferences.GetPageData(p.PageID)).ToArray();
 				Assert.IsType<OnlineServicesPreferences>(data[1]);
 				CheckBox confirm = UI.Find<CheckBox>(data[0], "chkConfirmDialog");

@@ -20,6 +20,28 @@ namespace IXVEVO.CUE.Windows.Controls.LimitedL10N
 
 	public class PictureBox : System.Windows.Forms.PictureBox
 	{
+		private System.Windows.Forms.BorderStyle _BorderStyle = System.Windows.Forms.BorderStyle.None;
+
+		// Mono makes a new window when the border changes, and a pointer over it then raises MouseLeave and
+		// MouseEnter without end, so a border set while hovering would never settle: the border is drawn instead.
+		public new System.Windows.Forms.BorderStyle BorderStyle
+		{
+			get { return _BorderStyle; }
+			set
+			{
+				_BorderStyle = value;
+				Invalidate();
+			}
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (_BorderStyle != System.Windows.Forms.BorderStyle.None)
+			{
+				System.Windows.Forms.ControlPaint.DrawBorder(e.Graphics, ClientRectangle, System.Drawing.SystemColors.ControlDark, System.Windows.Forms.ButtonBorderStyle.Solid);
+			}
+		}
 	}
 
 	public class CheckBox : System.Windows.Forms.CheckBox
