@@ -46,7 +46,8 @@ namespace ExampleHost
 			MenuItem tabs = menu.MenuItems.Add("&Tabs");
 			tabs.MenuItems.Add("&Share", new EventHandler(ShareTab_Click));
 			tabs.MenuItems.Add("&View", new EventHandler(ViewTab_Click));
-			menu.MenuItems.Add("&Preferences...", new EventHandler(Preferences_Click));
+			MenuItem edit = menu.MenuItems.Add("&Edit");
+			edit.MenuItems.Add("&Preferences...", new EventHandler(Preferences_Click));
 			MenuItem help = menu.MenuItems.Add("&Help");
 			help.MenuItems.Add(_Tab.HelpMenuItemLabel(), new EventHandler(Help_Click));
 			help.MenuItems.Add("&About", new EventHandler(About_Click));

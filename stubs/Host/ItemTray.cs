@@ -1,5 +1,6 @@
 // Stand-in for the gallery host's photo tray control (plain stand-in): the photos the user has picked in the
-// gallery, shown as thumbnails. The host fills it with Add; picking a photo in it makes that the current item.
+// gallery, shown as thumbnails. The host fills it with Add; picking a photo in it makes that the current item;
+// dragging one out drops its file path.
 using System;
 using System.Collections;
 using System.Diagnostics;
@@ -13,7 +14,7 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 	/// <summary>
 	/// The host's tray. Items keep the order in which they were added. FirstItem/NextItem walk them with
 	/// a cursor of their own; CurrentItem is the item last added or picked. While the tray state is set
-	/// (SetTrayState(true)) the tray is locked and the user cannot pick or remove items.
+	/// (SetTrayState(true)) the tray is locked and the user cannot pick or remove items; dragging stays.
 	/// </summary>
 	public class ItemTray : UserControl
 	{
@@ -65,6 +66,7 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 			_ListView.SelectedIndexChanged += new EventHandler(_ListView_SelectedIndexChanged);
 			_ListView.KeyDown += new KeyEventHandler(_ListView_KeyDown);
 			_ListView.Click += new EventHandler(_ListView_Click);
+			_ListView.ItemDrag += new ItemDragEventHandler(_ListView_ItemDrag);
 			Controls.Add(_ListView);
 		}
 
@@ -168,7 +170,6 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 		{
 			Trace.WriteLine("ItemTray:  SetTrayState " + state);
 			_TrayState = state;
-			_ListView.Enabled = !state;
 		}
 
 		public void SetTrayVisibility(bool visible)
@@ -182,7 +183,7 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 		// Picking a photo makes it the current item.
 		private void _ListView_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (_ListView.SelectedItems.Count == 0)
+			if (_TrayState || _ListView.SelectedItems.Count == 0)
 			{
 				return;
 			}
@@ -196,7 +197,7 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 		// Delete takes the picked photo out of the tray.
 		private void _ListView_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyCode != Keys.Delete || _ListView.SelectedItems.Count == 0)
+			if (_TrayState || e.KeyCode != Keys.Delete || _ListView.SelectedItems.Count == 0)
 			{
 				return;
 			}
@@ -217,6 +218,14 @@ namespace IXVEVO.CUE.Gallery.Framework.Tray
 		private void _ListView_Click(object sender, EventArgs e)
 		{
 			OnClick(e);
+		}
+
+		// Dragging a photo out of the tray hands on its file path, as a file drop.
+		private void _ListView_ItemDrag(object sender, ItemDragEventArgs e)
+		{
+			AssetBase item = (AssetBase)((ListViewItem)e.Item).Tag;
+			DataObject data = new DataObject(DataFormats.FileDrop, new string[] { item.PathName });
+			_ListView.DoDragDrop(data, DragDropEffects.Copy);
 		}
 		#endregion
 	}

@@ -86,7 +86,7 @@ namespace IXVEVO.InstantShare
 					listener.Stop();
 					_InteractiveURL = "";
 					_ServerStatus = "The service pages could not be served on " + baseUrl + ": " + e.Message;
-					_ServerStatusURL = WriteStatusPage(_ServerStatus);
+					_ServerStatusURL = WriteStatusPage(_ServerStatus, baseUrl);
 					return false;
 				}
 				Trace.WriteLine("InstantShareServerAPI:  StartListener on " + baseUrl);
@@ -102,14 +102,14 @@ namespace IXVEVO.InstantShare
 		}
 
 		/// <summary>
-		/// Writes a page giving the reason into the temp folder and returns its file: URL.
+		/// Writes a page giving the reason, with the Cancel link, into the temp folder and returns its file: URL.
 		/// </summary>
-		private static string WriteStatusPage(string reason)
+		private static string WriteStatusPage(string reason, string baseUrl)
 		{
 			try
 			{
 				string path = Path.Combine(Path.GetTempPath(), "is_server_status.html");
-				File.WriteAllText(path, Page("Service not available", "<p>" + HttpUtility.HtmlEncode(reason) + "</p>"), Encoding.UTF8);
+				File.WriteAllText(path, Page("Service not available", "<p>" + HttpUtility.HtmlEncode(reason) + "</p>" + CancelLink(baseUrl.TrimEnd('/'))), Encoding.UTF8);
 				return new Uri(path).AbsoluteUri;
 			}
 			catch (Exception e)
@@ -235,7 +235,7 @@ namespace IXVEVO.InstantShare
 						"<p>" + HttpUtility.HtmlEncode(info.Description) + "</p>"
 						+ "<p>Choose your photos in the tray before you open the service. It takes "
 						+ HttpUtility.HtmlEncode(info.FileTypes.Replace(",", ", ")) + " files of up to "
-						+ (info.MaxUploadFileSize / 1000000).ToString() + " MB each.</p>");
+						+ (info.MaxUploadFileSize / 1000000).ToString() + " MB each.</p>" + CancelLink(baseUrl));
 				}
 			}
 			else if (path == TermsPath && HttpUtility.ParseQueryString(url.Query)["file"] == "terms.html")
@@ -295,7 +295,7 @@ namespace IXVEVO.InstantShare
 		{
 			int type;
 			ServiceInfo info = int.TryParse(form["serviceType"], out type) ? GetServiceInfo(type) : null;
-			string cancelLink = "<p><a href=\"" + baseUrl + CancelPath + "\">Cancel</a></p>";
+			string cancelLink = CancelLink(baseUrl);
 			if (info == null)
 			{
 				return Page("Service not available", "<p>There is no service " + HttpUtility.HtmlEncode(form["serviceType"]) + ".</p>" + cancelLink);
@@ -346,6 +346,11 @@ namespace IXVEVO.InstantShare
 				+ "<p><a href=\"" + baseUrl + FinishPath + "?serviceType=" + info.ServiceType.ToString() + "\">Finish</a></p>\n"
 				+ cancelLink + "\n"
 				+ "<p><a href=\"" + helpPage + "?helpUrl=" + helpPage + "\">Help</a></p>");
+		}
+
+		private static string CancelLink(string baseUrl)
+		{
+			return "<p><a href=\"" + baseUrl + CancelPath + "\">Cancel</a></p>";
 		}
 
 		private static string Page(string title, string content)
