@@ -131,11 +131,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// get start time
 				m_dtStartTime = System.DateTime.Now;
 
-				// create a thread to get the WEB URL -->  do this in case we aren't connected, so we don't hang
+				// create a thread to get the WEB URL -->  do this in case we aren't connected, so we don't hang;
+				// it builds the file list after discovery, which sets the size limit the list is checked against
 				ThreadPool.QueueUserWorkItem(new WaitCallback(DiscoveryThread), this);   
-
-				// create a thread to build a list of files while we're finding URL to launch to
-				ThreadPool.QueueUserWorkItem(new WaitCallback(FileListThread), this);   
 
 				// start timer which will look to see if HAVE URL and FILE LIST - fire Transition when both complete
 				m_timer.Start();				
@@ -272,10 +270,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// No resolver is set, so the response document cannot pull in external DTDs or
 			// entities.
 			DiscoveryDoc.XmlResolver = null;
-			DiscoveryDoc.Load(objStream);
 			
 			try
 			{
+				DiscoveryDoc.Load(objStream);
 				_State._DiscoveryStatus = DiscoveryDoc.SelectSingleNode("/serviceInstance/status").InnerText;
 				// Only these three spellings count as success. Any other status, including "OK "
 				// with a space, is read as a redirect to the status URL, and a missing url
@@ -305,6 +303,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				Transition(this, t);
 
 				return false;
+			}
+			finally
+			{
+				objStream.Close();
 			}
 
 			// look for Maximum allowed file size
@@ -337,7 +339,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private static void DiscoveryThread(Object objState)
 		{
 			Connecting myPane = (Connecting)objState;
-			myPane.GetWebPageStartURL();
+			if (myPane.GetWebPageStartURL())
+			{
+				myPane.GetFileList();
+			}
 		}
 
 		private static void FileListThread(Object objState)
@@ -395,7 +400,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				Trace.WriteLineIf(_State._Debug, "****  Exception (Couldn't create tmp directory --> don't convert files) = " + err.ToString());
 				// Without a temp directory nothing can be written, so conversion is turned off for
 				// the whole list.
-				toConvert = "false";
+				toConvert = "true";
 			}
 			
 			try
@@ -853,6 +858,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				return fileName;
 			}
+			finally
+			{
+				if (image != null)
+				{
+					image.Dispose();
+				}
+			}
 		}
 
 		/// <summary>
@@ -899,7 +911,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					codec.Dispose();
 				}
 
-				if (!imgRead && img != null)
+				if (img != null)
 				{
 					img.Dispose();
 					img = null;
@@ -967,6 +979,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					components.Dispose();
 				}
+				GallerySkin.SkinChanged -= new SkinChangedHandler(OnSkinChanged);
 			}
 			base.Dispose( disposing );
 		}

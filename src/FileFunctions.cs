@@ -64,8 +64,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		public bool _ConvertOptionSet = false;
 		/// <summary>
-		/// Static, so it is shared by every FileFunctions object and replaced by a new instance on
-		/// each ConvertToJPEG call.
+		/// Static, so it is shared by every FileFunctions object; each ConvertToJPEG call disposes
+		/// it and puts a new instance in its place.
 		/// </summary>
 		private static LEAD.Drawing.Imaging.Codecs.Codecs _LEADCodec;
 
@@ -267,6 +267,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public string ConvertToJPEG(string filePath)
 		{
 			Trace.WriteLine("ConvertToJPEG: filepath = " + filePath);
+			if (_LEADCodec != null)
+			{
+				_LEADCodec.Dispose();
+			}
 			_LEADCodec = new LEAD.Drawing.Imaging.Codecs.Codecs();
 
 			string fileName;
@@ -292,8 +296,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			try 
 			{
 				Trace.WriteLine("::::  Convert to Jpeg & save " + filePath + " to temp dir");
-				LEAD.Drawing.Image srcImg = LEAD.Drawing.Image.FromFile(origFilePath);
-				_LEADCodec.Save(srcImg, filePath, LEAD.Drawing.Imaging.ImageFormat.JPEG, LEAD.Drawing.Imaging.PixelFormat.Format24bppRGB, LEAD.Drawing.Imaging.Codecs.Codecs.SaveModifyConstants.OverwriteExistingFile);
+				using (LEAD.Drawing.Image srcImg = LEAD.Drawing.Image.FromFile(origFilePath))
+				{
+					_LEADCodec.Save(srcImg, filePath, LEAD.Drawing.Imaging.ImageFormat.JPEG, LEAD.Drawing.Imaging.PixelFormat.Format24bppRGB, LEAD.Drawing.Imaging.Codecs.Codecs.SaveModifyConstants.OverwriteExistingFile);
+				}
 				_ValidFile = 1;
 			}
 			catch (Exception e)
@@ -328,9 +334,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				Trace.WriteLine("ValidFile:  filePath = " + filePath + "   file extension (from filename) = " + ext);
 				mimeType = MIMEType.GetMimeFromExtension(ext);
 				Trace.WriteLine("ValidFile:  mimeType = " + mimeType);
-				// forceJpg only sees entries up to and including the match, because the loop
-				// breaks there; if "image/jpeg" comes after the matched type, forceJpg stays
-				// false.
+				// The loop stops at the match only once "image/jpeg" has been seen, so forceJpg
+				// holds whether the service takes JPEG, wherever it is listed.
 				for (int i=0; i < _StrFileTypes.Length; i++) 
 				{
 					if (string.Compare(_StrFileTypes[i], "image/jpeg") == 0) 
@@ -355,7 +360,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							_ValidFile = 0;
 							Trace.WriteLine("ValidFile: file is valid but not a JPG or VIDEO file");
 						}
-						break;
+						if (forceJpg)
+						{
+							break;
+						}
 					}
 				}
 			
@@ -498,7 +506,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					codecs.Dispose();
 				}
-				if(!bOk && bitmap != null)
+				if(bitmap != null)
 				{
 					bitmap.Dispose();
 					bitmap = null;
@@ -649,6 +657,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			catch 
 			{
 				// return the original file name
+			}
+			finally
+			{
+				if (img != null)
+				{
+					img.Dispose();
+				}
 			}
 			return strReturnFilePath;
 		}	// end RotateImageIfNecessary

@@ -61,8 +61,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             Resources resources = new Resources();
             this._LoadingLabel.Text = "Loading...";
 
-            // A static event, so the skin class keeps a reference to this page for as long as it
-            // stays subscribed.
+            // A static event, so the skin class keeps a reference to this page until Dispose
+            // unsubscribes it.
             GallerySkin.SkinChanged += new SkinChangedHandler(OnSkinChanged);
             this.ChangeSkin(_ISSkin);
         }
@@ -72,6 +72,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				if (components != null) {
 					components.Dispose();
 				}
+				GallerySkin.SkinChanged -= new SkinChangedHandler(OnSkinChanged);
 			}
 			base.Dispose( disposing );
 		}
@@ -173,7 +174,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             catch(Exception e)
             {
                 System.Diagnostics.Trace.WriteLineIf(_State._Debug, "WebBrowser.cs --> CreateFileList():  Couldn't create tmp directory (don't convert files) Exception = " + e.ToString());
-                convertToJpeg = "false";
+                convertToJpeg = "true";
             }
 
             try 

@@ -38,16 +38,17 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				// Subkeys of the classes root are named with their leading dot, so the extension
 				// must include it, as in ".png".
-				RegistryKey MimeKey = RootKey.OpenSubKey(extension);
-
-				if (MimeKey == null)
+				using (RegistryKey MimeKey = RootKey.OpenSubKey(extension))
 				{
-					return "";
-				}
+					if (MimeKey == null)
+					{
+						return "";
+					}
 
-				// If the key exists but has no Content Type value, GetValue returns null, and so
-				// does this method.
-				return (String) MimeKey.GetValue("Content Type");
+					// If the key exists but has no Content Type value, GetValue returns null, and so
+					// does this method.
+					return (String) MimeKey.GetValue("Content Type");
+				}
 			}
 			catch
 			{

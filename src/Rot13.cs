@@ -29,6 +29,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int i;
 			char crot;
 
+			this.mystr = "";
 			for(i=0; i< str.Length; i++)
 			{
 				if ((str[i] >= 'A') && (str[i] < '['))

@@ -63,6 +63,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				_Debug = false;
 			}
+			if (key != null)
+			{
+				key.Close();
+			}
 		}
 
 		public void SetHelpPath(string helpFile)

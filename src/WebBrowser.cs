@@ -46,8 +46,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		StringBuilder _FileList = new StringBuilder();
 		/// <summary>
-		/// Only ever added to, never cleared, so paths from earlier activations stay and are marked
-		/// recently used again when a later flow completes.
+		/// Cleared and refilled with the file list on every CreateFileList call, so only this
+		/// flow's files are marked recently used when it completes.
 		/// </summary>
 		ArrayList _ActualFileList = new ArrayList();
 		
@@ -170,21 +170,25 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			object o  = null;
 			// Posting without this content type would leave the server unable to read the bytes as
 			// form fields.
-			object oHeader   = "Content-Type: application/x-www-form-urlencoded\n\r";
+			object oHeader   = "Content-Type: application/x-www-form-urlencoded\r\n";
 			// The post body is sent as UTF-8 bytes, because Navigate takes post data as a byte
 			// array.
 			object oPostData = System.Text.Encoding.UTF8.GetBytes(strPostData);
 
 			try
 			{
-				// A failure here is only traced, so the page stays on the connecting label with no
-				// transition raised.
+				// A failure here is traced and cancels the flow, as the page has nothing to show.
 				this._WebBrowser.Navigate(strUrl, ref o, ref o, ref oPostData, ref oHeader);
 			}
 			catch (Exception e)
 			{
 				System.Diagnostics.Trace.WriteLine("WebBrowser:  NavigatePostData:  Exception -->  Try setting your web browser proxy");
 				System.Diagnostics.Trace.WriteLine(e.Message);
+				_SessionObject._Online = false;
+
+				TransEventArgs transArgs;
+				transArgs = new TransEventArgs(Transitions.webBrowserCancel, true, "", "");
+				Transition(this, transArgs);
 			}
 		}
 
@@ -328,6 +332,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 			// Clears the builder in place, which keeps its buffer for the next list.
 			_FileList.Remove(0, _FileList.Length);
+			_ActualFileList.Clear();
 
 			_FileList.Append("<FileList>\n");
 			AssetBase asset = _SessionObject._Tray.FirstItem ();
@@ -350,12 +355,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					sFileName = _FileFunctions.GetCorrectPath(sFileName);
 					_FileList.Append("<FileProperties>\n");
-					// Ampersands are escaped in the file name so the list stays well-formed XML;
-					// the caption is appended as read.
+					// The file name and the caption are escaped so the list stays well-formed XML.
 					_FileList.Append("<FileName>" + (sFileName.Replace("&", "&amp;")) + "</FileName>\n");
 					nImageId = ImageManager.ImageManager.GetImageID(sFileName);
 					sCaption = ImageManager.ImageManager.GetImageData(ImageManager.ImageManager.ImageTagRead.Caption, nImageId) as string;
-					_FileList.Append("<Caption>" + sCaption + "</Caption>\n");
+					_FileList.Append("<Caption>" + System.Security.SecurityElement.Escape(sCaption) + "</Caption>\n");
 					_FileList.Append("</FileProperties>\n");
 					_ActualFileList.Add(sFileName);
 					ValidFiles += 1;
@@ -434,10 +438,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			mshtml.IHTMLDocument2 htmlDocument = (mshtml.IHTMLDocument2)_WebBrowser.Document;
 			mshtml.IHTMLElementCollection collection = htmlDocument.links;
   
-			// The foreach casts each link to the anchor class, so any other element in the links
-			// collection would throw here.
-			foreach(mshtml.HTMLAnchorElementClass link in collection) 
+			// The links collection also holds image-map areas; only anchors are read.
+			foreach(object element in collection) 
 			{
+				mshtml.HTMLAnchorElementClass link = element as mshtml.HTMLAnchorElementClass;
+				if (link == null)
+				{
+					continue;
+				}
 				href = link.href;
 				if(href.IndexOf("helpUrl=") > 0 )
 				{

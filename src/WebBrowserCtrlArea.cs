@@ -85,6 +85,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				if ( components != null )
 					components.Dispose();
+				GallerySkin.SkinChanged -= new IXVEVO.CUE.Gallery.GallerySkinning.SkinChangedHandler(this.OnSkinChanged);
 			}
 			base.Dispose( disposing );
 		}

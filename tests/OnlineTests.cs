@@ -84,11 +84,12 @@ namespace InstantShare.Tests
 			Env.Reset();
 			string first = Env.Photo("finished1.jpg");
 			string second = Env.Photo("finished2.jpg");
+			ImageManager.SetImageData(ImageManager.ImageTagModify.Caption, ImageManager.GetImageID(first), "Tom & Jerry <3>");
 			using (TabHost host = new TabHost(first, second).Activate())
 			{
 				ClickServiceButton(host, "Album");
 				string page = ServicePage(host, "received:");
-				Assert.Contains("finished1.jpg: received", page);
+				Assert.Contains("finished1.jpg (Tom & Jerry <3>): received", page);
 				Assert.Contains("finished2.jpg: received", page);
 				ClickLink(host.Page, "Finish");
 				Assert.True(UI.WaitFor(() => host.Page is ShowDestinationPanel));
@@ -220,6 +221,13 @@ namespace InstantShare.Tests
 				host.Activate("serviceType=3");
 				ServicePage(host, "Help");
 				Assert.StartsWith("Help: Online album", HelpPage(host.Tab.ShowHelp));
+				// A page whose links hold an image-map area before its help link.
+				string map = Path.Combine(Env.PhotoDir, "map.htm");
+				string cancel = (string)UI.All(host.Page).OfType<LinkLabel>().First(l => l.Text == "Cancel").Tag;
+				File.WriteAllText(map, "<map name=\"m\"><area href=\"next.htm\"></map><a href=\"page.htm?helpUrl=mapped.htm\">Help</a><a href=\"" + cancel + "\">Cancel</a>");
+				object none = null;
+				UI.Field<AxSHDocVw.AxWebBrowser>(host.Page, "_WebBrowser").Navigate(map, ref none, ref none, ref none, ref none);
+				Assert.True(UI.WaitFor(() => SessionObject.Instance()._HelpFile == "mapped.htm"));
 				ClickLink(host.Page, "Cancel");
 				Assert.True(UI.WaitFor(() => host.Page is ShowDestinationPanel));
 			}

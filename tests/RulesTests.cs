@@ -13,6 +13,9 @@ namespace InstantShare.Tests
 			rot.setstr("Hello, World! Zz-Nn 42");
 			rot.doit();
 			Assert.Equal("Uryyb, Jbeyq! Mm-Aa 42", rot.getenc());
+			rot.setstr("Abc");
+			rot.doit();
+			Assert.Equal("Nop", rot.getenc());
 		}
 
 		[Fact]

@@ -362,8 +362,13 @@ namespace AxSHDocVw
 				_LinkPanel.Controls[0].Dispose();
 			}
 			int count = 0;
-			foreach (mshtml.HTMLAnchorElementClass anchor in document.links)
+			foreach (object element in document.links)
 			{
+				mshtml.HTMLAnchorElementClass anchor = element as mshtml.HTMLAnchorElementClass;
+				if (anchor == null)
+				{
+					continue;
+				}
 				LinkLabel link = new LinkLabel();
 				link.AutoSize = true;
 				link.Text = anchor.innerText;
@@ -429,7 +434,7 @@ namespace AxSHDocVw
 	/// </summary>
 	internal class BrowserDocument : mshtml.IHTMLDocument2, Interop.MsHtmHst.ICustomDoc
 	{
-		private static Regex _AnchorPattern = new Regex(@"<a\s[^>]*?\bhref\s*=\s*(?:""(?<href>[^""]*)""|'(?<href>[^']*)'|(?<href>[^\s>]+))[^>]*>(?<text>.*?)</a\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		private static Regex _AnchorPattern = new Regex(@"<(?<area>area)\s[^>]*?\bhref\s*=\s*(?:""(?<href>[^""]*)""|'(?<href>[^']*)'|(?<href>[^\s>]+))[^>]*>|<a\s[^>]*?\bhref\s*=\s*(?:""(?<href>[^""]*)""|'(?<href>[^']*)'|(?<href>[^\s>]+))[^>]*>(?<text>.*?)</a\s*>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		private static Regex _HiddenPattern = new Regex(@"<(script|style|head)\b[^>]*>.*?</\1\s*>|<!--.*?-->", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		private static Regex _BreakPattern = new Regex(@"<(br|p|div|h[1-6]|li|tr|table|ul|ol|form|hr)\b[^>]*>|</(p|div|h[1-6]|li|tr|table|ul|ol|form)\s*>", RegexOptions.IgnoreCase);
 		private static Regex _TagPattern = new Regex(@"<[^>]*>");
@@ -449,6 +454,11 @@ namespace AxSHDocVw
 			{
 				string href = Resolve(url, WebUtility.HtmlDecode(anchor.Groups["href"].Value.Trim()));
 				string text = PlainText(anchor.Groups["text"].Value).Replace("\r\n", " ");
+				if (anchor.Groups["area"].Success)
+				{
+					_Links.Add(new mshtml.HTMLAreaElementClass(href));
+					continue;
+				}
 				_Links.Add(new mshtml.HTMLAnchorElementClass(href, text.Length > 0 ? text : href));
 			}
 		}

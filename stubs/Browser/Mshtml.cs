@@ -1,5 +1,5 @@
 // Stand-in for the HTML document object model interop of the web browser control (plain stand-in):
-// a loaded page's document with its links.
+// a loaded page's document with its links (anchors and image-map areas).
 namespace mshtml
 {
 	using System.Collections;
@@ -10,8 +10,8 @@ namespace mshtml
 	public interface IHTMLDocument2
 	{
 		/// <summary>
-		/// The page's anchors that have an href, in page order; each item is an
-		/// HTMLAnchorElementClass.
+		/// The page's anchors and image-map areas that have an href, in page order; each item is
+		/// an HTMLAnchorElementClass or an HTMLAreaElementClass.
 		/// </summary>
 		IHTMLElementCollection links { get; }
 	}
@@ -57,6 +57,27 @@ namespace mshtml
 			get
 			{
 				return _InnerText;
+			}
+		}
+	}
+
+	/// <summary>
+	/// An image-map area of a loaded page.
+	/// </summary>
+	public class HTMLAreaElementClass
+	{
+		private string _Href;
+
+		internal HTMLAreaElementClass(string href)
+		{
+			_Href = href;
+		}
+
+		public string href
+		{
+			get
+			{
+				return _Href;
 			}
 		}
 	}
