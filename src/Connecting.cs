@@ -132,7 +132,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				m_dtStartTime = System.DateTime.Now;
 
 				// create a thread to get the WEB URL -->  do this in case we aren't connected, so we don't hang;
-				// it builds the file list after discovery, which sets the size limit the list is checked against
+				// it starts the file list thread once discovery has set the size limit the list is checked against
 				ThreadPool.QueueUserWorkItem(new WaitCallback(DiscoveryThread), this);   
 
 				// start timer which will look to see if HAVE URL and FILE LIST - fire Transition when both complete
@@ -341,7 +341,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Connecting myPane = (Connecting)objState;
 			if (myPane.GetWebPageStartURL())
 			{
-				myPane.GetFileList();
+				// create a thread to build a list of files now that discovery has set the size limit
+				ThreadPool.QueueUserWorkItem(new WaitCallback(FileListThread), myPane);   
 			}
 		}
 
