@@ -207,16 +207,16 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 //Read the saved email address and compare, put it into arraylist
                 foreach (XmlNode nodeEmail in list)
                 {
-                    // Entries already on disk are collected so that each cached address can be
-                    // compared against them by exact text.
-                    alreadySavedEntries.Add(nodeEmail.InnerText);
+                    // Entries already on disk are collected trimmed so that each cached address
+                    // can be compared against them by its trimmed text.
+                    alreadySavedEntries.Add(nodeEmail.InnerText.Trim());
                 }
 
                 //take all the entries in InMemory EmailAddress structure
                 foreach (string emailAdd in _EmailList)
                 {
-                    //taking care of white space
-                    if ((alreadySavedEntries.Contains(emailAdd) == false) && emailAdd.Length > 0)
+                    //taking care of white space: addresses are stored and compared trimmed
+                    if ((alreadySavedEntries.Contains(emailAdd.Trim()) == false) && emailAdd.Length > 0)
                     {
                         // Escape turns characters such as < and & into entities, so the fragment's
                         // InnerXml parses as exactly one EmailAddress element holding the trimmed
@@ -479,6 +479,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             // sent to any window of the application, not only to this list.
             Application.AddMessageFilter(this);
         }
+
+        /// <summary>
+        /// Removes the message filter, so a disposed list no longer sees mouse presses.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            Application.RemoveMessageFilter(this);
+            base.Dispose(disposing);
+        }
         #endregion
 
         #region Properties
@@ -647,12 +656,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     if (this.Items.Count > 0)
                     {
                         Graphics g = Graphics.FromHwnd(EmailField.Handle);
-                        // sf measures the typed text before the fragment, up to the caret position
-                        // minus the fragment length. sf1 measures the longest match.
-                        SizeF sf = g.MeasureString(emailTobeSearched.Substring(0, EmailField.SelectionStart - text.Length),
+                        // sf measures the typed text before the fragment, wherever the caret is.
+                        // sf1 measures the longest match.
+                        SizeF sf = g.MeasureString(emailTobeSearched.Substring(0, emailTobeSearched.Length - text.Length),
                                                            EmailField.Font);
                         SizeF sf1 = g.MeasureString(maxEmailText.Substring(0, maxEmailText.Length),
                                                             EmailField.Font);
+                        g.Dispose();
 
                         // Example: 3 matches give a height of 54 pixels and a width of the longest
                         // text plus 25, capped at the field width. 10 matches give 7 rows, 126

@@ -211,8 +211,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		}	
 
 		/// <summary>
-		/// The config path is resolved outside the try, so an error from the first-time copy is not
-		/// swallowed here, while load, select and save errors are caught and ignored.
+		/// Writes the checkbox's state into DisplayEmailConfirmation: checked turns the dialog off,
+		/// unchecked turns it on again. The config path is resolved outside the try, so an error
+		/// from the first-time copy is not swallowed here, while load, select and save errors are
+		/// caught and ignored.
 		/// </summary>
 		private void _EmailConfirmCheckbox_CheckedChanged(object sender, System.EventArgs e)
 		{
@@ -224,14 +226,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				xmlDestinationList.Load(strConfigFile);
 				XmlNode node = xmlDestinationList.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
+				// A config without the node first gets the default Preferences block, with the
+				// region left empty as in the shipped defaults; the node is then set like any other.
 				if ( node == null )
-					WriteDefaultPrefDataToXml(xmlDestinationList, strConfigFile, "False");
-				else 
 				{
+					WriteDefaultPrefDataToXml(xmlDestinationList, strConfigFile, "");
 					node = xmlDestinationList.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
-					node.InnerText =  "False";
-					xmlDestinationList.Save(strConfigFile);
 				}
+				node.InnerText =  _EmailConfirmCheckbox.Checked ? "False" : "True";
+				xmlDestinationList.Save(strConfigFile);
 
 			}
 			catch(XmlException)

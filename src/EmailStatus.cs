@@ -166,9 +166,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			} 
 			catch 
 			{
-				// Any failure while fetching, parsing or laying out lands here, for example a
-				// non-numeric JobPercentComplete. The empty-outbox message is then shown instead
-				// of a partial list.
+				// Any failure while fetching, parsing or laying out lands here. The empty-outbox
+				// message is then shown instead of a partial list.
 				pnlShowEmailStatus.SendToBack();
 				pnlNoEmailStatusPanel.BringToFront();
 			}
@@ -184,6 +183,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				if (components != null) 
 				{
 					components.Dispose();
+				}
+				// The poll timer is not in components, so it is stopped here; otherwise it keeps
+				// querying the service for a closed window.
+				if (HoverCheckTimer != null)
+				{
+					HoverCheckTimer.Stop();
+					HoverCheckTimer.Dispose();
 				}
 			}
 			base.Dispose( disposing );
@@ -523,12 +529,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							
 							case "JobPercentComplete":
 							{
-								// Int32.Parse throws on text that is not an integer. The same
-								// value feeds both the percent label and the bar.
-								sentEmailStatusText.iPercentComplete = 
-									Int32.Parse(child.InnerText);
-								sentEmailStatusText.UploadProgressBar.Current = 
-									Int32.Parse(child.InnerText);
+								// Text that is not an integer counts as 0. The same value feeds
+								// both the percent label and the bar.
+								int iPercent;
+								Int32.TryParse(child.InnerText, out iPercent);
+								sentEmailStatusText.iPercentComplete = iPercent;
+								sentEmailStatusText.UploadProgressBar.Current = iPercent;
 							}
 							break;
 						}
@@ -826,9 +832,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		}
 
 		/// <summary>
-		/// Removes every row's controls from the scrolling panel, empties the three lists and
-		/// re-parses strEmailStatusXml. It then shows either the empty message or the new rows, so
-		/// callers must refresh strEmailStatusXml first.
+		/// Removes every row's controls from the scrolling panel and disposes them, empties the three
+		/// lists and re-parses strEmailStatusXml. It then shows either the empty message or the new
+		/// rows, so callers must refresh strEmailStatusXml first.
 		/// </summary>
 		private void RefreshEmailStatusPanel(bool KeepPooling)
 		{
@@ -838,6 +844,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				pnlEmailStatus.Controls.Remove(sentEmailSubList[i].SendEmailMsgLabel);
 				pnlEmailStatus.Controls.Remove(sentEmailStatList[i].pnlUploadInfo);
 				pnlEmailStatus.Controls.Remove(uploadCountList[i].UploadCountLabel);
+				sentEmailSubList[i].SendEmailMsgLabel.Dispose();
+				sentEmailStatList[i].pnlUploadInfo.Dispose();
+				uploadCountList[i].UploadCountLabel.Dispose();
 			}
 			sentEmailSubList.Clear();
 			sentEmailStatList.Clear();

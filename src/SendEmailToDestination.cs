@@ -181,6 +181,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			
 			InitializeComponent();
 			_SessionObject._Bitmap = bitMap;
+			// The tray and the file helper are taken as Activate takes them, because
+			// InitializeDestination adds the image through the helper and subscribes to the tray.
+			_Tray = _SessionObject._Tray;
+			_FileFunctions = new FileFunctions(ref _SessionObject);
 			InitializeDestination();
 		}
 
@@ -693,6 +697,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			toolTipCaptions.SetToolTip(_SaveCaptionsCheckBox, strToolTip);
 
 			SubTrayList = new SubTrayImageList();
+			// The original paths start empty with the shown list and stay in line with it.
+			_OriginalFileList = string.Empty;
 			_AttachmentPanel.AllowDrop = true;
 			_AttachmentPanel.AutoScroll = true;
 			HoverPanel = null;
@@ -748,7 +754,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			else
 			{
 				//add only the currently selected image.
-				_OriginalFileList = _SessionObject._ImagePath[0];
 				AddImageToAttachmentArray(_SessionObject._Bitmap, _SessionObject._ImagePath[0], 1, false);
 				AddImagesToAttachmentPanel();
 			}
@@ -855,12 +860,16 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			//First chek if the file is valid, if it is not then skip.
 			int validFile = _FileFunctions.ValidFile(ref strFilePath);
 
-			// A negative ValidFile result means the file is not added.
+			// A negative ValidFile result means the file is not added. The caller has just
+			// appended it to _OriginalFileList, so it is taken off again to keep the lists in line.
 			if(validFile < 0)
+			{
+				_OriginalFileList = _OriginalFileList.Substring(0, Math.Max(0, _OriginalFileList.LastIndexOf(';')));
 				return;
+			}
 
 			// The first valid path starts the list, and later ones are joined with ';'. Invalid
-			// paths are left out, so this list can be shorter than _OriginalFileList.
+			// paths are left out of both this list and _OriginalFileList.
 			if(SubTrayFileList == null)
 			{
 				SubTrayFileList = strFilePath;
@@ -1053,7 +1062,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				item.lblImageName.BorderStyle = BorderStyle.None;
 				item.lblImageName.TextAlign = HorizontalAlignment.Center;
 				// The caption is read through entry i of the original tray list, not the validated
-				// path. So the two lists are expected to line up by index.
+				// path. Both lists hold the valid files only, so they line up by index.
 				int id = ImageManager.GetImageID(OldFileArray[i]);
 				string Caption = ImageManager.GetImageData(ImageManager.ImageTagRead.ImageCaptionRead,id) as string;
 				if(Caption == null || Caption == "" )
@@ -1108,10 +1117,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			finally
 			{
 				// The counter advances even when applying the image failed, so one bad file does
-				// not stop the chain. When it reaches Count, the chain stops and the counter
-				// returns to 0.
+				// not stop the chain. When it reaches Count (or passes it after a removal), the
+				// chain stops and the counter returns to 0.
 				_ThumbnailCounter++;
-				if(_ThumbnailCounter == SubTrayList.Count)
+				if(_ThumbnailCounter >= SubTrayList.Count)
 				{
 					_GenerateThumbnailRepeat = false;
 					_ThumbnailCounter = 0;
@@ -1164,7 +1173,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// If starting a request throws, this item is skipped synchronously, using the same
 				// end-of-list rule as GenerateThumbnailDone.
 				_ThumbnailCounter++;
-				if(_ThumbnailCounter == SubTrayList.Count)
+				if(_ThumbnailCounter >= SubTrayList.Count)
 				{
 					_GenerateThumbnailRepeat = false;
 					_ThumbnailCounter = 0;
@@ -1201,6 +1210,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Trace.WriteLine("SendEmailToDestination:  AddImageToAttachmentArray");
 			
 			int i = 0, l, t = 0;
+			string originalPath = imagePath;
 
 			int validFile = _FileFunctions.ValidFile(ref imagePath);
 
@@ -1262,6 +1272,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							item.lblImageName.Enter += new EventHandler(sub_tray_img_lblImageName_Enter);
 							item.lblImageName.Leave += new EventHandler(sub_tray_img_lblImageName_Leave);
 							SubTrayList.Add(item);
+							// The photo's own path joins the original list in line with the new item.
+							_OriginalFileList = (SubTrayList.Count == 1) ? originalPath : _OriginalFileList + ";" + originalPath;
 							
 							// The new item is the last in the list, so its index is Count - 1.
 							// That index comes back as UserData in GenerateSingleThumbnailDone.
@@ -1841,9 +1853,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 							if(_SaveCaptionsCheckBox.Checked && (string.Compare(item.lblImageName.Text, _isResources.StringResourceManager.GetString("Shrek-LabelAddCaption"), true) != 0))
 							{
-								// Captions are saved against entry j of the original tray list,
-								// walked in the same order as SubTrayList. The two lists are
-								// assumed to line up by index.
+								// Captions are saved against entry j of the original list, walked
+								// in the same order as SubTrayList. Adding and removing photos keeps
+								// the two lists in line by index.
 								int id = ImageManager.GetImageID(FileArray[j]);
 								ImageManager.SetImageData(ImageManager.ImageTagModify.ImageCaptionModify,id, item.lblImageName.Text);
 								
@@ -2379,6 +2391,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// The item is taken out of the list first. HoverPanel still refers to it, so its
 				// outer panel can then be removed from the attachment panel.
 				SubTrayList.RemoveAt(iRemove);
+				// Its original path leaves the original list too, so the two stay in line.
+				System.Collections.ArrayList originals = new System.Collections.ArrayList(_OriginalFileList.Split(';'));
+				originals.RemoveAt(iRemove);
+				_OriginalFileList = string.Join(";", (string[])originals.ToArray(typeof(string)));
 
 				// Remove the selected image from the attatchmentPanel
 				RemoveImageFromAttachementPanel(HoverPanel.outerPanel);

@@ -169,6 +169,53 @@ namespace InstantShare.Tests
 		}
 
 		[Fact]
+		public void CaptionsStayWithTheirPhotosAfterARejectedFileAndARemovedPhoto()
+		{
+			Env.Reset();
+			File.WriteAllText(Path.Combine(Env.PhotoDir, "notes.txt"), "not a photo");
+			string a = Env.Photo("kept-a.jpg");
+			string b = Env.Photo("kept-b.jpg");
+			ImageManager.SetImageData(ImageManager.ImageTagModify.Caption, ImageManager.GetImageID(b), "Bee");
+			Dialogs.Answer(DialogResult.OK);
+			using (TabHost host = new TabHost(Path.Combine(Env.PhotoDir, "notes.txt"), a, b).Activate("email"))
+			{
+				SendEmailToDestination page = host.PageAs<SendEmailToDestination>();
+				Assert.Equal(new[] { UI.Text("Shrek-LabelAddCaption"), "Bee" }, Attached(page).Select(t => t.lblImageName.Text));
+
+				// The first photo is removed; the caption typed on the other one is saved to it.
+				Raise(Attached(page)[0].picImage, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
+				Raise(UI.Field<Control>(page, "CloseLabel"), "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0));
+				Attached(page).Single().lblImageName.Text = "Bee again";
+				Send(page, "family@example.com", "Captions");
+				Mail("Captions");
+				Assert.Equal("Bee again", ImageManager.GetImageData(ImageManager.ImageTagRead.Caption, ImageManager.GetImageID(b)));
+				Assert.Null(ImageManager.GetImageData(ImageManager.ImageTagRead.Caption, ImageManager.GetImageID(a)));
+			}
+		}
+
+		[Fact]
+		public void ClosingTheOutboxStopsItsPolling()
+		{
+			Env.Reset();
+			using (TabHost host = new TabHost().Activate())
+			{
+				QueueWithoutStarting("Waiting while closed");
+				try
+				{
+					UI.Click(UI.Field<Control>(UI.Field<HeaderPanel>(host.PageAs<ShowDestinationPanel>(), "_HeaderPanel"), "_EmailOutbox"));
+					Application.OpenForms.OfType<EmailStatus>().Single().Close();
+					UI.Pump(3500);
+					Assert.Equal("Queued", Status("Waiting while closed"));
+				}
+				finally
+				{
+					InstantShareServerAPI.Instance().RestartJobThread();
+					Mail("Waiting while closed");
+				}
+			}
+		}
+
+		[Fact]
 		public void TheOutboxListsSentAndFailedJobsAndRetrySendsTheFailedOne()
 		{
 			Env.Reset();
@@ -205,6 +252,7 @@ namespace InstantShare.Tests
 					Assert.Equal("Retry", row("Outbox failed"));
 					Control retry = UI.Field<SentEmailStatusList>(outbox, "sentEmailStatList").Cast<SentEmailStatusText>().Last(s => s.btnRetry.Visible).btnRetry;
 					UI.Click(retry);
+					Assert.True(retry.IsDisposed);
 					Mail("Outbox failed");
 					Assert.True(UI.WaitFor(() => row("Outbox failed") == UI.Text("Shrek-LabelSuccess")));
 				}
@@ -308,6 +356,30 @@ namespace InstantShare.Tests
 				Send(ClickShortcut(host, "Family"), "family@example.com", "Not confirmed");
 				Mail("Not confirmed");
 				Assert.Empty(Dialogs.Seen);
+			}
+		}
+
+		[Fact]
+		public void DontShowAgainWorksWithAConfigWithoutPreferences()
+		{
+			Env.Reset();
+			string file = Path.Combine(Env.UserDir, "hpis_config.xml");
+			XmlDocument config = new XmlDocument();
+			config.Load(file);
+			config.DocumentElement.RemoveChild(config.SelectSingleNode("//Preferences"));
+			config.Save(file);
+			using (TabHost host = new TabHost(Env.Photo("a.jpg")).Activate("email"))
+			{
+				Dialogs.Answer(shown =>
+				{
+					UI.Find<CheckBox>(shown.Form, "_EmailConfirmCheckbox").Checked = true;
+					return DialogResult.OK;
+				});
+				Send(host.PageAs<SendEmailToDestination>(), "family@example.com", "Confirmed without preferences");
+				Mail("Confirmed without preferences");
+				config.Load(file);
+				Assert.Equal("False", config.SelectSingleNode("//Preferences/DisplayEmailConfirmation").InnerText);
+				Assert.Equal("", config.SelectSingleNode("//Preferences/Region").InnerText);
 			}
 		}
 	}
