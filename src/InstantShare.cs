@@ -710,6 +710,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				
 			    // Turn off email mode in send destination
 			    _SendEmailToDest.InInstanShareTab(false);
+                _ItemTray.ItemAdded -= new ItemTray.TrayItemHandler(this._ItemTray_ItemAdded);
+                _ItemTray.ItemRemoved -= new ItemTray.TrayItemHandler(this._ItemTray_ItemRemoved);
                 _ItemTray.SetTrayVisibility(true);
 
                 if (_CdFlowWrapper != null)
@@ -729,9 +731,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         public bool OkToTerminate()
         {
             bool retVal = false;
-            // The embedded browser is disposed before the job check. This happens even if the user
-            // later chooses not to close.
-            _WebBrowser.DisposeWebBrowser();
 
             // CheckJobStatus returns true when no job is pending. A false result asks the user
             // whether to close anyway.
@@ -752,6 +751,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     Trace.WriteLineIf(this._SessionObject._Debug, "OkToTerminate = false");
 				    retVal = false;
 			    }
+			    cge.Dispose();
+            }
+            // The embedded browser is disposed only once closing goes ahead, so a user who stays
+            // keeps working service pages.
+            if (retVal)
+            {
+                _WebBrowser.DisposeWebBrowser();
             }
             return retVal;
 
@@ -881,6 +887,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
               String strIHPath = _SessionObject._HelpFile;
               HelpWindow newHelpWindow = new HelpWindow(strIHPath);
               newHelpWindow.ShowDialog();
+              newHelpWindow.Dispose();
             }
             catch
             {
@@ -943,6 +950,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 HelpWindow newHelpWindow = new HelpWindow(strIHPath);
                 newHelpWindow.Text="";
                 newHelpWindow.ShowDialog();
+                newHelpWindow.Dispose();
         }
         private void LaunchAbout(object sender, System.EventArgs e)
         {

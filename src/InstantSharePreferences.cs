@@ -174,6 +174,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							_ISSetup.Visible = true;
 						}
 					}
+					regProdKey.Close();
 				}
 			}
 
@@ -240,21 +241,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				strConvert = "false";
 			}
 
-			// Only the exact lowercase string "true" counts as set; any other value, including a
-			// missing element, leaves the box unchecked.
-			if (strGo == "true")
+			// "true" in any case counts as set, as UpdateData writes "True"; any other value,
+			// including a missing element, leaves the box unchecked.
+			if (string.Compare(strGo, "true", true) == 0)
 				_GoOnlineCheckbox.Checked = true;
 			else
 				_GoOnlineCheckbox.Checked = false;
 
-			if (strWelcome == "true")
+			if (string.Compare(strWelcome, "true", true) == 0)
 				_WelcomeCheckbox.Checked = true;
 			else
 				_WelcomeCheckbox.Checked = false;
 
 			// The checkbox shows the opposite of dontConvert: "true" unchecks it and any other
 			// value checks it.
-			if (strConvert == "true")
+			if (string.Compare(strConvert, "true", true) == 0)
 				_JPEGCheckbox.Checked = false;
 			else
 				_JPEGCheckbox.Checked = true;
@@ -470,17 +471,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Uses the system default proxy and gives up after 20 seconds.
 				req1.Proxy = System.Net.WebProxy.GetDefaultProxy();
 				req1.Timeout = 20000;
-				// Send request and get response
-				dataStream = req1.GetResponse().GetResponseStream();
-				//Parse response stream (xml string) to fill XMLDocument
-				xmlDoc = new XmlDocument();
-				// With no resolver, the loader fetches no external DTDs or entities that the
-				// discovery file references.
-				xmlDoc.XmlResolver = null;
-				xmlDoc.Load(dataStream);
-				// Expects a root serviceInstance element with a registrationURL child; a missing
-				// node throws and lands in the catch.
-				_OnlinePrefsURL = xmlDoc.SelectSingleNode("/serviceInstance/registrationURL").InnerText;
+				// Send request and get response; disposing the response closes its stream and
+				// frees the connection, also when the parse below throws.
+				using (System.Net.WebResponse resp1 = req1.GetResponse())
+				{
+					dataStream = resp1.GetResponseStream();
+					//Parse response stream (xml string) to fill XMLDocument
+					xmlDoc = new XmlDocument();
+					// With no resolver, the loader fetches no external DTDs or entities that the
+					// discovery file references.
+					xmlDoc.XmlResolver = null;
+					xmlDoc.Load(dataStream);
+					// Expects a root serviceInstance element with a registrationURL child; a missing
+					// node throws and lands in the catch.
+					_OnlinePrefsURL = xmlDoc.SelectSingleNode("/serviceInstance/registrationURL").InnerText;
+				}
 			}
 			catch(System.Exception) // Catch All
 			{
@@ -502,6 +507,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// The window is modal, so this handler waits until the user closes it.
 			winHelp.ShowDialog();
 			winHelp.Close();
+			winHelp.Dispose();
 
 		}
 

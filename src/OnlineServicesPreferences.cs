@@ -4,7 +4,8 @@
  * name-to-code table from the system's specific cultures and copies its keys into the drop-down in
  * the same order, so a drop-down index is also a table index. The constructor that takes XML then
  * preselects the saved code or, failing that, the current culture's country, and clears the change
- * flag. Reading UserRegion returns the chosen code and also writes it to the registry.
+ * flag. Reading UserRegion returns the chosen code and also writes it to the registry; with none
+ * chosen it returns the saved code.
  */
 using System;
 using System.Drawing;
@@ -149,10 +150,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		void DisplayPrefData(XmlDocument xmlDestinationListReader)
 		{
 			//reading the selected country.
-			RegistryKey reg = Registry.LocalMachine.OpenSubKey(_REG_PATH_REMOTE);
-			// A missing key or a missing Country value both give null, which falls through to the
-			// current-culture default.
-			_Country = reg != null ? (string)reg.GetValue((string)"Country") : null;
+			using(RegistryKey reg = Registry.LocalMachine.OpenSubKey(_REG_PATH_REMOTE))
+			{
+				// A missing key or a missing Country value both give null, which falls through to the
+				// current-culture default.
+				_Country = reg != null ? (string)reg.GetValue((string)"Country") : null;
+			}
 
 			if(_Country!="" && _Country!=null)
 			{
@@ -186,13 +189,31 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			get
 			{
+				// With nothing selected there is no index to map, so the saved code, if any, is
+				// returned as it is and nothing is written.
+				if(this.cmbSelectRegionCombo.SelectedIndex<0)
+				{
+					return _Country!=null ? _Country : "";
+				}
 				// Maps the drop-down index to the code at the same position in _CountryList, e.g.
 				// the third listed name gives the third code.
 				string cntry=this._CountryList.GetByIndex(this.cmbSelectRegionCombo.SelectedIndex).ToString();
 				// CreateSubKey opens the key or creates it, so the write works on first use; every
-				// read of this property rewrites the value.
-				RegistryKey reg = Registry.LocalMachine.CreateSubKey(_REG_PATH_REMOTE);
-				reg.SetValue((string)"Country",cntry);
+				// read of this property rewrites the value. A user without rights to the key still
+				// gets the code; only the write is skipped.
+				try
+				{
+					using(RegistryKey reg = Registry.LocalMachine.CreateSubKey(_REG_PATH_REMOTE))
+					{
+						reg.SetValue((string)"Country",cntry);
+					}
+				}
+				catch(UnauthorizedAccessException)
+				{
+				}
+				catch(System.Security.SecurityException)
+				{
+				}
 
 				return cntry;
 			}
@@ -318,6 +339,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// label; the call blocks until it closes.
 			HelpWindow frmHelpWindow=new HelpWindow("http://eshare.photoshare.example/displayPage.asp?file=terms.html",_isResources.StringResourceManager.GetString("Shrek-LabelTOS"),frmSize.Width,frmSize.Height);
 			frmHelpWindow.ShowDialog();			
+			frmHelpWindow.Dispose();
 		}
 
 		private void cmbSelectRegionCombo_SelectedValueChanged(object sender, EventArgs e)

@@ -291,6 +291,30 @@ namespace InstantShare.Tests
 		}
 
 		[Fact]
+		public void StayingOpenWhileAJobIsPendingKeepsTheServicePagesWorking()
+		{
+			Env.Reset();
+			using (TabHost host = new TabHost(Env.Photo("stay.jpg")).Activate())
+			{
+				QueueWithoutStarting("Staying open");
+				try
+				{
+					Dialogs.Answer(DialogResult.Cancel);
+					Assert.False(host.Tab.OkToTerminate());
+				}
+				finally
+				{
+					InstantShareServerAPI.Instance().RestartJobThread();
+					Mail("Staying open");
+				}
+				host.Activate("serviceType=1");
+				Assert.StartsWith("Order prints", OnlineTests.ServicePage(host, "stay.jpg: received"));
+				OnlineTests.ClickLink(host.Page, "Cancel");
+				Assert.True(UI.WaitFor(() => host.Page is ShowDestinationPanel));
+			}
+		}
+
+		[Fact]
 		public void DontShowAgainTurnsTheSentConfirmationOff()
 		{
 			Env.Reset();

@@ -24,14 +24,14 @@ namespace InstantShare.Tests
 		}
 
 		/// <summary>The text of the page that the service page's browser shows, once it shows one.</summary>
-		private static string ServicePage(TabHost host, string expected)
+		internal static string ServicePage(TabHost host, string expected)
 		{
 			TextBox view = UI.All(host.PageAs<IXVEVO.CUE.Gallery.InstantShare.WebBrowser>()).OfType<TextBox>().Single();
 			UI.WaitFor(() => view.Text.Contains(expected));
 			return view.Text;
 		}
 
-		private static void ClickLink(Control root, string text)
+		internal static void ClickLink(Control root, string text)
 		{
 			LinkLabel link = UI.All(root).OfType<LinkLabel>().First(l => l.Text == text);
 			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });

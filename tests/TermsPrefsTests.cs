@@ -109,5 +109,37 @@ namespace InstantShare.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void WithNoRegionToPreselectThePreferencesStillSave()
+		{
+			Env.Reset();
+			Microsoft.Win32.RegistryKey remote = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("Software\\MellaDor\\DigitalImaging\\Services\\Remote");
+			object saved = remote.GetValue("Country");
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				remote.DeleteValue("Country", false);
+				System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+				InstantSharePreferences preferences = new InstantSharePreferences();
+				Control[] data = preferences.GetPreferences().Select(p => preferences.GetPageData(p.PageID)).ToArray();
+				Assert.Equal(-1, UI.Find<ComboBox>(data[1], "cmbSelectRegionCombo").SelectedIndex);
+				UI.Find<CheckBox>(data[0], "chkConfirmDialog").Checked = false;
+				Dialogs.Answer(DialogResult.OK);
+				preferences.UpdateData();
+				Dialogs.Stop();
+				Assert.Empty(Dialogs.Seen);
+				Assert.Equal("False", Config("Preferences/DisplayEmailConfirmation"));
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+				if (saved != null)
+				{
+					remote.SetValue("Country", saved);
+				}
+				remote.Close();
+			}
+		}
 	}
 }
