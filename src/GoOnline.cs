@@ -103,6 +103,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 		/// </summary>
 		protected override void Dispose( bool disposing ) {
 			if( disposing ) {
+				GallerySkin.SkinChanged -= new SkinChangedHandler(this.OnSkinChanged);
 				if(components != null) {
 					components.Dispose();
 				}
@@ -275,6 +276,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 			string InstallDir = p.GetInstallDir() + "\\..\\help\\AllGoOnline.htm";
 			HelpWindow hw = new HelpWindow(InstallDir);
 			hw.ShowDialog();
+			hw.Dispose();
 
 
 		}

@@ -66,6 +66,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 		/// </summary>
 		protected override void Dispose( bool disposing ) {
 			if( disposing ) {
+				GallerySkin.SkinChanged -= new SkinChangedHandler(this.OnSkinChanged);
 				if(components != null) {
 					components.Dispose();
 				}

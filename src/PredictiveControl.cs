@@ -101,6 +101,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			if( disposing )
 			{
+				GallerySkin.SkinChanged -= new SkinChangedHandler( OnSkinChanged );
 				if(components != null)
 				{
 					components.Dispose();

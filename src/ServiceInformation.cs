@@ -255,8 +255,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			System.Diagnostics.Trace.WriteLine("ServiceInformation:  Activate");
 			_HeaderPanel.SessionObj = _SessionObject;
 			// Clearing first keeps rows from an earlier activation from piling up under the new
-			// ones.
+			// ones; the old rows are disposed, since nothing else holds them.
+			System.Windows.Forms.Control[] oldRows = new System.Windows.Forms.Control[_ScrollPanel.Controls.Count];
+			_ScrollPanel.Controls.CopyTo(oldRows, 0);
 			_ScrollPanel.Controls.Clear();
+			foreach (System.Windows.Forms.Control oldRow in oldRows)
+			{
+				oldRow.Dispose();
+			}
 			int		NextX;
 			int		NextY;
 			int		count = 0;

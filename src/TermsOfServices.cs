@@ -108,10 +108,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 			catch
 			{
-				//Set defaults to Please select a region
-				_SelectRegionCmbBox.Items.Insert(0, _isResources.StringResourceManager.GetString("Shrek-InstructionSelectRegion"));
-				// Both lists get the placeholder here too, keeping their indices aligned.
-				_RegionList.Insert(0,_isResources.StringResourceManager.GetString("Shrek-InstructionSelectRegion"));
+				if (!bSelectARegionItemAdded)
+				{
+					//Set defaults to Please select a region
+					_SelectRegionCmbBox.Items.Insert(0, _isResources.StringResourceManager.GetString("Shrek-InstructionSelectRegion"));
+					// Both lists get the placeholder here too, keeping their indices aligned.
+					_RegionList.Insert(0,_isResources.StringResourceManager.GetString("Shrek-InstructionSelectRegion"));
+					bSelectARegionItemAdded = true;
+				}
                 _SelectRegionCmbBox.Text = _isResources.StringResourceManager.GetString("Shrek-InstructionSelectRegion");
 			}
 		}
@@ -149,6 +153,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				_RegionList.Add(currLine);
 				regionCounter++;
 			}		
+			regionReader.Close();
 		}
 
 		private void SetupTermsText()
@@ -158,9 +163,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			try
 			{
 				// If the terms file is missing or unreadable, the box keeps its designer text.
-				StreamReader termsTextReader = new StreamReader(_SharedHPISDataDir + "\\" + _TermsTextFile, System.Text.Encoding.UTF8);
-				string termsText = termsTextReader.ReadToEnd();
-				this._TOSRchTextBox.AppendText(termsText);
+				using (StreamReader termsTextReader = new StreamReader(_SharedHPISDataDir + "\\" + _TermsTextFile, System.Text.Encoding.UTF8))
+				{
+					string termsText = termsTextReader.ReadToEnd();
+					this._TOSRchTextBox.AppendText(termsText);
+				}
 			}
 			catch{}
 		}
@@ -398,6 +405,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// HKLM needs rights the user may lack, which ends in the catch.
 				regRemote = Registry.LocalMachine.CreateSubKey(@"Software\MellaDor\DigitalImaging\Services\Remote");
 				regRemote.SetValue("Country", region);
+				regRemote.Close();
 				Trace.WriteLine("Region successfully written to registry.  Check HKLM\\Software\\MellaDor\\DigitalImaging\\Services\\Remote");
 			}
 			catch(Exception exReg)
@@ -435,8 +443,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 					configFile.Save(configFilePath);
 				}
-				catch
+				catch(Exception exTerms)
 				{
+					Trace.WriteLine("Exception writing to file:  " + exTerms.Message);
 				}
 
 				// Blocks until the progress dialog is closed by the timer or by an exception.

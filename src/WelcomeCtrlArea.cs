@@ -998,6 +998,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					_LocalSessionObject._HPISAPI.StartServiceListUpdate();                    
 					UpdateServiceCheckTimer.Start();
 					progressDlg.ShowDialog();
+					UpdateServiceCheckTimer.Dispose();
 				}
 				else
 				{
@@ -1023,6 +1024,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				Trace.WriteLine("WelcomeCtrlArea:  btnUpdateServices_Click:  Exception -->  try setting the proxy");
 				Trace.WriteLine(ex.Message);
 			}
+			progressDlg.Dispose();
 		}
 
 
@@ -1061,8 +1063,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			try
 			{
 				// The panel is cleared before the list so no stale button remains on screen. The
-				// old buttons are removed but not disposed.
+				// old buttons are removed and disposed.
 				_ServiceListPanel.Controls.Clear();
+				for (int i = 0; i < _ServiceClassButtonList.Count; i++)
+				{
+					_ServiceClassButtonList[i].ServiceButton.Dispose();
+				}
 				_ServiceClassButtonList.Clear();
 				_ServiceClassList = GetServiceClassList();
 				CreateServiceClassButtons();
@@ -1079,6 +1085,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 			catch
 			{
+				Trace.WriteLine("WelcomeCtrlArea:  RefreshServiceList, exception refreshing the service list");
+				string msg = _isResources.StringResourceManager.GetString("createJob.error.401.detail");
+				string ttl = _isResources.StringResourceManager.GetString("ErrorTitle");
+				MessageDialog.Show(msg, ttl, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 
 		}
@@ -1092,8 +1102,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// Closes the dialog box when user clicks Cancel </summary>
 		private void progressDlg_Button1Click(object sender, System.EventArgs e)
 		{
-			// The running download is cancelled before the dialog closes, so the update does not
-			// continue in the background.
+			// The running download is cancelled and the polling stopped before the dialog closes,
+			// so the update does not continue in the background.
+			UpdateServiceCheckTimer.Stop();
 			_LocalSessionObject._HPISAPI.CancelServiceListUpdate();
 			progressDlg.Close();
 		}

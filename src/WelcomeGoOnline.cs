@@ -104,6 +104,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			if( disposing )
 			{
+				GallerySkin.SkinChanged -= new IXVEVO.CUE.Gallery.GallerySkinning.SkinChangedHandler(this.OnSkinChanged);
 				if ( components != null )
 					components.Dispose();
 			}
@@ -330,6 +331,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			HelpWindow myWin = new HelpWindow(PathOfHelp);
 			// The help window is modal, so the wizard page waits until it closes.
 			myWin.ShowDialog();
+			myWin.Dispose();
 
 		}
 
