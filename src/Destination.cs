@@ -23,6 +23,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		public static MemoryStream CreateThumbNail(string sPFilePath, string sFileType, int iHeight, int iWidth)
 		{
+			Bitmap bmp1 = null;
 			try
 			{
 				System.Drawing.Imaging.EncoderParameters eps = new System.Drawing.Imaging.EncoderParameters();
@@ -57,7 +58,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				// FromFile keeps the file locked until the image is disposed. The cast throws for
 				// a metafile, and that also ends in a null return.
-				Bitmap bmp1 = (Bitmap)System.Drawing.Image.FromFile(sPFilePath);
+				bmp1 = (Bitmap)System.Drawing.Image.FromFile(sPFilePath);
 				// The names are swapped: dHgt holds the width and dWdt the height. The arithmetic
 				// below stays consistent with that swap.
 				double dHgt = bmp1.Width;
@@ -85,6 +86,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				Graphics g = Graphics.FromImage(bmp2);
 				g.DrawImage(bmp1, new Rectangle(0, 0, bmp2.Width, bmp2.Height), 0, 0, bmp1.Width, bmp1.Height, GraphicsUnit.Pixel);
+				g.Dispose();
 				bmp1.Dispose();
 
 				MemoryStream ms = new MemoryStream();
@@ -128,7 +130,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			catch
 			{
 				// Every failure, including a missing file or bad dimensions, comes back as null
-				// with no message.
+				// with no message. A picture already loaded is released, so its file is not left
+				// locked.
+				if (bmp1 != null)
+				{
+					bmp1.Dispose();
+				}
 				return null;
 			}
 		}
@@ -188,6 +195,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				Graphics g = Graphics.FromImage(bmp2);
 				g.DrawImage(bmp1, new Rectangle(0, 0, bmp2.Width, bmp2.Height), 0, 0, bmp1.Width, bmp1.Height, GraphicsUnit.Pixel);
+				g.Dispose();
 				bmp1.Dispose();
 
 				MemoryStream ms = new MemoryStream();

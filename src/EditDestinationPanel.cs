@@ -218,10 +218,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 
 				DestinationIconPath = _SessionObject._DestIconPath;
-				// The icon is shown only when the path differs from the generic person image,
-				// compared without regard to case. A generic path leaves the placeholder in place,
-				// so a save fails the image check until a new icon is picked.
-				if (0 != String.Compare(DestinationIconPath, Skin.GetFullPathForBitmapID("is\\is-PhotoBoxPerson.png"), true, System.Globalization.CultureInfo.CurrentCulture))
+				// The icon is shown only when its file still exists and the path differs from the
+				// generic person image, compared without regard to case. A missing file or a generic
+				// path leaves the placeholder in place, so a save fails the image check until a new
+				// icon is picked.
+				if (File.Exists(DestinationIconPath) && 0 != String.Compare(DestinationIconPath, Skin.GetFullPathForBitmapID("is\\is-PhotoBoxPerson.png"), true, System.Globalization.CultureInfo.CurrentCulture))
 				{
 					ShowIcon(_SessionObject._DestIconPath);
 				}
@@ -991,7 +992,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				this._ShortcutNameLabelErrMsg.Text = resInstantShare.StringResourceManager.GetString("Shrek-ErrorShortcutNameMissing");
 				bStatus = false;
 			}
-			else if (bNewDestination && CheckIfShortcutNameAlreadyExists(this._ShortcutTextBox.Text))
+			else if ((bNewDestination || String.Compare(this._ShortcutTextBox.Text, _SessionObject._DestinationName) != 0) && CheckIfShortcutNameAlreadyExists(this._ShortcutTextBox.Text))
 			{
 				this._ShortcutNameLabelErrMsg.Text = resInstantShare.StringResourceManager.GetString("Shrek-ErrorDuplicateNameMessage");
 				bStatus = false;
@@ -1449,17 +1450,31 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private void picEditDestinationIconImage_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
 			// Only the first dropped file is used. It is shown before DestinationIconPath is
-			// updated, so a file that cannot be read leaves the old path in place.
+			// updated, so a file that cannot be read leaves the old path in place and gives the
+			// message for a file that is no image.
 			string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
-			ShowIcon(fileNames[0]);
-			DestinationIconPath = fileNames[0];
+			try
+			{
+				ShowIcon(fileNames[0]);
+				DestinationIconPath = fileNames[0];
+			}
+			catch
+			{
+				MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
+			}
 		}
 
 		private void picEditDestinationIconImage_DragEnter(object sender, System.Windows.Forms.DragEventArgs e)
 		{
-			// Every drag is accepted as a copy without checking the data format. A drop with no
-			// file list makes the cast in DragDrop yield null.
-			e.Effect = DragDropEffects.Copy;
+			// Only a file list is accepted, as DragDrop reads the dropped paths.
+			if (e.Data.GetDataPresent(DataFormats.FileDrop))
+			{
+				e.Effect = DragDropEffects.Copy;
+			}
+			else
+			{
+				e.Effect = DragDropEffects.None;
+			}
 		}
 
 		private void EditDestinationPanel_Load(object sender, System.EventArgs e)

@@ -459,8 +459,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 // Row pitch: rows 0, 1 and 2 sit at Y = 15, 85 and 155.
                 Y = (yyy * (itemHeight + marginHeight) + 15);
 
-                // When an image fails to load or thumbnail, the catch skips it and no tile is
-                // added for that path.
+                // When an image fails to load or thumbnail, the catch skips it: no tile is added
+                // and its path leaves ImagePath, so later tiles keep indexing their own files.
                 try
                 {
                     // Each tile is a panel holding the picture box; the click handler reads the
@@ -532,6 +532,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		                objSpd.picSelectIconForDest.Height, objSpd.picSelectIconForDest.Width));
                         objSpd.picSelectIconForDest.Size = new Size(objSpd.picSelectIconForDest.Image.Width, objSpd.picSelectIconForDest.Image.Height);
                     }
+                    bmpTemp.Dispose();
                     // Both the tile panel and its picture are wired, so a click on the margin
                     // selects the tile just as a click on the image does.
                     objSpd.picSelectIconForDestPanel.Click += new System.EventHandler(this.picSelectIconForDest_Click);
@@ -542,6 +543,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 }
                 catch
                 {
+                    System.Collections.Generic.List<string> kept = new System.Collections.Generic.List<string>(ImagePath);
+                    kept.RemoveAt(_IconGroupBox.Controls.Count);
+                    ImagePath = kept.ToArray();
                 }
             }
         }
@@ -769,6 +773,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         {
                             FileStream fs = File.OpenRead(_IconPathTextBox.Text);
                             fileReader = new BinaryReader(fs);
+                            fileReader.Close();
                             SelectedImage = _IconPathTextBox.Text;
                             // The button's DialogResult is OK, so the caller sees OK with
                             // SelectedImage set.
@@ -803,7 +808,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     // shown with the exception's message and keeps the dialog open.
                     try
                     {
-                        System.IO.File.OpenRead(ImagePath[SelectedImageCount]);
+                        System.IO.File.OpenRead(ImagePath[SelectedImageCount]).Close();
                         if (SelectedImageCount != (-1))
                         {
                             SelectedImage = ImagePath[SelectedImageCount];
@@ -947,6 +952,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         ImgPath.Substring(ImgPath.LastIndexOf(".") + 1).ToUpper(),
                         picPersonalizeImage.Height, picPersonalizeImage.Width));
                 }
+                bmpTemp.Dispose();
             }
         }
 

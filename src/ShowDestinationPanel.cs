@@ -628,8 +628,17 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
                                     if ( System.IO.File.Exists ( nodeDestSetting.InnerText ) )
                                     {
-                                        imgLoad = Image.FromFile( nodeDestSetting.InnerText );
-                                        strIcon = dest.strIconPath;
+                                        // A file that is no readable image gets the generic icon,
+                                        // as a missing one does.
+                                        try
+                                        {
+                                            imgLoad = Image.FromFile( nodeDestSetting.InnerText );
+                                            strIcon = dest.strIconPath;
+                                        }
+                                        catch ( Exception xe )
+                                        {
+                                            Trace.WriteLine ( xe.Message.ToString() ) ;
+                                        }
                                     }
                                 
                                     if ( imgLoad == null )
@@ -668,6 +677,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 										dest.picDestIcon.Image = (Image.FromStream(CommonFunctions.CreateThumbNail(imgLoad, strIcon.Substring(strIcon.LastIndexOf(".")+1).ToUpper(),dest.picDestIcon.Height,dest.picDestIcon.Width)));
                                     }
 
+                                    // The picture read from the icon file is released; the skin's
+                                    // generic picture is not ours to dispose.
+                                    if ( strIcon == dest.strIconPath )
+                                    {
+                                        imgLoad.Dispose();
+                                    }
                                     break;
                                 }
 
@@ -948,7 +963,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     destList[i].outerPanel.BackColor = Skin.GetColor("Color8");
                 }
             }
-            e.Effect = System.Windows.Forms.DragDropEffects.Copy;        
+            // Only a file list can be dropped: the drop handlers read the dropped paths.
+            if ( e.Data.GetDataPresent ( System.Windows.Forms.DataFormats.FileDrop ) )
+            {
+                e.Effect = System.Windows.Forms.DragDropEffects.Copy;
+            }
+            else
+            {
+                e.Effect = System.Windows.Forms.DragDropEffects.None;
+            }
         }
         #endregion
 

@@ -190,6 +190,13 @@ namespace InstantShare.Tests
 				Assert.Equal(new[] { "anna@example.com", "ben@example.com" }, Fields(edit).Select(f => f.EmailAddressText));
 				Assert.Equal(Library("heart.png"), UI.Field<Label>(edit, "lblEditDestIconLabel").Text);
 
+				// A new name that another shortcut has is refused.
+				string before = File.ReadAllText(Destinations);
+				Save(edit, "Work", "anna@example.com");
+				Assert.Same(edit, host.Page);
+				Assert.Equal(UI.Text("Shrek-ErrorDuplicateNameMessage"), UI.Field<Label>(edit, "_ShortcutNameLabelErrMsg").Text);
+				Assert.Equal(before, File.ReadAllText(Destinations));
+
 				Save(edit, "Family", "anna@example.com", "carl@example.com");
 				Assert.Equal(new[] { "Family", "Work" }, StartTests.Tiles(host));
 				Assert.Equal(new[] { "anna@example.com", "carl@example.com" }, Addresses("Family"));
@@ -263,6 +270,83 @@ namespace InstantShare.Tests
 				// A square photo larger than the preview box is fitted to it.
 				Assert.True(photoPreview.Width <= 76 && photoPreview.Height <= 60, photoPreview.ToString());
 				Assert.Equal(photo, icon);
+			}
+		}
+
+		[Fact]
+		public void ModifyAfterTheTermsShowsTheGenericIconWhenTheIconFileWasDeletedMeanwhile()
+		{
+			Env.Reset();
+			string icon = Env.Photo("gone.jpg");
+			StartTests.WriteShortcuts("Family");
+			File.WriteAllText(Destinations, File.ReadAllText(Destinations).Replace("<Path></Path>", "<Path>" + icon + "</Path>"));
+			using (TabHost host = new TabHost(Env.Photo("a.jpg")).Activate())
+			{
+				string config = Path.Combine(Env.UserDir, "hpis_config.xml");
+				File.WriteAllText(config, File.ReadAllText(config).Replace("<dontShowTermsPage>true</dontShowTermsPage>", "<dontShowTermsPage>false</dontShowTermsPage>"));
+				Menu(host, "Family", "_TextModifyMenu");
+				TermsOfServices terms = host.PageAs<TermsOfServices>();
+				File.Delete(icon);
+				UI.Click(UI.Find<CheckBox>(terms, "_AgreeCheckBox"));
+				UI.Find<ComboBox>(terms, "_SelectRegionCmbBox").SelectedItem = "Canada";
+				// The services' refresh closes by itself; an error would be answered.
+				Dialogs.Answer(shown => shown.Form is UpdateServices ? DialogResult.None : DialogResult.OK);
+				UI.Click(UI.Find<Control>(terms, "_NextBtn"));
+				Assert.True(UI.WaitFor(() => host.Page is EditDestinationPanel));
+				Assert.Equal(new[] { typeof(UpdateServices) }, Dialogs.Seen.Select(shown => shown.Form.GetType()));
+				EditDestinationPanel edit = host.PageAs<EditDestinationPanel>();
+				Assert.Equal("Family", UI.Field<TextBox>(edit, "_ShortcutTextBox").Text);
+				Assert.Same(UI.Field<Image>(edit, "_GenericIcon"), UI.Field<PictureBox>(edit, "picEditDestinationIconImage").Image);
+			}
+		}
+
+		[Fact]
+		public void ABrokenLibraryImageGetsNoTileAndTheNextTilePicksItsOwnFile()
+		{
+			Env.Reset();
+			string broken = Library("broken.png");
+			File.WriteAllText(broken, "not a picture");
+			try
+			{
+				using (TabHost host = new TabHost().Activate())
+				{
+					Assert.Equal(Library("circle.png"), ChangeIcon(OpenEditor(host), box => PickLibraryIcon(box, 0)));
+				}
+			}
+			finally
+			{
+				File.Delete(broken);
+			}
+		}
+
+		[Fact]
+		public void TilesAndTheIconAreaTakeOnlyDroppedFilesAndAFileThatIsNoPictureGivesItsMessage()
+		{
+			Env.Reset();
+			StartTests.WriteShortcuts("Family");
+			string notImage = Path.Combine(Env.PhotoDir, "notes.jpg");
+			File.WriteAllText(notImage, "not a picture");
+			using (TabHost host = new TabHost(Env.Photo("a.jpg")).Activate())
+			{
+				Func<Control, DragEventArgs> dragText = control =>
+				{
+					DragEventArgs drag = new DragEventArgs(new DataObject(DataFormats.Text, "some text"), 0, 5, 5, DragDropEffects.All, DragDropEffects.None);
+					Raise(control, "OnDragEnter", drag);
+					return drag;
+				};
+				Destination dest = UI.Field<DestinationList>(host.PageAs<ShowDestinationPanel>(), "destList").Cast<Destination>().Single();
+				foreach (Control tilePart in new Control[] { dest.outerPanel, dest.picDestIcon, dest.lblDestinationName })
+				{
+					Assert.Equal(DragDropEffects.None, dragText(tilePart).Effect);
+				}
+
+				EditDestinationPanel edit = OpenEditor(host);
+				PictureBox area = UI.Field<PictureBox>(edit, "picEditDestinationIconImage");
+				Assert.Equal(DragDropEffects.None, dragText(area).Effect);
+				Dialogs.Answer(DialogResult.OK);
+				Raise(area, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { notImage }), 0, 5, 5, DragDropEffects.Copy, DragDropEffects.Copy));
+				Assert.Equal(UI.Text("Shrek-ErrorInvalidImageFormat"), Dialogs.Seen.Single().Text);
+				Assert.Same(UI.Field<Image>(edit, "_GenericIcon"), area.Image);
 			}
 		}
 
