@@ -1025,9 +1025,17 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (destList[i].picDestIcon == sender)
                 {
                     string[] paths = (string[]) e.Data.GetData ( System.Windows.Forms.DataFormats.FileDrop );
-                    this.ShowComposeEmailScreen ( destList [i] ,
-                                (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
-                                ImageDragDropHeight,ImageDragDropWidth))  , paths[0] );
+                    // A dropped file that is no picture has no thumbnail and gives its message.
+                    try
+                    {
+                        this.ShowComposeEmailScreen ( destList [i] ,
+                                    (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
+                                    ImageDragDropHeight,ImageDragDropWidth))  , paths[0] );
+                    }
+                    catch
+                    {
+                        MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
+                    }
                     return ;
                 }
             }
@@ -1042,9 +1050,17 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (destList[i].lblDestinationName == sender)
                 {							
                     string[] paths = (string[]) e.Data.GetData ( System.Windows.Forms.DataFormats.FileDrop );
-                    this.ShowComposeEmailScreen ( destList [i] , 
-                        (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
-                        ImageDragDropHeight,ImageDragDropWidth))  , paths[0]  );
+                    // A dropped file that is no picture has no thumbnail and gives its message.
+                    try
+                    {
+                        this.ShowComposeEmailScreen ( destList [i] , 
+                            (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
+                            ImageDragDropHeight,ImageDragDropWidth))  , paths[0]  );
+                    }
+                    catch
+                    {
+                        MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
+                    }
                     return ;
                 }
             }

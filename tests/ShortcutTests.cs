@@ -339,6 +339,10 @@ namespace InstantShare.Tests
 				{
 					Assert.Equal(DragDropEffects.None, dragText(tilePart).Effect);
 				}
+				Dialogs.Answer(DialogResult.OK);
+				Raise(dest.picDestIcon, "OnDragDrop", new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { notImage }), 0, 5, 5, DragDropEffects.Copy, DragDropEffects.Copy));
+				Assert.Equal(UI.Text("Shrek-ErrorInvalidImageFormat"), Dialogs.Seen.Single().Text);
+				Assert.True(host.Page is ShowDestinationPanel);
 
 				EditDestinationPanel edit = OpenEditor(host);
 				PictureBox area = UI.Field<PictureBox>(edit, "picEditDestinationIconImage");
