@@ -106,9 +106,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			SetupPrefData();
 			// All three page controls are built here, so the fields UpdateData reads are set
 			// before any call from the host.
-			GetPageData(1);
-			GetPageData(2);
-			GetPageData(3);
+			GetPageData((int) Pages.EmailFormat);
+			GetPageData((int) Pages.HPInstantShareSetup);
+			GetPageData((int) Pages.OnlineServices);
 			_ContextManager.ContextID = null;
 		}
 
