@@ -554,15 +554,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				case (int) Pages.EmailFormat:
 					_EmailFormatPreferences = new EmailFormatPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _EmailFormatPreferences;
+					return _EmailFormatPreferences;
 
 				case (int) Pages.OnlineServices:
 					_OnlineServicesPreferences = new OnlineServicesPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _OnlineServicesPreferences;
+					return _OnlineServicesPreferences;
 
 				case (int) Pages.HPInstantShareSetup:
 					_HPInstantShareSetupPreferences = new HPInstantShareSetupPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _HPInstantShareSetupPreferences;
+					return _HPInstantShareSetupPreferences;
 			}
 			// Any other ID yields null.
 			return null;
