@@ -743,22 +743,22 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			string defaultFile = "hpis_defaults.xml";
 
 			// Get User LocalAppData dir 
-			string strIconFile = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
+			string strConfigFile = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
 			string strDefaultDir = _ContextManager.GetPath(MacroStrings.SharedDataDir);
-			strIconFile = strIconFile + "\\" + configFile;
+			strConfigFile = strConfigFile + "\\" + configFile;
 
 			// An existing per-user file is always used as is; the defaults are copied only when it
 			// doesn't exist yet.
-			if(System.IO.File.Exists(strIconFile))
-				return strIconFile;
+			if(System.IO.File.Exists(strConfigFile))
+				return strConfigFile;
 
 			// Copy default config file from shared data to UserLocalAppData dir
-			System.IO.File.Copy(strDefaultDir + "\\" + defaultFile, strIconFile,false);
+			System.IO.File.Copy(strDefaultDir + "\\" + defaultFile, strConfigFile,false);
 
 			// Clear read-only attributes:
-			System.IO.File.SetAttributes(strIconFile, System.IO.FileAttributes.Normal);
+			System.IO.File.SetAttributes(strConfigFile, System.IO.FileAttributes.Normal);
 
-			return strIconFile;
+			return strConfigFile;
 		}
 
 		#endregion
