@@ -618,7 +618,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				XmlNode _WelcomePrefNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupWelcome"); 
 				XmlNode _WelcomeApp = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupAppWelcome"); 
 				XmlNode _WelcomeCam = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupCamWelcome"); 
-				XmlNode _RemoteBlackTray = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
+				XmlNode _WelcomeRemPrint = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
 
 				// One page option drives four welcome flags together, each set to the inverse of
 				// DisplayInstantShareSetup.
@@ -627,14 +627,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					_WelcomePrefNode.InnerText = Boolean.FalseString;
 					_WelcomeApp.InnerText = Boolean.FalseString;
 					_WelcomeCam.InnerText = Boolean.FalseString;
-					_RemoteBlackTray.InnerText = Boolean.FalseString;
+					_WelcomeRemPrint.InnerText = Boolean.FalseString;
 				}
 				else
 				{
 					_WelcomePrefNode.InnerText = Boolean.TrueString;
 					_WelcomeApp.InnerText = Boolean.TrueString;
 					_WelcomeCam.InnerText = Boolean.TrueString;
-					_RemoteBlackTray.InnerText = Boolean.TrueString;
+					_WelcomeRemPrint.InnerText = Boolean.TrueString;
 				}
 				// Saving comes before the refresh, so the choices persist even if the service-list
 				// refresh fails.
