@@ -154,7 +154,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				// A missing key or a missing Country value both give null, which falls through to the
 				// current-culture default.
-				_Country = reg != null ? (string)reg.GetValue((string)"Country") : null;
+				_Country = reg != null ? (string)reg.GetValue("Country") : null;
 			}
 
 			if(_Country!="" && _Country!=null)
@@ -205,7 +205,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					using(RegistryKey reg = Registry.LocalMachine.CreateSubKey(_REG_PATH_REMOTE))
 					{
-						reg.SetValue((string)"Country",cntry);
+						reg.SetValue("Country",cntry);
 					}
 				}
 				catch(UnauthorizedAccessException)
