@@ -99,7 +99,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 XmlNodeList childNodes = uSNode.ChildNodes;
                 foreach (XmlNode node in childNodes)
                 {
-                    switch (string.Intern(node.Name))
+                    switch (node.Name)
                     {
                         case "dontShowSetupWelcome":
                             // The stored flag is negative ("dont show"), so a case-insensitive
