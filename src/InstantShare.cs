@@ -578,7 +578,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						try
 						{
                             Trace.WriteLine("InstantShare:  LaunchParam = ServiceClassType");
-							Transitions serviceClass = (Transitions.showDestExecDest);
+							Transitions serviceClassTransition = (Transitions.showDestExecDest);
 							// If state is empty or not a number, ToInt16 throws. The catch then
 							// shows the error and returns to the destinations page.
 							this._SessionObject._ServiceClassType = System.Convert.ToInt16(state);
@@ -588,11 +588,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                             if (_SessionObject._HPISAPI.GetServiceClassInfo(this._SessionObject._ServiceClassType).Services.Length == 1)
                             {
                                 this._SessionObject._Type = (short)_SessionObject._HPISAPI.GetServiceClassInfo(this._SessionObject._ServiceClassType).Services[0].ServiceType;
-                                serviceClass = (Transitions.showDestExecInteractive);
+                                serviceClassTransition = (Transitions.showDestExecInteractive);
                             }
                             else
                             {
-                                serviceClass = (Transitions.ServiceInfo);
+                                serviceClassTransition = (Transitions.ServiceInfo);
                             }
 
 							this._SessionObject._LaunchParam = ISLaunchParams.serviceClassType;
@@ -601,21 +601,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						        DialogResult result = MessageDialog.Show(isResources.StringResourceManager.GetString("Shrek-ErrorMessageAttemptingToLaunchNewTask"), isResources.StringResourceManager.GetString("ErrorFinish"),MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
 						        if ( result == DialogResult.Cancel )
 						        {
-						            TransEventArgs teaEmail2 = new TransEventArgs(serviceClass, true, "", "");
-							        Transition(this, teaEmail2);
+						            TransEventArgs teaService = new TransEventArgs(serviceClassTransition, true, "", "");
+							        Transition(this, teaService);
 						        }
                             }
                             else
                             {
-                                TransEventArgs teaEmail2 = new TransEventArgs(serviceClass, true, "", "");
-						        Transition(this, teaEmail2);
+                                TransEventArgs teaService = new TransEventArgs(serviceClassTransition, true, "", "");
+						        Transition(this, teaService);
                             }
 						}
 						catch
 						{
 							MessageDialog.Show(isResources.StringResourceManager.GetString("Shrek-ErrorServiceNotAvailable"), isResources.StringResourceManager.GetString("Shrek-LabelHPPhotosmartPremier"), MessageBoxButtons.OK);
-                            TransEventArgs teaEmail2 = new TransEventArgs(Transitions.webBrowserCancel, true, "", "");
-                            Transition(this, teaEmail2);
+                            TransEventArgs teaCancel = new TransEventArgs(Transitions.webBrowserCancel, true, "", "");
+                            Transition(this, teaCancel);
 
 						}
 						break;
@@ -631,21 +631,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						        DialogResult result = MessageDialog.Show(isResources.StringResourceManager.GetString("Shrek-ErrorMessageAttemptingToLaunchNewTask"), isResources.StringResourceManager.GetString("ErrorFinish"),MessageBoxButtons.RetryCancel, MessageBoxIcon.Question);
 						        if ( result == DialogResult.Cancel )
 						        {
-						            TransEventArgs teaEmail1 = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
-							        Transition(this, teaEmail1);
+						            TransEventArgs teaService = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
+							        Transition(this, teaService);
 						        }
                             }
                             else
                             {
-                                TransEventArgs teaEmail1 = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
-						        Transition(this, teaEmail1);
+                                TransEventArgs teaService = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
+						        Transition(this, teaService);
                             }
 						}
 						catch
 						{
 							MessageDialog.Show(isResources.StringResourceManager.GetString("Shrek-ErrorServiceNotAvailable"), isResources.StringResourceManager.GetString("Shrek-LabelHPPhotosmartPremier"), MessageBoxButtons.OK);
-                            TransEventArgs teaEmail2 = new TransEventArgs(Transitions.webBrowserCancel, true, "", "");
-                            Transition(this, teaEmail2);
+                            TransEventArgs teaCancel = new TransEventArgs(Transitions.webBrowserCancel, true, "", "");
+                            Transition(this, teaCancel);
 
 						}
 						break;
