@@ -106,9 +106,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			SetupPrefData();
 			// All three page controls are built here, so the fields UpdateData reads are set
 			// before any call from the host.
-			GetPageData(1);
-			GetPageData(2);
-			GetPageData(3);
+			GetPageData((int) Pages.EmailFormat);
+			GetPageData((int) Pages.HPInstantShareSetup);
+			GetPageData((int) Pages.OnlineServices);
 			_ContextManager.ContextID = null;
 		}
 
@@ -554,15 +554,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				case (int) Pages.EmailFormat:
 					_EmailFormatPreferences = new EmailFormatPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _EmailFormatPreferences;
+					return _EmailFormatPreferences;
 
 				case (int) Pages.OnlineServices:
 					_OnlineServicesPreferences = new OnlineServicesPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _OnlineServicesPreferences;
+					return _OnlineServicesPreferences;
 
 				case (int) Pages.HPInstantShareSetup:
 					_HPInstantShareSetupPreferences = new HPInstantShareSetupPreferences(xmlDestinationListReader);
-					return (System.Windows.Forms.Control) _HPInstantShareSetupPreferences;
+					return _HPInstantShareSetupPreferences;
 			}
 			// Any other ID yields null.
 			return null;
@@ -618,7 +618,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				XmlNode _WelcomePrefNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupWelcome"); 
 				XmlNode _WelcomeApp = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupAppWelcome"); 
 				XmlNode _WelcomeCam = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupCamWelcome"); 
-				XmlNode _RemoteBlackTray = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
+				XmlNode _WelcomeRemPrint = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
 
 				// One page option drives four welcome flags together, each set to the inverse of
 				// DisplayInstantShareSetup.
@@ -627,14 +627,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					_WelcomePrefNode.InnerText = Boolean.FalseString;
 					_WelcomeApp.InnerText = Boolean.FalseString;
 					_WelcomeCam.InnerText = Boolean.FalseString;
-					_RemoteBlackTray.InnerText = Boolean.FalseString;
+					_WelcomeRemPrint.InnerText = Boolean.FalseString;
 				}
 				else
 				{
 					_WelcomePrefNode.InnerText = Boolean.TrueString;
 					_WelcomeApp.InnerText = Boolean.TrueString;
 					_WelcomeCam.InnerText = Boolean.TrueString;
-					_RemoteBlackTray.InnerText = Boolean.TrueString;
+					_WelcomeRemPrint.InnerText = Boolean.TrueString;
 				}
 				// Saving comes before the refresh, so the choices persist even if the service-list
 				// refresh fails.
@@ -743,22 +743,22 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			string defaultFile = "hpis_defaults.xml";
 
 			// Get User LocalAppData dir 
-			string strIconFile = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
+			string strConfigFile = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
 			string strDefaultDir = _ContextManager.GetPath(MacroStrings.SharedDataDir);
-			strIconFile = strIconFile + "\\" + configFile;
+			strConfigFile = strConfigFile + "\\" + configFile;
 
 			// An existing per-user file is always used as is; the defaults are copied only when it
 			// doesn't exist yet.
-			if(System.IO.File.Exists(strIconFile))
-				return strIconFile;
+			if(System.IO.File.Exists(strConfigFile))
+				return strConfigFile;
 
 			// Copy default config file from shared data to UserLocalAppData dir
-			System.IO.File.Copy(strDefaultDir + "\\" + defaultFile, strIconFile,false);
+			System.IO.File.Copy(strDefaultDir + "\\" + defaultFile, strConfigFile,false);
 
 			// Clear read-only attributes:
-			System.IO.File.SetAttributes(strIconFile, System.IO.FileAttributes.Normal);
+			System.IO.File.SetAttributes(strConfigFile, System.IO.FileAttributes.Normal);
 
-			return strIconFile;
+			return strConfigFile;
 		}
 
 		#endregion
