@@ -26,17 +26,17 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	public class EmailStatus : System.Windows.Forms.Form
 	{
 		/// <summary>
-		/// Layout sizes in pixels. iLabelWidth (60) is used as the row height, and divided by 3 as
-		/// the 20-pixel height of the status label and progress bar. iLabelHeight (150) is used as
-		/// a width, for the upload count label and the progress bar.
+		/// Layout sizes in pixels. iLabelHeight (60) is also the row height, and divided by 3 the
+		/// 20-pixel height of the status label and progress bar. iLabelWidth (150) is the width of
+		/// the upload count label and of the progress bar.
 		/// </summary>
-		private int iLabelHeight = 150;
+		private int iLabelWidth = 150;
 		private int iSubjectWidth = 190;
 		/// <summary>
 		/// Lowered to 250 by ShowEmailStatus once more than three rows exist, and never set back.
 		/// </summary>
 		private int iStatusWidth = 268;
-		private int iLabelWidth = 60;
+		private int iLabelHeight = 60;
 		private int iBtnRetryWidth = 107;
 		private int iBtnRetryHeight = 21;
 		private int iDiffBetwMsgAndStat = 30;
@@ -414,14 +414,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				foreach (XmlNode node in isEmailNodeList) 
 				{
 					SentEmailSubject sentEmailSubject = new SentEmailSubject();
-					sentEmailSubject.SendEmailMsgLabel.Size = new Size(iSubjectWidth, iLabelWidth);
+					sentEmailSubject.SendEmailMsgLabel.Size = new Size(iSubjectWidth, iLabelHeight);
 					sentEmailSubject.SendEmailMsgLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 					SentEmailStatusText sentEmailStatusText = new SentEmailStatusText();
-					sentEmailStatusText.pnlUploadInfo.Size = new Size(iStatusWidth, iLabelWidth);
-					sentEmailStatusText.SendEmailStatusLabel.Size = new Size(iSubjectWidth, iLabelWidth/3);
-					// The progress bar is 150 by 20, because iLabelHeight serves as its width
-					// here.
-					sentEmailStatusText.UploadProgressBar.Size = new Size(iLabelHeight, iLabelWidth/3);
+					sentEmailStatusText.pnlUploadInfo.Size = new Size(iStatusWidth, iLabelHeight);
+					sentEmailStatusText.SendEmailStatusLabel.Size = new Size(iSubjectWidth, iLabelHeight/3);
+					// The progress bar is 150 by 20, the label width by a third of the label
+					// height.
+					sentEmailStatusText.UploadProgressBar.Size = new Size(iLabelWidth, iLabelHeight/3);
 					sentEmailStatusText.UploadProgressBar.Minimum = iMinProgress;
 					sentEmailStatusText.UploadProgressBar.Maximum = iMaxProgress;
 					sentEmailStatusText.btnRetry.Size = new Size(iBtnRetryWidth, iBtnRetryHeight);
@@ -429,7 +429,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// comparing the sender against each list entry.
 					sentEmailStatusText.btnRetry.Click += new System.EventHandler(this.SentEmailStatusText_btnRetry_Click);
 					UploadCount uploadCount = new UploadCount();
-					uploadCount.UploadCountLabel.Size = new Size(iLabelHeight, iLabelWidth);
+					uploadCount.UploadCountLabel.Size = new Size(iLabelWidth, iLabelHeight);
 					uploadCount.UploadCountLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 					XmlNodeList isNodeChildList = node.ChildNodes;
 					foreach (XmlNode child in isNodeChildList) 
@@ -561,9 +561,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int i, iLastX, iLastY, iCurrentX, iCurrentY;
 			int iStartX = 0;
 			int iStartY = 0;
-			int iDiffBetMsgAndPhotos= this.iLabelWidth;
+			int iDiffBetMsgAndPhotos= this.iLabelHeight;
 			int iDiffBetRows = 10;
-			int iDiffRowsY = iLabelWidth;
+			int iDiffRowsY = iLabelHeight;
 			int _temp = 0;
 			iCurrentY = _temp;
 			iCurrentX = _temp;
@@ -614,7 +614,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// 10 = 160, y = 28.
 					sentEmailStatList[i].SendEmailStatusLabel.Location = new System.Drawing.Point(0, sentEmailStatList[i].SendEmailStatusLabel.Height / 2);
 					sentEmailStatList[i].pnlUploadInfo.Size = 
-						new Size(iStatusWidth, iLabelWidth);
+						new Size(iStatusWidth, iLabelHeight);
 
 					//Percent Complete Label
 					sentEmailStatList[i].SendEmailEstTimeLabel.Location = 
