@@ -43,7 +43,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// <summary>
 		/// Polling period in milliseconds, so three seconds between JobStatus queries.
 		/// </summary>
-		private int HoverCheckTimerInterval = 3000;
+		private int StatusCheckTimerInterval = 3000;
 
 		/// <summary>
 		/// Progress bar range. JobPercentComplete values are written straight into the bar, so they
@@ -66,7 +66,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private SentEmailSubjectList sentEmailSubList;
 		private SentEmailStatusList sentEmailStatList;
 		private UploadCountList uploadCountList;			
-		private System.Windows.Forms.Timer HoverCheckTimer;
+		private System.Windows.Forms.Timer StatusCheckTimer;
 
 		private SessionObject _SessionObject;
 		private IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel pnlNoEmailStatusPanel;
@@ -142,9 +142,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				// The timer is only configured here. ShowEmailStatus starts it, so an empty outbox
 				// never begins polling.
-				HoverCheckTimer = new Timer();
-				HoverCheckTimer.Tick += new EventHandler(this.HoverCheckTimer_Tick);
-				HoverCheckTimer.Interval = HoverCheckTimerInterval;
+				StatusCheckTimer = new Timer();
+				StatusCheckTimer.Tick += new EventHandler(this.StatusCheckTimer_Tick);
+				StatusCheckTimer.Interval = StatusCheckTimerInterval;
 
 				// The lists must exist before this call because CreateEmailStatus appends to them.
 				CreateEmailStatus();
@@ -186,10 +186,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				}
 				// The poll timer is not in components, so it is stopped here; otherwise it keeps
 				// querying the service for a closed window.
-				if (HoverCheckTimer != null)
+				if (StatusCheckTimer != null)
 				{
-					HoverCheckTimer.Stop();
-					HoverCheckTimer.Dispose();
+					StatusCheckTimer.Stop();
+					StatusCheckTimer.Dispose();
 				}
 			}
 			base.Dispose( disposing );
@@ -712,7 +712,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// Starting here is the only way polling resumes after a tick has stopped the timer.
 			if (KeepPooling)
 			{
-				HoverCheckTimer.Start();
+				StatusCheckTimer.Start();
 			}
 		}
 
@@ -747,12 +747,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// again only if the rebuild keeps polling and finds at least one row. A null or empty
 		/// reply leaves the timer stopped and the old rows on screen.
 		/// </summary>
-		private void HoverCheckTimer_Tick(object sender, System.EventArgs e)
+		private void StatusCheckTimer_Tick(object sender, System.EventArgs e)
 		{
 			// Update the status if the server is alive and we're on the line			
 			bool bJobsAreFinished = false;
 
-			HoverCheckTimer.Stop();
+			StatusCheckTimer.Stop();
 			strEmailStatusXml = _SessionObject._HPISAPI.JobStatus();
 			if ((strEmailStatusXml != null) && (strEmailStatusXml != "")) 
 			{
@@ -796,7 +796,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 										if (String.Compare(child.InnerText, "Queued", true) == 0)
 										{
 											//Stop the timer and restart it...this will cause the email job to start immediately instead of waiting for the timer to expire
-											HoverCheckTimer.Stop();
+											StatusCheckTimer.Stop();
 											_SessionObject._HPISAPI.RestartJobThread();
 										}
 									}
@@ -881,8 +881,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					System.Guid jobID = new System.Guid(sentEmailStatList[i].iRetryJobID);
 					_SessionObject._HPISAPI.RetryJob(jobID);
 
-					//Stop the hover timer...It will be restarted in the ShowEmailStatus
-					HoverCheckTimer.Stop();
+					//Stop the status check timer...It will be restarted in the ShowEmailStatus
+					StatusCheckTimer.Stop();
 
 					// After the rebuild the lists hold new buttons, so later passes of this loop
 					// find no further match.
@@ -891,7 +891,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 					// If the rebuild already started the timer, this leaves it running. If the
 					// outbox came back empty, this call is what resumes polling.
-					HoverCheckTimer.Start();
+					StatusCheckTimer.Start();
 				}
 			}
 		}
