@@ -117,7 +117,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			this._PhotosLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelPhotos");
 			this._EmailOutboxLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelEmailOutbox");
 			this._GrayBackgroundPnl.BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("Grey1");
-			this._EmailOutboxHeaderPic.Image = (Image)IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");
+			this._EmailOutboxHeaderPic.Image = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");
 			this.lblNoEmailStatusMessage.Text = _isResources.StringResourceManager.GetString("Shrek-ErrorEmptyOutbox");
 		}
 
@@ -134,8 +134,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				_SessionObject = _sessionobject;
 				// The first status snapshot is fetched synchronously, so the dialog opens with the
 				// outbox as it stands at construction.
-				string strStatusXML = _SessionObject._HPISAPI.JobStatus();
-				strEmailStatusXml = strStatusXML;
+				strEmailStatusXml = _SessionObject._HPISAPI.JobStatus();
 				sentEmailSubList = new SentEmailSubjectList();
 				sentEmailStatList = new SentEmailStatusList();
 				uploadCountList = new UploadCountList();
@@ -564,12 +563,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int iDiffBetMsgAndPhotos= this.iLabelHeight;
 			int iDiffBetRows = 10;
 			int iDiffRowsY = iLabelHeight;
-			int _temp = 0;
-			iCurrentY = _temp;
-			iCurrentX = _temp;
-			iLastY = _temp;
-			iLastX = _temp;
-			i = _temp;
+			iCurrentY = 0;
+			iCurrentX = 0;
+			iLastY = 0;
+			iLastX = 0;
+			i = 0;
 			
 			///strech the width of the two row (status label and progress bar) in the pnlEmailStatus if more than three
 			if (sentEmailSubList.Count > 3)
