@@ -438,7 +438,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							case "JobID":
 								// Kept as text. The retry handler parses it as a Guid only when
 								// the button is clicked.
-								sentEmailStatusText.iRetryJobID = child.InnerText;
+								sentEmailStatusText.strRetryJobID = child.InnerText;
 							
 								break;
 								
@@ -876,7 +876,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				if (sentEmailStatList[i].btnRetry == sender)
 				{					
-					System.Guid jobID = new System.Guid(sentEmailStatList[i].iRetryJobID);
+					System.Guid jobID = new System.Guid(sentEmailStatList[i].strRetryJobID);
 					_SessionObject._HPISAPI.RetryJob(jobID);
 
 					//Stop the status check timer...It will be restarted in the ShowEmailStatus

@@ -26,7 +26,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public bool ShowProgressBar;
 		public bool ShowStatus;
 		public int iPercentComplete;
-		public string iRetryJobID;
+		public string strRetryJobID;
 		private IXVEVO.CUE.Gallery.InstantShareResources.Resources _isResources = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
 		public SentEmailStatusText()
 		{
@@ -49,7 +49,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			ShowRetryButton = false;
 			ShowProgressBar = false;
 			iPercentComplete = 0;
-			iRetryJobID = null;
+			strRetryJobID = null;
 		}
 	}
 
