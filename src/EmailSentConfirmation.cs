@@ -55,7 +55,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             string message = _isResources.StringResourceManager.GetString("Shrek-MessageEmailSent") + "  " + _isResources.StringResourceManager.GetString("Shrek-MessageCheckStatus");
             this._EmailSentMessage.Text = message;
 			this._OKBtn.Text = _isResources.StringResourceManager.GetString("BtnOk");
-			_EmailOutboxPBox.Image = (System.Drawing.Image) IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
+			_EmailOutboxPBox.Image = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
 			_EmailOutboxLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelEmailOutbox");
 			_EmailConfirmCheckbox.Text = _isResources.StringResourceManager.GetString("GoOnlineDontShow2");
 
