@@ -265,13 +265,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				"</Preferences>";
 			
 
-			XmlDocumentFragment strXMLFragment = xmlDestinationListReader.CreateDocumentFragment();
-			strXMLFragment.InnerXml = strPrefNode;
+			XmlDocumentFragment docFrag = xmlDestinationListReader.CreateDocumentFragment();
+			docFrag.InnerXml = strPrefNode;
 
 			// If no instantShareConfig element exists this is null and AppendChild throws, which
 			// the caller's catch absorbs, leaving the file unsaved.
 			XmlNode isConfig = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig");
-			isConfig.AppendChild(strXMLFragment);
+			isConfig.AppendChild(docFrag);
 
 			xmlDestinationListReader.Save(strConfigFilePath);
 		}
