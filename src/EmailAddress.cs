@@ -78,7 +78,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     doc.Load(_XmlFile);
 
                     XmlNodeList EmailAddList;
-                    XmlNode node = (XmlNode)doc.DocumentElement;
+                    XmlNode node = doc.DocumentElement;
 
                     // Picks up EmailAddress elements at any depth under the root, in document
                     // order. Duplicates in the file become separate list entries.
@@ -200,7 +200,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 }
 
                 XmlNodeList list;
-                XmlNode node = (XmlNode)doc.DocumentElement;
+                XmlNode node = doc.DocumentElement;
 
                 list = node.SelectNodes("descendant::EmailAddress");
 
@@ -816,7 +816,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             // Only the first Preferences element under an instantShareConfig element, at any
             // depth, is read. If none exists, both boxes keep their current state.
-            XmlNode root = (XmlNode)xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/Preferences");
+            XmlNode root = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/Preferences");
 
             if (root != null)
             {
