@@ -656,11 +656,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     if (this.Items.Count > 0)
                     {
                         Graphics g = Graphics.FromHwnd(EmailField.Handle);
-                        // sf measures the typed text before the fragment, wherever the caret is.
-                        // sf1 measures the longest match.
-                        SizeF sf = g.MeasureString(emailTobeSearched.Substring(0, emailTobeSearched.Length - text.Length),
+                        // prefixSize measures the typed text before the fragment, wherever the
+                        // caret is; longestMatchSize measures the longest match.
+                        SizeF prefixSize = g.MeasureString(emailTobeSearched.Substring(0, emailTobeSearched.Length - text.Length),
                                                            EmailField.Font);
-                        SizeF sf1 = g.MeasureString(maxEmailText.Substring(0, maxEmailText.Length),
+                        SizeF longestMatchSize = g.MeasureString(maxEmailText.Substring(0, maxEmailText.Length),
                                                             EmailField.Font);
                         g.Dispose();
 
@@ -670,24 +670,24 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         if (maxEmailCount <= MaximumItemToShow)
                         {
                             this.Height = HeightOfSingleItem * maxEmailCount;
-                            if (((int)sf1.Width + 25) >= EmailField.Width)
+                            if (((int)longestMatchSize.Width + 25) >= EmailField.Width)
                                 this.Width = EmailField.Width;
                             else
-                                this.Width = (int)sf1.Width + 25;	//For mail icon
+                                this.Width = (int)longestMatchSize.Width + 25;	//For mail icon
                         }
                         else
                         {
                             this.Height = HeightOfSingleItem * MaximumItemToShow;
-                            this.Width = (int)sf1.Width + 40;	//For mail icon and scroll bar
+                            this.Width = (int)longestMatchSize.Width + 40;	//For mail icon and scroll bar
                         }
 
                         // If the list fits when placed at the caret, it starts under the typed
                         // prefix, pulled left by 7 percent of that prefix width: a 100-pixel
                         // prefix puts it at field Left plus 93. Otherwise its right edge lines up
                         // with the field's right edge.
-                        if (EmailField.Left + (int)sf.Width + (int)sf1.Width < EmailField.Right)
+                        if (EmailField.Left + (int)prefixSize.Width + (int)longestMatchSize.Width < EmailField.Right)
                         {
-                            this.Left = EmailField.Left + (int)sf.Width - (int)sf.Width * 7 / 100;
+                            this.Left = EmailField.Left + (int)prefixSize.Width - (int)prefixSize.Width * 7 / 100;
                         }
                         else
                         {
