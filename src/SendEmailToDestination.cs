@@ -2426,7 +2426,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				{
 					// With no comma, the whole input is replaced by the selection plus a trailing
 					// comma.
-					tempStr = ((System.Windows.Forms.ListBox)_EmailAutoFill).SelectedItem.ToString() + ",";
+					tempStr = _EmailAutoFill.SelectedItem.ToString() + ",";
 				}
 					// ',' found i.e the string ma contain previous emailid
 				else
@@ -2439,7 +2439,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					else
 						strSuffix = "," + strSuffix.Substring(index+1);		// The insert point in between emailids
 			
-					tempStr = strPrefix.Trim() + ((System.Windows.Forms.ListBox)_EmailAutoFill).SelectedItem.ToString().Trim() + strSuffix.Trim();		//Get the result
+					tempStr = strPrefix.Trim() + _EmailAutoFill.SelectedItem.ToString().Trim() + strSuffix.Trim();		//Get the result
 				}
 			}
 
