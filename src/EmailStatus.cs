@@ -615,9 +615,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						new Size(iStatusWidth, iLabelHeight);
 
 					//Percent Complete Label
-					sentEmailStatList[i].SendEmailEstTimeLabel.Location = 
+					sentEmailStatList[i].SendEmailPercentLabel.Location = 
 						new Point(sentEmailStatList[i].UploadProgressBar.Width + 10, sentEmailStatList[i].SendEmailStatusLabel.Height + sentEmailStatList[i].SendEmailStatusLabel.Height / 2 - 2);
-					sentEmailStatList[i].SendEmailEstTimeLabel.Text =
+					sentEmailStatList[i].SendEmailPercentLabel.Text =
 						sentEmailStatList[i].iPercentComplete + "%";
 
 					//Progress bar

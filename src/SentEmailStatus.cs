@@ -1,5 +1,5 @@
 /*
- * Bundles the widgets for one sent-email status row: a status label, an estimated-time label, a
+ * Bundles the widgets for one sent-email status row: a status label, a percent-complete label, a
  * progress bar and a retry button, all parented to one panel. Flags and values describing what the
  * row should show sit beside them. The flags and the percent value are plain fields that this code
  * only initialises and never applies to the widgets. SentEmailStatusList is a typed collection of
@@ -19,7 +19,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	{
 		public IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel pnlUploadInfo;
 		public IXVEVO.CUE.Windows.Controls.LimitedL10N.Label SendEmailStatusLabel;
-		public IXVEVO.CUE.Windows.Controls.LimitedL10N.Label SendEmailEstTimeLabel;
+		public IXVEVO.CUE.Windows.Controls.LimitedL10N.Label SendEmailPercentLabel;
 		public IXVEVO.CUE.Windows.Controls.OneVoice.ProgressBar UploadProgressBar;
 		public CommandButton btnRetry;
 		public bool ShowRetryButton;
@@ -33,8 +33,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			pnlUploadInfo = new IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel();
 			SendEmailStatusLabel = new IXVEVO.CUE.Windows.Controls.LimitedL10N.Label();
 			SendEmailStatusLabel.Font = new Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
-			SendEmailEstTimeLabel = new IXVEVO.CUE.Windows.Controls.LimitedL10N.Label();
-			SendEmailEstTimeLabel.Font = new Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
+			SendEmailPercentLabel = new IXVEVO.CUE.Windows.Controls.LimitedL10N.Label();
+			SendEmailPercentLabel.Font = new Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel, ((System.Byte)(0)));
 			UploadProgressBar = new IXVEVO.CUE.Windows.Controls.OneVoice.ProgressBar();
 			btnRetry = new CommandButton();
 			btnRetry.CommandButtonStyle = CommandButtonStyleEnum.Square;
@@ -42,7 +42,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// The panel owns the four child controls, so callers place and show the whole row by
 			// handling pnlUploadInfo alone.
 			pnlUploadInfo.Controls.Add(SendEmailStatusLabel);
-			pnlUploadInfo.Controls.Add(SendEmailEstTimeLabel);
+			pnlUploadInfo.Controls.Add(SendEmailPercentLabel);
 			pnlUploadInfo.Controls.Add(UploadProgressBar);
 			pnlUploadInfo.Controls.Add(btnRetry);
 
