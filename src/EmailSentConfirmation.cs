@@ -55,7 +55,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             string message = _isResources.StringResourceManager.GetString("Shrek-MessageEmailSent") + "  " + _isResources.StringResourceManager.GetString("Shrek-MessageCheckStatus");
             this._EmailSentMessage.Text = message;
 			this._OKBtn.Text = _isResources.StringResourceManager.GetString("BtnOk");
-			_EmailOutboxPBox.Image = (System.Drawing.Image) IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
+			_EmailOutboxPBox.Image = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");			
 			_EmailOutboxLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelEmailOutbox");
 			_EmailConfirmCheckbox.Text = _isResources.StringResourceManager.GetString("GoOnlineDontShow2");
 
@@ -265,13 +265,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				"</Preferences>";
 			
 
-			XmlDocumentFragment strXMLFragment = xmlDestinationListReader.CreateDocumentFragment();
-			strXMLFragment.InnerXml = strPrefNode;
+			XmlDocumentFragment docFrag = xmlDestinationListReader.CreateDocumentFragment();
+			docFrag.InnerXml = strPrefNode;
 
 			// If no instantShareConfig element exists this is null and AppendChild throws, which
 			// the caller's catch absorbs, leaving the file unsaved.
 			XmlNode isConfig = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig");
-			isConfig.AppendChild(strXMLFragment);
+			isConfig.AppendChild(docFrag);
 
 			xmlDestinationListReader.Save(strConfigFilePath);
 		}

@@ -26,24 +26,24 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 	public class EmailStatus : System.Windows.Forms.Form
 	{
 		/// <summary>
-		/// Layout sizes in pixels. iLabelWidth (60) is used as the row height, and divided by 3 as
-		/// the 20-pixel height of the status label and progress bar. iLabelHeight (150) is used as
-		/// a width, for the upload count label and the progress bar.
+		/// Layout sizes in pixels. iLabelHeight (60) is also the row height, and divided by 3 the
+		/// 20-pixel height of the status label and progress bar. iLabelWidth (150) is the width of
+		/// the upload count label and of the progress bar.
 		/// </summary>
-		private int iLabelHeight = 150;
+		private int iLabelWidth = 150;
 		private int iSubjectWidth = 190;
 		/// <summary>
 		/// Lowered to 250 by ShowEmailStatus once more than three rows exist, and never set back.
 		/// </summary>
 		private int iStatusWidth = 268;
-		private int iLabelWidth = 60;
+		private int iLabelHeight = 60;
 		private int iBtnRetryWidth = 107;
 		private int iBtnRetryHeight = 21;
 		private int iDiffBetwMsgAndStat = 30;
 		/// <summary>
 		/// Polling period in milliseconds, so three seconds between JobStatus queries.
 		/// </summary>
-		private int HoverCheckTimerInterval = 3000;
+		private int StatusCheckTimerInterval = 3000;
 
 		/// <summary>
 		/// Progress bar range. JobPercentComplete values are written straight into the bar, so they
@@ -66,7 +66,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private SentEmailSubjectList sentEmailSubList;
 		private SentEmailStatusList sentEmailStatList;
 		private UploadCountList uploadCountList;			
-		private System.Windows.Forms.Timer HoverCheckTimer;
+		private System.Windows.Forms.Timer StatusCheckTimer;
 
 		private SessionObject _SessionObject;
 		private IXVEVO.CUE.Windows.Controls.LimitedL10N.Panel pnlNoEmailStatusPanel;
@@ -117,7 +117,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			this._PhotosLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelPhotos");
 			this._EmailOutboxLabel.Text = _isResources.StringResourceManager.GetString("Shrek-LabelEmailOutbox");
 			this._GrayBackgroundPnl.BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("Grey1");
-			this._EmailOutboxHeaderPic.Image = (Image)IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");
+			this._EmailOutboxHeaderPic.Image = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetBitmapByID("is\\is-envelope.png");
 			this.lblNoEmailStatusMessage.Text = _isResources.StringResourceManager.GetString("Shrek-ErrorEmptyOutbox");
 		}
 
@@ -134,17 +134,16 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				_SessionObject = _sessionobject;
 				// The first status snapshot is fetched synchronously, so the dialog opens with the
 				// outbox as it stands at construction.
-				string strStatusXML = _SessionObject._HPISAPI.JobStatus();
-				strEmailStatusXml = strStatusXML;
+				strEmailStatusXml = _SessionObject._HPISAPI.JobStatus();
 				sentEmailSubList = new SentEmailSubjectList();
 				sentEmailStatList = new SentEmailStatusList();
 				uploadCountList = new UploadCountList();
 
 				// The timer is only configured here. ShowEmailStatus starts it, so an empty outbox
 				// never begins polling.
-				HoverCheckTimer = new Timer();
-				HoverCheckTimer.Tick += new EventHandler(this.HoverCheckTimer_Tick);
-				HoverCheckTimer.Interval = HoverCheckTimerInterval;
+				StatusCheckTimer = new Timer();
+				StatusCheckTimer.Tick += new EventHandler(this.StatusCheckTimer_Tick);
+				StatusCheckTimer.Interval = StatusCheckTimerInterval;
 
 				// The lists must exist before this call because CreateEmailStatus appends to them.
 				CreateEmailStatus();
@@ -186,10 +185,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				}
 				// The poll timer is not in components, so it is stopped here; otherwise it keeps
 				// querying the service for a closed window.
-				if (HoverCheckTimer != null)
+				if (StatusCheckTimer != null)
 				{
-					HoverCheckTimer.Stop();
-					HoverCheckTimer.Dispose();
+					StatusCheckTimer.Stop();
+					StatusCheckTimer.Dispose();
 				}
 			}
 			base.Dispose( disposing );
@@ -414,14 +413,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				foreach (XmlNode node in isEmailNodeList) 
 				{
 					SentEmailSubject sentEmailSubject = new SentEmailSubject();
-					sentEmailSubject.SendEmailMsgLabel.Size = new Size(iSubjectWidth, iLabelWidth);
+					sentEmailSubject.SendEmailMsgLabel.Size = new Size(iSubjectWidth, iLabelHeight);
 					sentEmailSubject.SendEmailMsgLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 					SentEmailStatusText sentEmailStatusText = new SentEmailStatusText();
-					sentEmailStatusText.pnlUploadInfo.Size = new Size(iStatusWidth, iLabelWidth);
-					sentEmailStatusText.SendEmailStatusLabel.Size = new Size(iSubjectWidth, iLabelWidth/3);
-					// The progress bar is 150 by 20, because iLabelHeight serves as its width
-					// here.
-					sentEmailStatusText.UploadProgressBar.Size = new Size(iLabelHeight, iLabelWidth/3);
+					sentEmailStatusText.pnlUploadInfo.Size = new Size(iStatusWidth, iLabelHeight);
+					sentEmailStatusText.SendEmailStatusLabel.Size = new Size(iSubjectWidth, iLabelHeight/3);
+					// The progress bar is 150 by 20, the label width by a third of the label
+					// height.
+					sentEmailStatusText.UploadProgressBar.Size = new Size(iLabelWidth, iLabelHeight/3);
 					sentEmailStatusText.UploadProgressBar.Minimum = iMinProgress;
 					sentEmailStatusText.UploadProgressBar.Maximum = iMaxProgress;
 					sentEmailStatusText.btnRetry.Size = new Size(iBtnRetryWidth, iBtnRetryHeight);
@@ -429,7 +428,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// comparing the sender against each list entry.
 					sentEmailStatusText.btnRetry.Click += new System.EventHandler(this.SentEmailStatusText_btnRetry_Click);
 					UploadCount uploadCount = new UploadCount();
-					uploadCount.UploadCountLabel.Size = new Size(iLabelHeight, iLabelWidth);
+					uploadCount.UploadCountLabel.Size = new Size(iLabelWidth, iLabelHeight);
 					uploadCount.UploadCountLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 					XmlNodeList isNodeChildList = node.ChildNodes;
 					foreach (XmlNode child in isNodeChildList) 
@@ -439,7 +438,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							case "JobID":
 								// Kept as text. The retry handler parses it as a Guid only when
 								// the button is clicked.
-								sentEmailStatusText.iRetryJobID = child.InnerText;
+								sentEmailStatusText.strRetryJobID = child.InnerText;
 							
 								break;
 								
@@ -561,15 +560,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int i, iLastX, iLastY, iCurrentX, iCurrentY;
 			int iStartX = 0;
 			int iStartY = 0;
-			int iDiffBetMsgAndPhotos= this.iLabelWidth;
+			int iDiffBetMsgAndPhotos= this.iLabelHeight;
 			int iDiffBetRows = 10;
-			int iDiffRowsY = iLabelWidth;
-			int _temp = 0;
-			iCurrentY = _temp;
-			iCurrentX = _temp;
-			iLastY = _temp;
-			iLastX = _temp;
-			i = _temp;
+			int iDiffRowsY = iLabelHeight;
+			iCurrentY = 0;
+			iCurrentX = 0;
+			iLastY = 0;
+			iLastX = 0;
+			i = 0;
 			
 			///strech the width of the two row (status label and progress bar) in the pnlEmailStatus if more than three
 			if (sentEmailSubList.Count > 3)
@@ -614,12 +612,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// 10 = 160, y = 28.
 					sentEmailStatList[i].SendEmailStatusLabel.Location = new System.Drawing.Point(0, sentEmailStatList[i].SendEmailStatusLabel.Height / 2);
 					sentEmailStatList[i].pnlUploadInfo.Size = 
-						new Size(iStatusWidth, iLabelWidth);
+						new Size(iStatusWidth, iLabelHeight);
 
 					//Percent Complete Label
-					sentEmailStatList[i].SendEmailEstTimeLabel.Location = 
+					sentEmailStatList[i].SendEmailPercentLabel.Location = 
 						new Point(sentEmailStatList[i].UploadProgressBar.Width + 10, sentEmailStatList[i].SendEmailStatusLabel.Height + sentEmailStatList[i].SendEmailStatusLabel.Height / 2 - 2);
-					sentEmailStatList[i].SendEmailEstTimeLabel.Text =
+					sentEmailStatList[i].SendEmailPercentLabel.Text =
 						sentEmailStatList[i].iPercentComplete + "%";
 
 					//Progress bar
@@ -712,7 +710,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// Starting here is the only way polling resumes after a tick has stopped the timer.
 			if (KeepPooling)
 			{
-				HoverCheckTimer.Start();
+				StatusCheckTimer.Start();
 			}
 		}
 
@@ -747,12 +745,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// again only if the rebuild keeps polling and finds at least one row. A null or empty
 		/// reply leaves the timer stopped and the old rows on screen.
 		/// </summary>
-		private void HoverCheckTimer_Tick(object sender, System.EventArgs e)
+		private void StatusCheckTimer_Tick(object sender, System.EventArgs e)
 		{
 			// Update the status if the server is alive and we're on the line			
 			bool bJobsAreFinished = false;
 
-			HoverCheckTimer.Stop();
+			StatusCheckTimer.Stop();
 			strEmailStatusXml = _SessionObject._HPISAPI.JobStatus();
 			if ((strEmailStatusXml != null) && (strEmailStatusXml != "")) 
 			{
@@ -796,7 +794,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 										if (String.Compare(child.InnerText, "Queued", true) == 0)
 										{
 											//Stop the timer and restart it...this will cause the email job to start immediately instead of waiting for the timer to expire
-											HoverCheckTimer.Stop();
+											StatusCheckTimer.Stop();
 											_SessionObject._HPISAPI.RestartJobThread();
 										}
 									}
@@ -878,11 +876,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				if (sentEmailStatList[i].btnRetry == sender)
 				{					
-					System.Guid jobID = new System.Guid(sentEmailStatList[i].iRetryJobID);
+					System.Guid jobID = new System.Guid(sentEmailStatList[i].strRetryJobID);
 					_SessionObject._HPISAPI.RetryJob(jobID);
 
-					//Stop the hover timer...It will be restarted in the ShowEmailStatus
-					HoverCheckTimer.Stop();
+					//Stop the status check timer...It will be restarted in the ShowEmailStatus
+					StatusCheckTimer.Stop();
 
 					// After the rebuild the lists hold new buttons, so later passes of this loop
 					// find no further match.
@@ -891,7 +889,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 					// If the rebuild already started the timer, this leaves it running. If the
 					// outbox came back empty, this call is what resumes polling.
-					HoverCheckTimer.Start();
+					StatusCheckTimer.Start();
 				}
 			}
 		}
