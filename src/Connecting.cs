@@ -938,11 +938,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		private void OnSkinChanged(object sender, EventArgs e)
 		{
-			GallerySkin sketch = (GallerySkin) sender;
+			GallerySkin skin = (GallerySkin) sender;
 			// The sender is cast before the null test, so only a non-null GallerySkin sender is
 			// forwarded, and only when it has a skin name.
-			if(sender != null && sketch.currentSkinName != String.Empty)
-				OnSkinChanged(sketch);
+			if(sender != null && skin.currentSkinName != String.Empty)
+				OnSkinChanged(skin);
 
 		}
 		/// <summary>
