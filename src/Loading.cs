@@ -206,21 +206,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     {
                         originalImg = LEAD.Drawing.Image.FromFile(originalFileName);
                         img = originalImg;
-                        if ((originalImg.RawFormat == (ImageFormat)9) ||
-                            (originalImg.RawFormat == (ImageFormat)6) ||
-                            (originalImg.RawFormat == (ImageFormat)84) ||
-                            (originalImg.RawFormat == (ImageFormat)3) ||
+                        if ((originalImg.RawFormat == ImageFormat.Bmp) ||
+                            (originalImg.RawFormat == ImageFormat.EmfDual) ||
+                            (originalImg.RawFormat == ImageFormat.EmfPlus) ||
+                            (originalImg.RawFormat == ImageFormat.Dib) ||
                             (originalImg.RawFormat == (ImageFormat)138) ||
                             (originalImg.RawFormat == (ImageFormat)167) ||
-                            (originalImg.RawFormat == (ImageFormat)85) ||
+                            (originalImg.RawFormat == ImageFormat.Gif) ||
                             (originalImg.RawFormat == (ImageFormat)140) ||
                             (originalImg.RawFormat == (ImageFormat)155) ||
                             (originalImg.RawFormat == (ImageFormat)166) ||
                             (originalImg.RawFormat == (ImageFormat)139) ||
-                            (originalImg.RawFormat == (ImageFormat)17) ||
-                            (originalImg.RawFormat == (ImageFormat)86) ||
-                            (originalImg.RawFormat == (ImageFormat)94) ||
-                            (originalImg.RawFormat == (ImageFormat)87) ||
+                            (originalImg.RawFormat == ImageFormat.Pcx) ||
+                            (originalImg.RawFormat == ImageFormat.Pct) ||
+                            (originalImg.RawFormat == ImageFormat.Png) ||
+                            (originalImg.RawFormat == ImageFormat.Psd) ||
                             (originalImg.RawFormat == (ImageFormat)88) ||
                             (originalImg.RawFormat == (ImageFormat)95) ||
                             (originalImg.RawFormat == (ImageFormat)141) ||
@@ -232,9 +232,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                             (originalImg.RawFormat == (ImageFormat)272) ||
                             (originalImg.RawFormat == (ImageFormat)271) ||
                             (originalImg.RawFormat == (ImageFormat)276) ||
-                            (originalImg.RawFormat == (ImageFormat)93) ||
-                            (originalImg.RawFormat == (ImageFormat)75) ||
-                            (originalImg.RawFormat == (ImageFormat)76) )
+                            (originalImg.RawFormat == ImageFormat.TiffLzw) ||
+                            (originalImg.RawFormat == ImageFormat.Wmf) ||
+                            (originalImg.RawFormat == ImageFormat.MemoryBmp) )
                         {
                             int i = 0;
                             string tmpFileName = "";
@@ -252,7 +252,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                             try
                             {
                                 System.Diagnostics.Trace.WriteLineIf(_State._Debug, "Convert to Jpeg & save " + originalFileName + " to temp dir");
-                                img.Save(originalFileName, (ImageFormat)10);
+                                img.Save(originalFileName, ImageFormat.Jpeg);
                             }
                             catch
                             {
