@@ -413,10 +413,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// make sure the file has a non-zero length
 				if (fInf.Length <= 0) 
 				{
-					String msg1 = _isResources.StringResourceManager.GetString("upload.error.451") + "\n  " + fInf.Name;
+					String msg = _isResources.StringResourceManager.GetString("upload.error.451") + "\n  " + fInf.Name;
 
-					String caption1 = _isResources.StringResourceManager.GetString("ErrorFileProblemTitle");
-					MessageDialog.Show(msg1, caption1, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					String caption = _isResources.StringResourceManager.GetString("ErrorFileProblemTitle");
+					MessageDialog.Show(msg, caption, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
 					return -1;
 				}
@@ -542,9 +542,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				img = new LEAD.Drawing.Bitmap(filePath);		// changes image rotation in memory, not in saved file
 				imgfile = Path.GetFileName(filePath);
 
-				LEAD.Drawing.Imaging.Codecs.Codecs codecs1 = new LEAD.Drawing.Imaging.Codecs.Codecs();
-				codecs1.GetInfo(filePath, 0, LEAD.Drawing.Imaging.Codecs.Codecs.GetInfoFlagsConstants.BasicInfoOnly);
-				LEAD.Drawing.Drawing2D.ViewPerspective persp = codecs1.InfoViewPerspective;
+				LEAD.Drawing.Imaging.Codecs.Codecs codecs = new LEAD.Drawing.Imaging.Codecs.Codecs();
+				codecs.GetInfo(filePath, 0, LEAD.Drawing.Imaging.Codecs.Codecs.GetInfoFlagsConstants.BasicInfoOnly);
+				LEAD.Drawing.Drawing2D.ViewPerspective persp = codecs.InfoViewPerspective;
 				
 				int vpspec = (int) persp;
 				string vpString = string.Empty;
