@@ -155,7 +155,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// Suppression silences every error type, not only lost connections.
 			if (_SupressNoConnectDialog)
 				return;
-			Resources StringResourceManager = new Resources();
+			Resources resources = new Resources();
 			// FileFunctions gets the shared instance by reference.
 			IXVEVO.CUE.Gallery.InstantShare.FileFunctions FileFunc = new IXVEVO.CUE.Gallery.InstantShare.FileFunctions(ref _Instance);
 			// The cast throws if the service raises the event with any other EventArgs type.
@@ -172,10 +172,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				case HPISErrorEventArgs.ErrorType.NoConnection:
 					if (busy)
 					{
-						strHeader = StringResourceManager.StringResourceManager.GetString("GoOnlineHeader");
-						strBody = StringResourceManager.StringResourceManager.GetString("GoOnlineConnectionReq") + " ";
-						strBody += string.Format(StringResourceManager.StringResourceManager.GetString("GoOnlineToConnect2"),
-							StringResourceManager.StringResourceManager.GetString("Shrek-BtnRetry"));
+						strHeader = resources.StringResourceManager.GetString("GoOnlineHeader");
+						strBody = resources.StringResourceManager.GetString("GoOnlineConnectionReq") + " ";
+						strBody += string.Format(resources.StringResourceManager.GetString("GoOnlineToConnect2"),
+							resources.StringResourceManager.GetString("Shrek-BtnRetry"));
 						DialogResult result = MessageDialog.Show(strBody, strHeader, MessageBoxButtons.RetryCancel, MessageBoxIcon.Exclamation);
 
 						if (result == DialogResult.Retry)
@@ -188,41 +188,41 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					}
 					else
 					{
-						strHeader = StringResourceManager.StringResourceManager.GetString("GoOnlineHeader");
-						strBody = StringResourceManager.StringResourceManager.GetString("ErrorNoConnection");
+						strHeader = resources.StringResourceManager.GetString("GoOnlineHeader");
+						strBody = resources.StringResourceManager.GetString("ErrorNoConnection");
 						MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
 					break;
 				case HPISErrorEventArgs.ErrorType.NoInternet:
-					strHeader = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorNoInternet");
-					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorProblemConnecting") + "\n";
-					strBody += StringResourceManager.StringResourceManager.GetString("Shrek-ErrorAutoConfigProblem");
+					strHeader = resources.StringResourceManager.GetString("Shrek-ErrorNoInternet");
+					strBody = resources.StringResourceManager.GetString("Shrek-ErrorProblemConnecting") + "\n";
+					strBody += resources.StringResourceManager.GetString("Shrek-ErrorAutoConfigProblem");
 					if (strHeader != null && strBody != null)
 						MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case HPISErrorEventArgs.ErrorType.SendEmail:
-					strHeader = StringResourceManager.StringResourceManager.GetString("Shrek-LabelISEmail");
-					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorEmailSend");
+					strHeader = resources.StringResourceManager.GetString("Shrek-LabelISEmail");
+					strBody = resources.StringResourceManager.GetString("Shrek-ErrorEmailSend");
 					MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case HPISErrorEventArgs.ErrorType.NoDiscovery:
-					strHeader = StringResourceManager.StringResourceManager.GetString("WelcomeHeaderc");
-					strBody = StringResourceManager.StringResourceManager.GetString("ErrorNoDiscovery");
+					strHeader = resources.StringResourceManager.GetString("WelcomeHeaderc");
+					strBody = resources.StringResourceManager.GetString("ErrorNoDiscovery");
 					// The message is skipped when the body resource is null. The header is not
 					// checked.
 					if (strBody != null)
 						MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 				case HPISErrorEventArgs.ErrorType.DiscontinuedService:
-					strHeader = StringResourceManager.StringResourceManager.GetString("WelcomeHeaderc");
-					strBody = StringResourceManager.StringResourceManager.GetString("Shrek-ErrorDiscontinuedService");
+					strHeader = resources.StringResourceManager.GetString("WelcomeHeaderc");
+					strBody = resources.StringResourceManager.GetString("Shrek-ErrorDiscontinuedService");
 					// Here an empty body skips the dialog, and the dialog has no icon.
 					if (strBody != "")
 						MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK);
 					break;
 				case HPISErrorEventArgs.ErrorType.ErrorFromServer:
-					strHeader = StringResourceManager.StringResourceManager.GetString("Shrek-LabelISEmail");
-					strBody = StringResourceManager.StringResourceManager.GetString("createJob.error.generic.detail");
+					strHeader = resources.StringResourceManager.GetString("Shrek-LabelISEmail");
+					strBody = resources.StringResourceManager.GetString("createJob.error.generic.detail");
 					MessageDialog.Show(strBody, strHeader, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					break;
 			}
