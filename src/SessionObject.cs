@@ -159,8 +159,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// FileFunctions gets the shared instance by reference.
 			IXVEVO.CUE.Gallery.InstantShare.FileFunctions FileFunc = new IXVEVO.CUE.Gallery.InstantShare.FileFunctions(ref _Instance);
 			// The cast throws if the service raises the event with any other EventArgs type.
-			HPISErrorEventArgs ex = (HPISErrorEventArgs)e;
-			HPISErrorEventArgs.ErrorType error = ex.error;
+			HPISErrorEventArgs.ErrorType error = ((HPISErrorEventArgs)e).error;
 			
 			// Retry is offered only when the job status text is longer than 50 characters.
 			// Otherwise a plain OK dialog is shown.
