@@ -655,8 +655,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				XmlDocument ConfigDoc = new XmlDocument();
 				ConfigDoc.Load(userConfig);
 
-				XmlElement root = ConfigDoc.DocumentElement;
-
 				// File conversion is the only thing we look for in the user config file
 				try
 				{					

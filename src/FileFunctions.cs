@@ -224,7 +224,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
 				xmlDoc.Load(CurrentConfigFile);
-				XmlElement root = xmlDoc.DocumentElement;
 				try 
 				{
 					// An absent element makes SelectSingleNode return null, so reading InnerText

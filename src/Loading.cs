@@ -58,7 +58,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             //UI ---------------------------------------------------------
             _ISSkin = new GallerySkin((string)null);
-            Resources resources = new Resources();
             this._LoadingLabel.Text = "Loading...";
 
             // A static event, so the skin class keeps a reference to this page until Dispose
