@@ -655,8 +655,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				XmlDocument ConfigDoc = new XmlDocument();
 				ConfigDoc.Load(userConfig);
 
-				XmlElement root = ConfigDoc.DocumentElement;
-
 				// File conversion is the only thing we look for in the user config file
 				try
 				{					
@@ -938,11 +936,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		private void OnSkinChanged(object sender, EventArgs e)
 		{
-			GallerySkin sketch = (GallerySkin) sender;
+			GallerySkin skin = (GallerySkin) sender;
 			// The sender is cast before the null test, so only a non-null GallerySkin sender is
 			// forwarded, and only when it has a skin name.
-			if(sender != null && sketch.currentSkinName != String.Empty)
-				OnSkinChanged(sketch);
+			if(sender != null && skin.currentSkinName != String.Empty)
+				OnSkinChanged(skin);
 
 		}
 		/// <summary>
