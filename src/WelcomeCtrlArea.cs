@@ -52,19 +52,19 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private bool iTermsOfUseDisplayed = false;
 		private bool CDFlowCntrlAreaBringToFront = false;
 
-		private TransitionEvent p;
+		private TransitionEvent _TransitionEvent;
 
 		public event TransitionEvent Transition
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				p += value;
+				_TransitionEvent += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				p -= value;
+				_TransitionEvent -= value;
 			}
 		}
 
@@ -676,8 +676,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			ServiceCntrlAreaBringToFront = true;
 
 			TransEventArgs e = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
-			// p is the backing delegate of Transition and is invoked directly.
-			p(this, e);
+			// _TransitionEvent is the backing delegate of Transition and is invoked directly.
+			_TransitionEvent(this, e);
 		}
 
 
@@ -906,7 +906,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							TransEventArgs w = new TransEventArgs(Transitions.showDestExecDest, true,
 								"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-							p(this, w);						
+							_TransitionEvent(this, w);						
 						} // 
 
 						return;
@@ -920,7 +920,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						CDFlowCntrlAreaBringToFront = true;
 
 						TransEventArgs v = new TransEventArgs(Transitions.cdFlowShow, true, "", "");
-						p(this, v);
+						_TransitionEvent(this, v);
 						
 						return;
 					}
@@ -933,7 +933,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					TransEventArgs f = new TransEventArgs(Transitions.showDestExecInteractive, true,
 						"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-					p(this, f);
+					_TransitionEvent(this, f);
 
 					return;
 				} // if thingy is there
@@ -1172,7 +1172,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 
 			TransEventArgs e5 = new TransEventArgs(newTransitionState, true, "", "");
-			p(this, e5);
+			_TransitionEvent(this, e5);
 		}
 
 	} // end of class WelcomeCtrlArea
