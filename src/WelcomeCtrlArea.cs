@@ -903,10 +903,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 							ServiceCntrlAreaBringToFront = true;
 
-							TransEventArgs w = new TransEventArgs(Transitions.showDestExecDest, true,
+							TransEventArgs emailArgs = new TransEventArgs(Transitions.showDestExecDest, true,
 								"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-							_TransitionEvent(this, w);						
+							_TransitionEvent(this, emailArgs);						
 						} // 
 
 						return;
@@ -919,8 +919,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						// through the service panel.
 						CDFlowCntrlAreaBringToFront = true;
 
-						TransEventArgs v = new TransEventArgs(Transitions.cdFlowShow, true, "", "");
-						_TransitionEvent(this, v);
+						TransEventArgs cdFlowArgs = new TransEventArgs(Transitions.cdFlowShow, true, "", "");
+						_TransitionEvent(this, cdFlowArgs);
 						
 						return;
 					}
@@ -930,10 +930,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					ServiceCntrlAreaBringToFront = true;
 
 					// need services that don't go straight to exec
-					TransEventArgs f = new TransEventArgs(Transitions.showDestExecInteractive, true,
+					TransEventArgs serviceArgs = new TransEventArgs(Transitions.showDestExecInteractive, true,
 						"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-					_TransitionEvent(this, f);
+					_TransitionEvent(this, serviceArgs);
 
 					return;
 				} // if thingy is there
@@ -1171,8 +1171,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				newTransitionState = Transitions.ServiceInfo;
 			}
 
-			TransEventArgs e5 = new TransEventArgs(newTransitionState, true, "", "");
-			_TransitionEvent(this, e5);
+			TransEventArgs transArgs = new TransEventArgs(newTransitionState, true, "", "");
+			_TransitionEvent(this, transArgs);
 		}
 
 	} // end of class WelcomeCtrlArea
