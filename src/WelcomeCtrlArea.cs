@@ -764,9 +764,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		public void ServiceControlPage(Transitions transition)
 		{
-			Transitions _Transition = transition;
-
-			switch (_Transition)
+			switch (transition)
 			{
 				case (Transitions.AllServicesCtrlArea):
 					// A region change made in preferences forces a rebuild the next time the list
