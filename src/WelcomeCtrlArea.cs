@@ -631,7 +631,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			// This is null when the drag carries no file list; the null check below handles that
 			// case.
-			string[] array = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
+			string[] files = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
 
 			for (int i = 0; i < _ServiceClassButtonList.Count; i++)
 			{
@@ -640,15 +640,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					(_ServiceClassButtonList[i].strServiceType == 0))
 				{
 					// Only the first dropped file is used; any others are ignored.
-					if (array == null || array.Length == 0)
+					if (files == null || files.Length == 0)
 						break;
 
 					// do something with the image
 					ShowComposeEmailScreen(
-						(Bitmap)(Image)Image.FromStream(
-						(Stream)CommonFunctions.CreateThumbNail(
-						array[0], array[0].Substring(array[0].LastIndexOf(".") + 1).ToUpper(), 100, 100)),
-						i, array[0]);
+						(Bitmap)Image.FromStream(
+						CommonFunctions.CreateThumbNail(
+						files[0], files[0].Substring(files[0].LastIndexOf(".") + 1).ToUpper(), 100, 100)),
+						i, files[0]);
 					break;
 				}
 			}
