@@ -466,7 +466,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// Service class 0 goes straight to the destination step with the To, From,
 					// Message and Subject fields emptied; any other class goes to the next service
 					// step with those fields untouched.
-					if (_SessionObject._ServiceClassType == 0)
+					if (_SessionObject._ServiceClassType == SessionObject.CLIENT_EMAIL_SERVICECLASS)
 					{
 						_SessionObject._To = "";
 						_SessionObject._From = "";

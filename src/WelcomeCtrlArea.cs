@@ -637,7 +637,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				// dropped onto ec?
 				if ((_ServiceClassButtonList[i].ServiceButton == sender) &&
-					(_ServiceClassButtonList[i].strServiceType == 0))
+					(_ServiceClassButtonList[i].strServiceType == SessionObject.CLIENT_EMAIL_SERVICECLASS))
 				{
 					// Only the first dropped file is used; any others are ignored.
 					if (files == null || files.Length == 0)
@@ -1151,7 +1151,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			if (classInfo.Services.Length == 1) // if there's only 1 service in this class then go straight til exec
 			{
 				_LocalSessionObject._Type = classInfo.Services[0].ServiceType;
-				if (classInfo.ServiceClass == 0) // if it's EC Class
+				if (classInfo.ServiceClass == SessionObject.CLIENT_EMAIL_SERVICECLASS) // if it's EC Class
 				{
 					_LocalSessionObject._To = "";
 					_LocalSessionObject._From = "";
