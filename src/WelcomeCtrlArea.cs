@@ -508,8 +508,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int y;
 			int iRow;
 			int iCol;
-			int iStartServiceX = 8;
-			int iStartServiceY = 9;
+			int iStartServiceY = 8;
+			int iStartServiceX = 9;
 
 			int iButtonWidth = this.iServiceWidth;
 			int iSpacingX = 0;
@@ -525,14 +525,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// work our way through the services....
 			for (i = 0; i < _ServiceClassButtonList.Count; ++i)
 			{
-				x = iStartServiceY + iCol * (iButtonWidth + iSpacingX);
+				x = iStartServiceX + iCol * (iButtonWidth + iSpacingX);
 
 				// The wrap test here uses the control's Width (184), not the panel width used in
 				// ShowServices.
 				if ((x + iButtonWidth) > Width)
 				{
 					iRow = iRow + 1;
-					x = iStartServiceY;
+					x = iStartServiceX;
 					iCol = 1;
 				}
 				else
@@ -540,7 +540,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					iCol = iCol + 1;
 				}
 
-				y = iStartServiceX + iRow * (iButtonHeight + iSpacingY);
+				y = iStartServiceY + iRow * (iButtonHeight + iSpacingY);
 			}
 
 			// The list must not be empty here. CopyToCDCreateService normally guarantees this, but
@@ -578,8 +578,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int y;
 			int iRow;
 			int iCol;
-			int iStartServiceX = 8;
-			int iStartServiceY = 9;
+			int iStartServiceY = 8;
+			int iStartServiceX = 9;
 			int iButtonWidth = this.iServiceWidth;
 			int iSpacingX = 0;
 			int i;
@@ -594,14 +594,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// work our way through the services....
 			for (i = 0; i < _ServiceClassButtonList.Count; ++i)
 			{
-				// The horizontal start comes from iStartServiceY (9) and the vertical start from
-				// iStartServiceX (8); the names are reversed relative to their use.
-				x = iStartServiceY + iCol * (iButtonWidth + iSpacingX);
+				x = iStartServiceX + iCol * (iButtonWidth + iSpacingX);
 
 				if ((x + iButtonWidth) > _ServiceListPanel.Width)
 				{
 					iRow = iRow + 1;
-					x = iStartServiceY;
+					x = iStartServiceX;
 					iCol = 1;
 				}
 				else
@@ -609,7 +607,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					iCol = iCol + 1;
 				}
 
-				y = iStartServiceX + iRow * (iButtonHeight + iSpacingY);
+				y = iStartServiceY + iRow * (iButtonHeight + iSpacingY);
 				_ServiceClassButtonList[i].ServiceButton.Location = new System.Drawing.Point(x, y);
 				// Buttons are added in list order, so Copy to CD, when present, is always last.
 				_ServiceListPanel.Controls.Add(_ServiceClassButtonList[i].ServiceButton);
