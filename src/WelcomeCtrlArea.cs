@@ -34,7 +34,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private UpdateServices progressDlg;
 		private ServicesControlPageArea servCtrlPgArea;
 		///////////////////
-		private int iServiceType = 0;
+		private int iServiceIndex = 0;
 		private WelcomeCtrlArea.ServiceClickDelegate serviceclickDelegate = null;
 		///////////////////
 		private int iServiceWidth = 159;
@@ -655,7 +655,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		/// <summary>
 		/// Show compose email screen </summary>
-		private void ShowComposeEmailScreen(System.Drawing.Bitmap bitmap, int iCount, string ImagePath)
+		private void ShowComposeEmailScreen(System.Drawing.Bitmap bitmap, int index, string ImagePath)
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  ShowComposeEmailScreen");
 
@@ -668,8 +668,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			_LocalSessionObject._Bitmap = bitmap;
 			_LocalSessionObject._ImagePath = new System.String[1];
 			_LocalSessionObject._ImagePath[0] = ImagePath;
-			// iServiceType holds an index into _ServiceClassButtonList, not a service type number.
-			iServiceType = iCount;
+			iServiceIndex = index;
 
 			ServiceCntrlAreaBringToFront = true;
 
@@ -681,7 +680,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		/// <summary>
 		/// Service control area is viewed in response to selection </summary>
-		void ServiceControlAreaBringToFront(int iCount)
+		void ServiceControlAreaBringToFront(int type)
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  ServiceControlAreaBringToFront");
 
@@ -834,10 +833,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			for (int i = 0; i < _ServiceClassButtonList.Count; i++)
 			{
 				// The first entry with type 0 (email) becomes the default. If there is none,
-				// iServiceType keeps its previous value.
+				// iServiceIndex keeps its previous value.
 				if (_ServiceClassButtonList[i].strServiceType == iSendEmailServiceType)
 				{
-					iServiceType = i;
+					iServiceIndex = i;
 					return;
 				}
 			}
@@ -895,7 +894,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							_LocalSessionObject._Message = "";
 							_LocalSessionObject._Subject = "";
 
-							iServiceType = i;
+							iServiceIndex = i;
 
 							ServiceCntrlAreaBringToFront = true;
 
@@ -921,7 +920,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						return;
 					}
 
-					iServiceType = i;
+					iServiceIndex = i;
 
 					ServiceCntrlAreaBringToFront = true;
 
