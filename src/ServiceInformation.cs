@@ -337,8 +337,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Type -1 marks that no service was chosen, the same value the cancel button
 				// stores.
 				_SessionObject._Type = -1;
-				TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-				Transition(this, eventargs1);
+				TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+				Transition(this, cancelArgs);
 			}
 		}
 
@@ -435,8 +435,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			System.Diagnostics.Trace.WriteLine("ServiceInformation:  _CancelButton_Click");
 			_SessionObject._Type = -1;
-			TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-			Transition(this, eventargs1);
+			TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 
 		private void _LargeIcon_MouseEnter(object sender, System.EventArgs e)
@@ -473,21 +473,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						_SessionObject._Message = "";
 						_SessionObject._Subject = "";
 					
-						TransEventArgs	eventargs = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
-						Transition(this, eventargs);
+						TransEventArgs	emailArgs = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
+						Transition(this, emailArgs);
 					}
 					else
 					{
-						TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
-						Transition(this, eventargs1);
+						TransEventArgs	nextArgs = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
+						Transition(this, nextArgs);
 					}
 					return;
 				}
 			}
 
 			// Only reached when no row owns the clicked icon, which is reported as a cancel.
-			TransEventArgs	eventargs2 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-			Transition(this, eventargs2);
+			TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 	}
 }
