@@ -66,7 +66,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 			IXVEVO.CUE.Gallery.InstantShareResources.Resources resources = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
 			
 			//Art
-		_Separator.Image = (Image) _ISSkin.GetBitmapByID("instantShare_separator");
+		_Separator.Image = _ISSkin.GetBitmapByID("instantShare_separator");
 
 			//Strings 2.0
 			_Title.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;

@@ -189,11 +189,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 		public void ChangeSkin(GallerySkin mySkin){
 			
 			//Art
-			_isBrandTop.Image = (Image) mySkin.GetBitmapByID("instantshare_brandingTop");
+			_isBrandTop.Image = mySkin.GetBitmapByID("instantshare_brandingTop");
 			_isBrandTop.BackColor = Color.Transparent;
-			_isBrandMid.Image = (Image) mySkin.GetBitmapByID("instantshare_brandingMid");
+			_isBrandMid.Image = mySkin.GetBitmapByID("instantshare_brandingMid");
 			_isBrandMid.BackColor = Color.Transparent;
-			_isBrandBottom.Image = (Image) mySkin.GetBitmapByID("instantshare_brandingBottom");
+			_isBrandBottom.Image = mySkin.GetBitmapByID("instantshare_brandingBottom");
 			_isBrandBottom.BackColor = Color.Transparent;
 
 			// The scheme sets colours on every child control, including these labels.

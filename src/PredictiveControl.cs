@@ -321,7 +321,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		public void SetupUI()
 		{
 			// Starts from the default skin; later skin changes arrive through OnSkinChanged.
-			_ISSkin = new GallerySkin ( (string)null );
+			_ISSkin = new GallerySkin ( null );
 			// Only borderColor is used right away. ChangeSkin at the end reloads all the colour
 			// fields.
 			_ISSkin.GetAllColors ( "WorkAreaScheme", "HpodHoverControl", ref backColor, ref foreColor, ref backHiColor, ref foreHiColor, ref borderColor );
@@ -344,22 +344,22 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			_TooltipAllServices.SetToolTip(_HoverSeeAllServices, res.StringResourceManager.GetString ( "WelcomeSeeAllTooltip" ));
 
 			//PictureBoxes;
-			_EmailPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_sendEmailWelcome");
+			_EmailPicture.Image = _ISSkin.GetBitmapByID("instantShare_sendEmailWelcome");
 			_EmailPicture.BackColor = Color.Transparent;
 
-			_OnlineAlbumsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome");
+			_OnlineAlbumsPicture.Image = _ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome");
 			_OnlineAlbumsPicture.BackColor = Color.Transparent;
 
-			_OrderPrintsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome");
+			_OrderPrintsPicture.Image = _ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome");
 			_OrderPrintsPicture.BackColor = Color.Transparent;
 
-			_ISPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_allServicesWelcome");
+			_ISPicture.Image = _ISSkin.GetBitmapByID("instantShare_allServicesWelcome");
 			_ISPicture.BackColor = Color.Transparent;	
 
-			_Blank1.Image = (Image)_ISSkin.GetBitmapByID("instantShare_blank1");
-			_Blank2.Image = (Image)_ISSkin.GetBitmapByID("instantShare_blank2");
-			_Blank3.Image = (Image)_ISSkin.GetBitmapByID("instantShare_blank3");
-			_Blank4.Image = (Image)_ISSkin.GetBitmapByID("instantShare_blank4");
+			_Blank1.Image = _ISSkin.GetBitmapByID("instantShare_blank1");
+			_Blank2.Image = _ISSkin.GetBitmapByID("instantShare_blank2");
+			_Blank3.Image = _ISSkin.GetBitmapByID("instantShare_blank3");
+			_Blank4.Image = _ISSkin.GetBitmapByID("instantShare_blank4");
             
 			//Text;
 			_ISText.Text = res.StringResourceManager.GetString ( "WelcomeText4" );
@@ -477,19 +477,19 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			// Hover shows the "_f2" image and the highlight text colour. Leave restores both the
 			// plain image and foreColor.
-			_EmailPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_sendEmailWelcome_f2");
+			_EmailPicture.Image = _ISSkin.GetBitmapByID("instantShare_sendEmailWelcome_f2");
 			_HoverEmail.ForeColor = foreHiColor;
 		}
 
 		private void _Email_MouseLeave(object sender, System.EventArgs e)	//MouseLeave event handler
 		{
-			_EmailPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_sendEmailWelcome");
+			_EmailPicture.Image = _ISSkin.GetBitmapByID("instantShare_sendEmailWelcome");
 			_HoverEmail.ForeColor = foreColor;
 		}
 
 		private void _Email_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)	//MouseDown event handler
 		{
-			_EmailPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_sendEmailWelcome_f2");
+			_EmailPicture.Image = _ISSkin.GetBitmapByID("instantShare_sendEmailWelcome_f2");
 			// Pressing keeps the "_f2" image but uses backHiColor for the text, so a press looks
 			// different from a hover.
 			_HoverEmail.ForeColor = backHiColor;
@@ -497,56 +497,56 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		private void _OrderPrints_MouseEnter(object sender, System.EventArgs e)	//MouseEnter event handler
 		{
-			_OrderPrintsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome_f2");
+			_OrderPrintsPicture.Image = _ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome_f2");
 			_HoverOrder.ForeColor = foreHiColor;
 		}
 
 		private void _OrderPrints_MouseLeave(object sender, System.EventArgs e)	//MouseLeave event handler
 		{
-			_OrderPrintsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome");
+			_OrderPrintsPicture.Image = _ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome");
 			_HoverOrder.ForeColor = foreColor;
 		}
 
 		private void _OrderPrints_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)	//MouseDown event handler
 		{
-			_OrderPrintsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome_f2");
+			_OrderPrintsPicture.Image = _ISSkin.GetBitmapByID("instantShare_orderPrintsWelcome_f2");
 			_HoverOrder.ForeColor = backHiColor;
 		}
 
 		private void _OnlineAlbums_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)	//MouseDown event handler
 		{
-			_OnlineAlbumsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome_f2");
+			_OnlineAlbumsPicture.Image = _ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome_f2");
 			_HoverAlbums.ForeColor = backHiColor;
 
 		}
 
 		private void _OnlineAlbums_MouseEnter(object sender, System.EventArgs e)	//MouseEnter event handler
 		{
-			_OnlineAlbumsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome_f2");
+			_OnlineAlbumsPicture.Image = _ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome_f2");
 			_HoverAlbums.ForeColor = foreHiColor;
 		}
 
 		private void _OnlineAlbums_MouseLeave(object sender, System.EventArgs e)	//MouseLeave event handler
 		{
-			_OnlineAlbumsPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome");
+			_OnlineAlbumsPicture.Image = _ISSkin.GetBitmapByID("instantShare_onlineAlbumsWelcome");
 			_HoverAlbums.ForeColor = foreColor;
 		}
 
 		private void _AllServices_MouseEnter(object sender, System.EventArgs e)	//MouseEnter event handler
 		{
-			_ISPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_allServicesWelcome_f2");
+			_ISPicture.Image = _ISSkin.GetBitmapByID("instantShare_allServicesWelcome_f2");
 			_HoverSeeAllServices.ForeColor = foreHiColor;
 		}
 
 		private void _AllServices_MouseLeave(object sender, System.EventArgs e)	//MouseLeave event handler
 		{
-			_ISPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_allServicesWelcome");
+			_ISPicture.Image = _ISSkin.GetBitmapByID("instantShare_allServicesWelcome");
 			_HoverSeeAllServices.ForeColor = foreColor;
 		}
 
 		private void _AllServices_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)	//MouseDown event handler
 		{
-			_ISPicture.Image = (Image)_ISSkin.GetBitmapByID("instantShare_allServicesWelcome_f2");
+			_ISPicture.Image = _ISSkin.GetBitmapByID("instantShare_allServicesWelcome_f2");
 			_HoverSeeAllServices.ForeColor = backHiColor;
 		}
      

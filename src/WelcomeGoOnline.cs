@@ -77,7 +77,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Controls.Add(_Title);
 			// The separator image comes from the skin at construction time. ChangeSkin only
 			// reapplies the scheme, so a later skin change does not swap this image.
-			_Separator.Image=(Image)local_ISSkin.GetBitmapByID("instantShare_separator");
+			_Separator.Image=local_ISSkin.GetBitmapByID("instantShare_separator");
 			_Text1.Text	= resources.StringResourceManager.GetString("WelcomeSendEmail");
 			_Text2.Text =resources.StringResourceManager.GetString("WelcomeGoOnlineEmailText7");
 			_Text3.Text	= resources.StringResourceManager.GetString ("GoOnlineHeader");
