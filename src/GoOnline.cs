@@ -295,7 +295,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 				filename = _State.GetConfigPath();
 				string configFile = _State.GetConfigOrDefaultFile();
 				userconfigxml.Load(configFile);
-				XmlElement xmlconfig = userconfigxml.DocumentElement;
 			
 			}catch{
 				// If the path lookup or the load fails, the choice is dropped without notice.

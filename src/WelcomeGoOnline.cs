@@ -351,9 +351,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				path =_State.GetConfigPath();
 				// The document is read from the config-or-default file but saved to GetConfigPath
 				// below. A default file therefore ends up written to the user's config path.
-				string fileText = _State.GetConfigOrDefaultFile();
-				doc.Load(fileText);
-				XmlElement root = doc.DocumentElement;
+				doc.Load(_State.GetConfigOrDefaultFile());
 
 			}
 			catch
@@ -369,30 +367,30 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// SelectSingleNode returns null when the element is absent, so setting
 					// InnerText throws. That sends control to the catch block, which creates the
 					// element.
-					XmlNode doPrefill = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
-					doPrefill.InnerText = "true";
+					XmlNode dontShowGoOnline = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
+					dontShowGoOnline.InnerText = "true";
 				}
 				else
 				{
-					XmlNode doPrefill = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
-					doPrefill.InnerText = "false";
+					XmlNode dontShowGoOnline = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
+					dontShowGoOnline.InnerText = "false";
 				}
 			}
 			catch
 			{
 				// Reached when dontShowGoOnline does not exist yet. A new element with the current
 				// choice is appended under userSettings.
-				XmlElement dPrefill = doc.CreateElement("dontShowGoOnline");
+				XmlElement dontShowGoOnline = doc.CreateElement("dontShowGoOnline");
 				XmlNode toAttachTo = doc.SelectSingleNode("instantShareConfig/userSettings");
 				if (_WelcomeGoOnlineCheckbox.Checked)
 				{
-					dPrefill.InnerText = "true";
+					dontShowGoOnline.InnerText = "true";
 				}
 				else
 				{
-					dPrefill.InnerText = "false";
+					dontShowGoOnline.InnerText = "false";
 				}
-				toAttachTo.AppendChild(dPrefill);
+				toAttachTo.AppendChild(dontShowGoOnline);
 			}
 			doc.Save(path);		
 		}
