@@ -454,8 +454,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 			this.progressDlg.Close();
 			WelcomeCtrlArea.ServiceCntrlAreaBringToFront = true;
-            TransEventArgs transSpecializedTitlePageArgs = new TransEventArgs(_SessionObject._Transition, true, "", "");
-			this.Transition(this, transSpecializedTitlePageArgs);
+            TransEventArgs nextArgs = new TransEventArgs(_SessionObject._Transition, true, "", "");
+			this.Transition(this, nextArgs);
 		}
 
         /// <summary>
@@ -526,8 +526,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
             _SessionObject._NewDestination = false;
 			// Cancel clears the new-destination flag before leaving through the cancel transition.
-			TransEventArgs transSpecializedTitlePageArgs = new TransEventArgs(Transitions.termsOfUseCancel, true, "", "");
-			this.Transition(this, transSpecializedTitlePageArgs);
+			TransEventArgs cancelArgs = new TransEventArgs(Transitions.termsOfUseCancel, true, "", "");
+			this.Transition(this, cancelArgs);
 		}
 
 		private void _EmailOutbox_Click(object sender, System.EventArgs e)
