@@ -81,12 +81,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare {
 			this.Controls.Add(_Title);
 
 			_Text1.Text = resources.StringResourceManager.GetString("GoOnlineConnectionReq");
-			string t1 = resources.StringResourceManager.GetString("GoOnlineToConnect2");
+			string sToConnect = resources.StringResourceManager.GetString("GoOnlineToConnect2");
 			string sButtonName = resources.StringResourceManager.GetString("BtnNext");
 			// sColor is never read; the Next label shown in the text comes from the line below.
 			string sColor = string.Format(sButtonName, System.Drawing.Color.Black);
 			// The "to connect" string takes the Next button's caption as its {0} argument.
-			_Text2.Text = string.Format(t1, sButtonName);
+			_Text2.Text = string.Format(sToConnect, sButtonName);
 			_GoOnlineCheckbox.Text = resources.StringResourceManager.GetString("GoOnlineDontShow2");
 			_GoOnlineNext.Text = resources.StringResourceManager.GetString("BtnNextArrow");
 			_GoOnlineBack.Text = resources.StringResourceManager.GetString("BtnBackArrow");
