@@ -298,18 +298,18 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 
 			_State._Online=true;
-			TransEventArgs ee;
+			TransEventArgs nextArgs;
 			// An existing connection skips the connect step and goes straight to connectingNext.
 			// Both branches pass the current path.
 			if(_State._Connected)
 			{
-				ee = new TransEventArgs( Transitions.connectingNext, false, _State._Path, "");
-				Transition(this, ee);
+				nextArgs = new TransEventArgs( Transitions.connectingNext, false, _State._Path, "");
+				Transition(this, nextArgs);
 			}
 			else
 			{
-				ee = new TransEventArgs( Transitions.welcomeGoOnlineNext, false, _State._Path, "");
-				Transition(this, ee);
+				nextArgs = new TransEventArgs( Transitions.welcomeGoOnlineNext, false, _State._Path, "");
+				Transition(this, nextArgs);
 			}
 		}
 
@@ -317,8 +317,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			////// tell the model what just happened via the controller
 			////// so that it can change sates.
-			TransEventArgs ee = new TransEventArgs( Transitions.welcomeGoOnlineCancel, true, "", "");
-			Transition(this, ee);
+			TransEventArgs cancelArgs = new TransEventArgs( Transitions.welcomeGoOnlineCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 
 
