@@ -271,10 +271,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				// The service class comes from _ServiceClassType in the session; if this lookup or
 				// any later step throws, the catch below ends the page.
-				IXVEVO.InstantShare.ServiceClassInfo	servInfo =_SessionObject._HPISAPI.GetServiceClassInfo(_SessionObject._ServiceClassType);
-				_HeaderPanel._TitleLabel.Text = servInfo.ServiceClassShortName;
+				IXVEVO.InstantShare.ServiceClassInfo	classInfo =_SessionObject._HPISAPI.GetServiceClassInfo(_SessionObject._ServiceClassType);
+				_HeaderPanel._TitleLabel.Text = classInfo.ServiceClassShortName;
 
-				foreach (IXVEVO.InstantShare.ServiceInfo info in servInfo.Services)
+				foreach (IXVEVO.InstantShare.ServiceInfo info in classInfo.Services)
 				{
 					ServiceInfoControl sic = new ServiceInfoControl();
 
