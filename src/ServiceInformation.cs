@@ -271,10 +271,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			{
 				// The service class comes from _ServiceClassType in the session; if this lookup or
 				// any later step throws, the catch below ends the page.
-				IXVEVO.InstantShare.ServiceClassInfo	servInfo =_SessionObject._HPISAPI.GetServiceClassInfo(_SessionObject._ServiceClassType);
-				_HeaderPanel._TitleLabel.Text = servInfo.ServiceClassShortName;
+				IXVEVO.InstantShare.ServiceClassInfo	classInfo =_SessionObject._HPISAPI.GetServiceClassInfo(_SessionObject._ServiceClassType);
+				_HeaderPanel._TitleLabel.Text = classInfo.ServiceClassShortName;
 
-				foreach (IXVEVO.InstantShare.ServiceInfo info in servInfo.Services)
+				foreach (IXVEVO.InstantShare.ServiceInfo info in classInfo.Services)
 				{
 					ServiceInfoControl sic = new ServiceInfoControl();
 
@@ -337,8 +337,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Type -1 marks that no service was chosen, the same value the cancel button
 				// stores.
 				_SessionObject._Type = -1;
-				TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-				Transition(this, eventargs1);
+				TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+				Transition(this, cancelArgs);
 			}
 		}
 
@@ -435,8 +435,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			System.Diagnostics.Trace.WriteLine("ServiceInformation:  _CancelButton_Click");
 			_SessionObject._Type = -1;
-			TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-			Transition(this, eventargs1);
+			TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 
 		private void _LargeIcon_MouseEnter(object sender, System.EventArgs e)
@@ -466,28 +466,28 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// Service class 0 goes straight to the destination step with the To, From,
 					// Message and Subject fields emptied; any other class goes to the next service
 					// step with those fields untouched.
-					if (_SessionObject._ServiceClassType == 0)
+					if (_SessionObject._ServiceClassType == SessionObject.CLIENT_EMAIL_SERVICECLASS)
 					{
 						_SessionObject._To = "";
 						_SessionObject._From = "";
 						_SessionObject._Message = "";
 						_SessionObject._Subject = "";
 					
-						TransEventArgs	eventargs = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
-						Transition(this, eventargs);
+						TransEventArgs	emailArgs = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
+						Transition(this, emailArgs);
 					}
 					else
 					{
-						TransEventArgs	eventargs1 = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
-						Transition(this, eventargs1);
+						TransEventArgs	nextArgs = new TransEventArgs(Transitions.ServiceInfoNext, true, "", "");
+						Transition(this, nextArgs);
 					}
 					return;
 				}
 			}
 
 			// Only reached when no row owns the clicked icon, which is reported as a cancel.
-			TransEventArgs	eventargs2 = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
-			Transition(this, eventargs2);
+			TransEventArgs	cancelArgs = new TransEventArgs(Transitions.ServiceInfoCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 	}
 }

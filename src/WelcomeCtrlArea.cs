@@ -34,7 +34,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private UpdateServices progressDlg;
 		private ServicesControlPageArea servCtrlPgArea;
 		///////////////////
-		private int iServiceType = 0;
+		private int iServiceIndex = 0;
 		private WelcomeCtrlArea.ServiceClickDelegate serviceclickDelegate = null;
 		///////////////////
 		private int iServiceWidth = 159;
@@ -52,19 +52,19 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private bool iTermsOfUseDisplayed = false;
 		private bool CDFlowCntrlAreaBringToFront = false;
 
-		private TransitionEvent p;
+		private TransitionEvent _TransitionEvent;
 
 		public event TransitionEvent Transition
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
-				p += value;
+				_TransitionEvent += value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				p -= value;
+				_TransitionEvent -= value;
 			}
 		}
 
@@ -508,8 +508,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int y;
 			int iRow;
 			int iCol;
-			int iStartServiceX = 8;
-			int iStartServiceY = 9;
+			int iStartServiceY = 8;
+			int iStartServiceX = 9;
 
 			int iButtonWidth = this.iServiceWidth;
 			int iSpacingX = 0;
@@ -525,14 +525,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// work our way through the services....
 			for (i = 0; i < _ServiceClassButtonList.Count; ++i)
 			{
-				x = iStartServiceY + iCol * (iButtonWidth + iSpacingX);
+				x = iStartServiceX + iCol * (iButtonWidth + iSpacingX);
 
 				// The wrap test here uses the control's Width (184), not the panel width used in
 				// ShowServices.
 				if ((x + iButtonWidth) > Width)
 				{
 					iRow = iRow + 1;
-					x = iStartServiceY;
+					x = iStartServiceX;
 					iCol = 1;
 				}
 				else
@@ -540,7 +540,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					iCol = iCol + 1;
 				}
 
-				y = iStartServiceX + iRow * (iButtonHeight + iSpacingY);
+				y = iStartServiceY + iRow * (iButtonHeight + iSpacingY);
 			}
 
 			// The list must not be empty here. CopyToCDCreateService normally guarantees this, but
@@ -578,8 +578,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			int y;
 			int iRow;
 			int iCol;
-			int iStartServiceX = 8;
-			int iStartServiceY = 9;
+			int iStartServiceY = 8;
+			int iStartServiceX = 9;
 			int iButtonWidth = this.iServiceWidth;
 			int iSpacingX = 0;
 			int i;
@@ -594,14 +594,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			// work our way through the services....
 			for (i = 0; i < _ServiceClassButtonList.Count; ++i)
 			{
-				// The horizontal start comes from iStartServiceY (9) and the vertical start from
-				// iStartServiceX (8); the names are reversed relative to their use.
-				x = iStartServiceY + iCol * (iButtonWidth + iSpacingX);
+				x = iStartServiceX + iCol * (iButtonWidth + iSpacingX);
 
 				if ((x + iButtonWidth) > _ServiceListPanel.Width)
 				{
 					iRow = iRow + 1;
-					x = iStartServiceY;
+					x = iStartServiceX;
 					iCol = 1;
 				}
 				else
@@ -609,7 +607,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					iCol = iCol + 1;
 				}
 
-				y = iStartServiceX + iRow * (iButtonHeight + iSpacingY);
+				y = iStartServiceY + iRow * (iButtonHeight + iSpacingY);
 				_ServiceClassButtonList[i].ServiceButton.Location = new System.Drawing.Point(x, y);
 				// Buttons are added in list order, so Copy to CD, when present, is always last.
 				_ServiceListPanel.Controls.Add(_ServiceClassButtonList[i].ServiceButton);
@@ -631,24 +629,24 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			// This is null when the drag carries no file list; the null check below handles that
 			// case.
-			string[] array = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
+			string[] files = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
 
 			for (int i = 0; i < _ServiceClassButtonList.Count; i++)
 			{
 				// dropped onto ec?
 				if ((_ServiceClassButtonList[i].ServiceButton == sender) &&
-					(_ServiceClassButtonList[i].strServiceType == 0))
+					(_ServiceClassButtonList[i].strServiceType == SessionObject.CLIENT_EMAIL_SERVICECLASS))
 				{
 					// Only the first dropped file is used; any others are ignored.
-					if (array == null || array.Length == 0)
+					if (files == null || files.Length == 0)
 						break;
 
 					// do something with the image
 					ShowComposeEmailScreen(
-						(Bitmap)(Image)Image.FromStream(
-						(Stream)CommonFunctions.CreateThumbNail(
-						array[0], array[0].Substring(array[0].LastIndexOf(".") + 1).ToUpper(), 100, 100)),
-						i, array[0]);
+						(Bitmap)Image.FromStream(
+						CommonFunctions.CreateThumbNail(
+						files[0], files[0].Substring(files[0].LastIndexOf(".") + 1).ToUpper(), 100, 100)),
+						i, files[0]);
 					break;
 				}
 			}
@@ -657,7 +655,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		/// <summary>
 		/// Show compose email screen </summary>
-		private void ShowComposeEmailScreen(System.Drawing.Bitmap bitmap, int iCount, string ImagePath)
+		private void ShowComposeEmailScreen(System.Drawing.Bitmap bitmap, int index, string ImagePath)
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  ShowComposeEmailScreen");
 
@@ -670,20 +668,19 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			_LocalSessionObject._Bitmap = bitmap;
 			_LocalSessionObject._ImagePath = new System.String[1];
 			_LocalSessionObject._ImagePath[0] = ImagePath;
-			// iServiceType holds an index into _ServiceClassButtonList, not a service type number.
-			iServiceType = iCount;
+			iServiceIndex = index;
 
 			ServiceCntrlAreaBringToFront = true;
 
 			TransEventArgs e = new TransEventArgs(Transitions.showDestExecDest, true, "", "");
-			// p is the backing delegate of Transition and is invoked directly.
-			p(this, e);
+			// _TransitionEvent is the backing delegate of Transition and is invoked directly.
+			_TransitionEvent(this, e);
 		}
 
 
 		/// <summary>
 		/// Service control area is viewed in response to selection </summary>
-		void ServiceControlAreaBringToFront(int iCount)
+		void ServiceControlAreaBringToFront(int type)
 		{
 			Trace.WriteLine("WelcomeCtrlArea:  ServiceControlAreaBringToFront");
 
@@ -764,9 +761,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 		public void ServiceControlPage(Transitions transition)
 		{
-			Transitions _Transition = transition;
-
-			switch (_Transition)
+			switch (transition)
 			{
 				case (Transitions.AllServicesCtrlArea):
 					// A region change made in preferences forces a rebuild the next time the list
@@ -838,10 +833,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			for (int i = 0; i < _ServiceClassButtonList.Count; i++)
 			{
 				// The first entry with type 0 (email) becomes the default. If there is none,
-				// iServiceType keeps its previous value.
+				// iServiceIndex keeps its previous value.
 				if (_ServiceClassButtonList[i].strServiceType == iSendEmailServiceType)
 				{
-					iServiceType = i;
+					iServiceIndex = i;
 					return;
 				}
 			}
@@ -899,14 +894,14 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 							_LocalSessionObject._Message = "";
 							_LocalSessionObject._Subject = "";
 
-							iServiceType = i;
+							iServiceIndex = i;
 
 							ServiceCntrlAreaBringToFront = true;
 
-							TransEventArgs w = new TransEventArgs(Transitions.showDestExecDest, true,
+							TransEventArgs emailArgs = new TransEventArgs(Transitions.showDestExecDest, true,
 								"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-							p(this, w);						
+							_TransitionEvent(this, emailArgs);						
 						} // 
 
 						return;
@@ -919,21 +914,21 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						// through the service panel.
 						CDFlowCntrlAreaBringToFront = true;
 
-						TransEventArgs v = new TransEventArgs(Transitions.cdFlowShow, true, "", "");
-						p(this, v);
+						TransEventArgs cdFlowArgs = new TransEventArgs(Transitions.cdFlowShow, true, "", "");
+						_TransitionEvent(this, cdFlowArgs);
 						
 						return;
 					}
 
-					iServiceType = i;
+					iServiceIndex = i;
 
 					ServiceCntrlAreaBringToFront = true;
 
 					// need services that don't go straight to exec
-					TransEventArgs f = new TransEventArgs(Transitions.showDestExecInteractive, true,
+					TransEventArgs serviceArgs = new TransEventArgs(Transitions.showDestExecInteractive, true,
 						"", _ServiceClassButtonList[i].strServiceType.ToString());
 
-					p(this, f);
+					_TransitionEvent(this, serviceArgs);
 
 					return;
 				} // if thingy is there
@@ -1153,7 +1148,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			if (classInfo.Services.Length == 1) // if there's only 1 service in this class then go straight til exec
 			{
 				_LocalSessionObject._Type = classInfo.Services[0].ServiceType;
-				if (classInfo.ServiceClass == 0) // if it's EC Class
+				if (classInfo.ServiceClass == SessionObject.CLIENT_EMAIL_SERVICECLASS) // if it's EC Class
 				{
 					_LocalSessionObject._To = "";
 					_LocalSessionObject._From = "";
@@ -1171,8 +1166,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				newTransitionState = Transitions.ServiceInfo;
 			}
 
-			TransEventArgs e5 = new TransEventArgs(newTransitionState, true, "", "");
-			p(this, e5);
+			TransEventArgs transArgs = new TransEventArgs(newTransitionState, true, "", "");
+			_TransitionEvent(this, transArgs);
 		}
 
 	} // end of class WelcomeCtrlArea

@@ -77,7 +77,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			Controls.Add(_Title);
 			// The separator image comes from the skin at construction time. ChangeSkin only
 			// reapplies the scheme, so a later skin change does not swap this image.
-			_Separator.Image=(Image)local_ISSkin.GetBitmapByID("instantShare_separator");
+			_Separator.Image=local_ISSkin.GetBitmapByID("instantShare_separator");
 			_Text1.Text	= resources.StringResourceManager.GetString("WelcomeSendEmail");
 			_Text2.Text =resources.StringResourceManager.GetString("WelcomeGoOnlineEmailText7");
 			_Text3.Text	= resources.StringResourceManager.GetString ("GoOnlineHeader");
@@ -298,18 +298,18 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 
 			_State._Online=true;
-			TransEventArgs ee;
+			TransEventArgs nextArgs;
 			// An existing connection skips the connect step and goes straight to connectingNext.
 			// Both branches pass the current path.
 			if(_State._Connected)
 			{
-				ee = new TransEventArgs( Transitions.connectingNext, false, _State._Path, "");
-				Transition(this, ee);
+				nextArgs = new TransEventArgs( Transitions.connectingNext, false, _State._Path, "");
+				Transition(this, nextArgs);
 			}
 			else
 			{
-				ee = new TransEventArgs( Transitions.welcomeGoOnlineNext, false, _State._Path, "");
-				Transition(this, ee);
+				nextArgs = new TransEventArgs( Transitions.welcomeGoOnlineNext, false, _State._Path, "");
+				Transition(this, nextArgs);
 			}
 		}
 
@@ -317,8 +317,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		{
 			////// tell the model what just happened via the controller
 			////// so that it can change sates.
-			TransEventArgs ee = new TransEventArgs( Transitions.welcomeGoOnlineCancel, true, "", "");
-			Transition(this, ee);
+			TransEventArgs cancelArgs = new TransEventArgs( Transitions.welcomeGoOnlineCancel, true, "", "");
+			Transition(this, cancelArgs);
 		}
 
 
@@ -351,9 +351,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				path =_State.GetConfigPath();
 				// The document is read from the config-or-default file but saved to GetConfigPath
 				// below. A default file therefore ends up written to the user's config path.
-				string fileText = _State.GetConfigOrDefaultFile();
-				doc.Load(fileText);
-				XmlElement root = doc.DocumentElement;
+				doc.Load(_State.GetConfigOrDefaultFile());
 
 			}
 			catch
@@ -369,30 +367,30 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					// SelectSingleNode returns null when the element is absent, so setting
 					// InnerText throws. That sends control to the catch block, which creates the
 					// element.
-					XmlNode doPrefill = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
-					doPrefill.InnerText = "true";
+					XmlNode dontShowGoOnline = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
+					dontShowGoOnline.InnerText = "true";
 				}
 				else
 				{
-					XmlNode doPrefill = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
-					doPrefill.InnerText = "false";
+					XmlNode dontShowGoOnline = doc.SelectSingleNode("instantShareConfig/userSettings/dontShowGoOnline");
+					dontShowGoOnline.InnerText = "false";
 				}
 			}
 			catch
 			{
 				// Reached when dontShowGoOnline does not exist yet. A new element with the current
 				// choice is appended under userSettings.
-				XmlElement dPrefill = doc.CreateElement("dontShowGoOnline");
+				XmlElement dontShowGoOnline = doc.CreateElement("dontShowGoOnline");
 				XmlNode toAttachTo = doc.SelectSingleNode("instantShareConfig/userSettings");
 				if (_WelcomeGoOnlineCheckbox.Checked)
 				{
-					dPrefill.InnerText = "true";
+					dontShowGoOnline.InnerText = "true";
 				}
 				else
 				{
-					dPrefill.InnerText = "false";
+					dontShowGoOnline.InnerText = "false";
 				}
-				toAttachTo.AppendChild(dPrefill);
+				toAttachTo.AppendChild(dontShowGoOnline);
 			}
 			doc.Save(path);		
 		}
