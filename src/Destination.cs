@@ -59,28 +59,26 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// FromFile keeps the file locked until the image is disposed. The cast throws for
 				// a metafile, and that also ends in a null return.
 				bmp1 = (Bitmap)System.Drawing.Image.FromFile(sPFilePath);
-				// The names are swapped: dHgt holds the width and dWdt the height. The arithmetic
-				// below stays consistent with that swap.
-				double dHgt = bmp1.Width;
-				double dWdt = bmp1.Height;
+				double dWidth = bmp1.Width;
+				double dHeight = bmp1.Height;
 				double resize = 0;
 				// Takes the smaller of the two scale factors so the whole picture fits inside the
 				// box while keeping its aspect ratio. Example: 4000x3000 into 200x200 gives
 				// min(0.05, 0.0667) = 0.05, so the result is 200x150. A factor above 1 enlarges
 				// small pictures.
-				if (((double)iWidth / dHgt) < ((double)iHeight / dWdt))
+				if (((double)iWidth / dWidth) < ((double)iHeight / dHeight))
 				{
-					resize = ((double)iWidth / dHgt);
+					resize = ((double)iWidth / dWidth);
 				}
 				else
 				{
-					resize = ((double)iHeight / dWdt);
+					resize = ((double)iHeight / dHeight);
 				}
 				// Convert.ToInt32 rounds to the nearest integer, with halves going to the even
 				// number. A very thin picture can round to 0, and the Bitmap constructor then
 				// throws, which the catch turns into a null return.
-				int finalHeight = System.Convert.ToInt32(dWdt * resize);
-				int finalWidth = System.Convert.ToInt32(dHgt * resize);
+				int finalHeight = System.Convert.ToInt32(dHeight * resize);
+				int finalWidth = System.Convert.ToInt32(dWidth * resize);
 
 				Bitmap bmp2 = new Bitmap(finalWidth, finalHeight);
 
@@ -177,19 +175,19 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Works on a clone so that disposing it leaves the caller's image untouched.
 				Bitmap bmp1 = (Bitmap)bitmap.Clone();
 
-				double dHgt = bmp1.Width;
-				double dWdt = bmp1.Height;
+				double dWidth = bmp1.Width;
+				double dHeight = bmp1.Height;
 				double resize = 0;
-				if (((double)iWidth / dHgt) < ((double)iHeight / dWdt))
+				if (((double)iWidth / dWidth) < ((double)iHeight / dHeight))
 				{
-					resize = ((double)iWidth / dHgt);
+					resize = ((double)iWidth / dWidth);
 				}
 				else
 				{
-					resize = ((double)iHeight / dWdt);
+					resize = ((double)iHeight / dHeight);
 				}
-				int finalHeight = System.Convert.ToInt32(dWdt * resize);
-				int finalWidth = System.Convert.ToInt32(dHgt * resize);
+				int finalHeight = System.Convert.ToInt32(dHeight * resize);
+				int finalWidth = System.Convert.ToInt32(dWidth * resize);
 
 				Bitmap bmp2 = new Bitmap(finalWidth, finalHeight);
 
