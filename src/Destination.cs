@@ -66,13 +66,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// box while keeping its aspect ratio. Example: 4000x3000 into 200x200 gives
 				// min(0.05, 0.0667) = 0.05, so the result is 200x150. A factor above 1 enlarges
 				// small pictures.
-				if (((double)iWidth / dWidth) < ((double)iHeight / dHeight))
+				if ((iWidth / dWidth) < (iHeight / dHeight))
 				{
-					resize = ((double)iWidth / dWidth);
+					resize = (iWidth / dWidth);
 				}
 				else
 				{
-					resize = ((double)iHeight / dHeight);
+					resize = (iHeight / dHeight);
 				}
 				// Convert.ToInt32 rounds to the nearest integer, with halves going to the even
 				// number. A very thin picture can round to 0, and the Bitmap constructor then
@@ -178,13 +178,13 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				double dWidth = bmp1.Width;
 				double dHeight = bmp1.Height;
 				double resize = 0;
-				if (((double)iWidth / dWidth) < ((double)iHeight / dHeight))
+				if ((iWidth / dWidth) < (iHeight / dHeight))
 				{
-					resize = ((double)iWidth / dWidth);
+					resize = (iWidth / dWidth);
 				}
 				else
 				{
-					resize = ((double)iHeight / dHeight);
+					resize = (iHeight / dHeight);
 				}
 				int finalHeight = System.Convert.ToInt32(dHeight * resize);
 				int finalWidth = System.Convert.ToInt32(dWidth * resize);
