@@ -23,7 +23,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// </summary>
 		public static MemoryStream CreateThumbNail(string sPFilePath, string sFileType, int iHeight, int iWidth)
 		{
-			Bitmap bmp1 = null;
+			Bitmap bmpSource = null;
 			try
 			{
 				System.Drawing.Imaging.EncoderParameters eps = new System.Drawing.Imaging.EncoderParameters();
@@ -58,9 +58,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				// FromFile keeps the file locked until the image is disposed. The cast throws for
 				// a metafile, and that also ends in a null return.
-				bmp1 = (Bitmap)System.Drawing.Image.FromFile(sPFilePath);
-				double dWidth = bmp1.Width;
-				double dHeight = bmp1.Height;
+				bmpSource = (Bitmap)System.Drawing.Image.FromFile(sPFilePath);
+				double dWidth = bmpSource.Width;
+				double dHeight = bmpSource.Height;
 				double resize = 0;
 				// Takes the smaller of the two scale factors so the whole picture fits inside the
 				// box while keeping its aspect ratio. Example: 4000x3000 into 200x200 gives
@@ -80,12 +80,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				int finalHeight = System.Convert.ToInt32(dHeight * resize);
 				int finalWidth = System.Convert.ToInt32(dWidth * resize);
 
-				Bitmap bmp2 = new Bitmap(finalWidth, finalHeight);
+				Bitmap bmpThumb = new Bitmap(finalWidth, finalHeight);
 
-				Graphics g = Graphics.FromImage(bmp2);
-				g.DrawImage(bmp1, new Rectangle(0, 0, bmp2.Width, bmp2.Height), 0, 0, bmp1.Width, bmp1.Height, GraphicsUnit.Pixel);
+				Graphics g = Graphics.FromImage(bmpThumb);
+				g.DrawImage(bmpSource, new Rectangle(0, 0, bmpThumb.Width, bmpThumb.Height), 0, 0, bmpSource.Width, bmpSource.Height, GraphicsUnit.Pixel);
 				g.Dispose();
-				bmp1.Dispose();
+				bmpSource.Dispose();
 
 				MemoryStream ms = new MemoryStream();
 				// File type matching is case-sensitive and covers only the spellings listed. Any
@@ -97,25 +97,25 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					case "JPG":
 					case "jpeg":
 					case "JPEG":
-						bmp2.Save(ms, jpegICI, eps);
+						bmpThumb.Save(ms, jpegICI, eps);
 						break;
 					case "bmp":
 					case "BMP":
-						bmp2.Save(ms, bmpICI, eps);
+						bmpThumb.Save(ms, bmpICI, eps);
 						break;
 					case "GIF":
 					case "gif":
-						bmp2.Save(ms, gifICI, eps);
+						bmpThumb.Save(ms, gifICI, eps);
 						break;
 					case "PNG":
 					case "png":
-						bmp2.Save(ms, pngICI, eps);
+						bmpThumb.Save(ms, pngICI, eps);
 						break;
 					case "TIFF":
 					case "tiff":
 					case "TIF":
 					case "tif":
-						bmp2.Save(ms, tiffICI, eps);
+						bmpThumb.Save(ms, tiffICI, eps);
 						break;
 					default:
 						break;
@@ -130,9 +130,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				// Every failure, including a missing file or bad dimensions, comes back as null
 				// with no message. A picture already loaded is released, so its file is not left
 				// locked.
-				if (bmp1 != null)
+				if (bmpSource != null)
 				{
-					bmp1.Dispose();
+					bmpSource.Dispose();
 				}
 				return null;
 			}
@@ -173,10 +173,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				}
 
 				// Works on a clone so that disposing it leaves the caller's image untouched.
-				Bitmap bmp1 = (Bitmap)bitmap.Clone();
+				Bitmap bmpSource = (Bitmap)bitmap.Clone();
 
-				double dWidth = bmp1.Width;
-				double dHeight = bmp1.Height;
+				double dWidth = bmpSource.Width;
+				double dHeight = bmpSource.Height;
 				double resize = 0;
 				if ((iWidth / dWidth) < (iHeight / dHeight))
 				{
@@ -189,12 +189,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				int finalHeight = System.Convert.ToInt32(dHeight * resize);
 				int finalWidth = System.Convert.ToInt32(dWidth * resize);
 
-				Bitmap bmp2 = new Bitmap(finalWidth, finalHeight);
+				Bitmap bmpThumb = new Bitmap(finalWidth, finalHeight);
 
-				Graphics g = Graphics.FromImage(bmp2);
-				g.DrawImage(bmp1, new Rectangle(0, 0, bmp2.Width, bmp2.Height), 0, 0, bmp1.Width, bmp1.Height, GraphicsUnit.Pixel);
+				Graphics g = Graphics.FromImage(bmpThumb);
+				g.DrawImage(bmpSource, new Rectangle(0, 0, bmpThumb.Width, bmpThumb.Height), 0, 0, bmpSource.Width, bmpSource.Height, GraphicsUnit.Pixel);
 				g.Dispose();
-				bmp1.Dispose();
+				bmpSource.Dispose();
 
 				MemoryStream ms = new MemoryStream();
 				switch (sFileType)
@@ -203,25 +203,25 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					case "JPG":
 					case "jpeg":
 					case "JPEG":
-						bmp2.Save(ms, jpegICI, eps);
+						bmpThumb.Save(ms, jpegICI, eps);
 						break;
 					case "bmp":
 					case "BMP":
-						bmp2.Save(ms, bmpICI, eps);
+						bmpThumb.Save(ms, bmpICI, eps);
 						break;
 					case "GIF":
 					case "gif":
-						bmp2.Save(ms, gifICI, eps);
+						bmpThumb.Save(ms, gifICI, eps);
 						break;
 					case "PNG":
 					case "png":
-						bmp2.Save(ms, pngICI, eps);
+						bmpThumb.Save(ms, pngICI, eps);
 						break;
 					case "TIFF":
 					case "tiff":
 					case "TIF":
 					case "tif":
-						bmp2.Save(ms, tiffICI, eps);
+						bmpThumb.Save(ms, tiffICI, eps);
 						break;
 					default:
 						break;
