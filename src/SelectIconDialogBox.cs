@@ -2,7 +2,7 @@
  * Fills a scrolling grid with thumbnails of the image files in an InstantShare folder under the
  * shared data directory, and lets the user either click one of those tiles or browse for a picture
  * file. Both routes go through ShowSelectedImageInPersonalizePicBox, which draws a thumbnail in
- * the preview panel, enables OK and writes the path into the text box. SelectedImageCount holds
+ * the preview panel, enables OK and writes the path into the text box. SelectedImageIndex holds
  * the clicked tile's index, or -1 for none, and that index is also used to read ImagePath. On OK
  * the chosen file is opened as a check: on success SelectedImage gets the path and the form
  * closes, and on failure an error is shown and DialogResult is set to None so the dialog stays
@@ -42,7 +42,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// Index of the highlighted tile, used both in _IconGroupBox.Controls and in ImagePath, so
         /// it relies on tiles being added in ImagePath order; -1 means no tile is selected.
         /// </summary>
-        private int SelectedImageCount;
+        private int SelectedImageIndex;
         /// <summary>
         /// Read by the caller after the dialog closes: null after Cancel, and set only when the OK
         /// check opens the chosen file.
@@ -108,7 +108,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             ImagePath=null;
             // -1 means no grid tile is selected, so OK stays disabled until a tile is clicked or a
             // file is browsed.
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
             DisplayIconsFromPath();
         }
 
@@ -538,7 +538,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     objSpd.picSelectIconForDestPanel.Click += new System.EventHandler(this.picSelectIconForDest_Click);
                     objSpd.picSelectIconForDest.Click += new System.EventHandler(this.picSelectIconForDest_Click);
                     // Only the panel goes into the grid; the order of these adds is the order
-                    // SelectedImageCount indexes.
+                    // SelectedImageIndex indexes.
                     _IconGroupBox.Controls.Add(objSpd.picSelectIconForDestPanel);
                 }
                 catch
@@ -652,9 +652,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (((Panel)_IconGroupBox.Controls[itemCount]) == sender ||
                     ((PictureBox)(((Panel)_IconGroupBox.Controls[itemCount])).Controls[0]) == sender)
                 {
-                    if (SelectedImageCount != (-1))
+                    if (SelectedImageIndex != (-1))
                     {
-                        ((Panel)_IconGroupBox.Controls[SelectedImageCount]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
+                        ((Panel)_IconGroupBox.Controls[SelectedImageIndex]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
                     }
 
                     // This handler is the place that accepts a grid tile, so OK is enabled here.
@@ -662,7 +662,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     ((Panel)_IconGroupBox.Controls[itemCount]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("Color8");
 
                     // Stored before the preview so OK later opens ImagePath at this index.
-                    SelectedImageCount = itemCount;
+                    SelectedImageIndex = itemCount;
                     ShowSelectedImageInPersonalizePicBox(ImagePath[itemCount]);
                     // Must come after the preview, which writes the path into this box; clearing
                     // it keeps a grid choice from being read as a browsed file.
@@ -808,10 +808,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     // shown with the exception's message and keeps the dialog open.
                     try
                     {
-                        System.IO.File.OpenRead(ImagePath[SelectedImageCount]).Close();
-                        if (SelectedImageCount != (-1))
+                        System.IO.File.OpenRead(ImagePath[SelectedImageIndex]).Close();
+                        if (SelectedImageIndex != (-1))
                         {
-                            SelectedImage = ImagePath[SelectedImageCount];
+                            SelectedImage = ImagePath[SelectedImageIndex];
                         }
                         Close();
                     }
@@ -849,7 +849,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 }
             }
             picPersonalizeImage.Image = null;
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
 
             _OKBtn.Enabled = false;
         }
@@ -895,7 +895,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// </summary>
         private void _ChooseIconRadioBtn_Click(object sender, System.EventArgs e)
         {
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
             _OKBtn.Enabled = false;
         }
         #endregion Personalized Selection Screen Chooose Selction of the next screen Radio Button
