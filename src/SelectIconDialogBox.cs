@@ -115,8 +115,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// <summary>
         /// Construtor with a currently selected image path.
         /// </summary>
-        /// <param name="ImageExists">the path of the currently selected icon</param>
-        public SelectIconDialogBox(string ImageExists)
+        /// <param name="currentIconPath">the path of the currently selected icon</param>
+        public SelectIconDialogBox(string currentIconPath)
         {
             // Same order as the default constructor: controls first, then SetupUI to create the
             // preview box.
@@ -126,7 +126,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             // Previews the current icon before the grid is built; when the file exists this
             // enables OK and fills the path box, so the browse option, checked by default, is
             // ready to accept it, and a missing file leaves OK disabled.
-            ShowSelectedImageInPersonalizePicBox(ImageExists);
+            ShowSelectedImageInPersonalizePicBox(currentIconPath);
             DisplayIconsFromPath();
         }
 
