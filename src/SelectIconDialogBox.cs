@@ -407,10 +407,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// <param name="imgPath">It takes the image path as input</param>
         private void AddImagesToGroupPanel(string[] imgPath)
         {
-            // X and Y are a tile's pixel position, xxx is the column it takes and yyy its row.
+            // X and Y are a tile's pixel position, colCount is the column it takes and rowCount its row.
             int X, Y;
-            int row, column, yyy;
-            int xxx = 0;
+            int row, column, rowCount;
+            int colCount = 0;
             int itemWidth;
             int itemHeight;
             int marginHeight;
@@ -419,7 +419,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             int marginImageWidth;
 
             /*instantiate items and begin column counter*/
-            column = yyy = xxx = X = Y = 0;
+            column = rowCount = colCount = X = Y = 0;
 
             /*specify margins*/
             itemHeight = iGrpImageHeight;
@@ -438,26 +438,26 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             for (int i = 0; i < imgPath.Length; i++)
             {
                 // we have a image to place, find the next open column
-                X = (xxx * (itemWidth + marginWidth) + 15);
+                X = (colCount * (itemWidth + marginWidth) + 15);
                 // Wrap test, keeping 16 pixels clear at the right. For a 300-pixel-wide panel,
                 // columns sit at X = 15, 101 and 187; the fourth tile would sit at 273, and 273 +
-                // 76 = 349 > 284, so it moves to X = 15 on the next row and xxx becomes 1, putting
+                // 76 = 349 > 284, so it moves to X = 15 on the next row and colCount becomes 1, putting
                 // the following tile at 101.
                 if ((X + (iGrpImageWidth)) > (_IconGroupBox.Width - 16))
                 {
-                    yyy++;
+                    rowCount++;
                     X = 15;
                     // 1 rather than 0 because the wrapped tile has already taken column 0 of the
                     // new row.
-                    xxx = 1;
+                    colCount = 1;
                 }
                 else
                 {
-                    xxx++;
+                    colCount++;
                 }
 
                 // Row pitch: rows 0, 1 and 2 sit at Y = 15, 85 and 155.
-                Y = (yyy * (itemHeight + marginHeight) + 15);
+                Y = (rowCount * (itemHeight + marginHeight) + 15);
 
                 // When an image fails to load or thumbnail, the catch skips it: no tile is added
                 // and its path leaves ImagePath, so later tiles keep indexing their own files.
@@ -478,9 +478,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     {
                         // Landscape layout: fixed offset (6, 7) and a thumbnail bounded by 47 high
                         // and 67 wide.
-                        int xxxLoc = 6, yyyLoc = 7;
+                        int xLoc = 6, yLoc = 7;
                         int calculatedWidth = 67, calculatedHeight = 47;
-                        objSpd.picSelectIconForDest.Location = new Point(xxxLoc, yyyLoc);
+                        objSpd.picSelectIconForDest.Location = new Point(xLoc, yLoc);
                         // The thumbnail helper gets the path, the upper-cased text after the last
                         // dot (photo.jpg gives JPG), then the height and width bound, in that
                         // order.
@@ -910,7 +910,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         private void ShowSelectedImageInPersonalizePicBox(string ImgPath)
         {
             // Landscape offset and bound, matching the landscape tiles in the grid.
-            int xxxLoc = 6, yyyLoc = 7;
+            int xLoc = 6, yLoc = 7;
             int calculatedWidth = 67, calculatedHeight = 47;
             int marginImageHeight = 5, marginImageWidth = 5;
             Bitmap bmpTemp = null;
@@ -925,7 +925,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 // Landscape: thumbnail bounded by 47 high and 67 wide at offset (6, 7).
                 if (bmpTemp.Width > bmpTemp.Height) // picture is in landscape mode.
                 {
-                    picPersonalizeImage.Location = new Point(xxxLoc, yyyLoc);
+                    picPersonalizeImage.Location = new Point(xLoc, yLoc);
                     picPersonalizeImage.Image = Image.FromStream(CommonFunctions.CreateThumbNail(ImgPath,ImgPath.Substring(ImgPath.LastIndexOf(".") + 1).ToUpper(), calculatedHeight, calculatedWidth));
                     picPersonalizeImage.Size = new Size(picPersonalizeImage.Image.Width, picPersonalizeImage.Image.Height);
                 }
