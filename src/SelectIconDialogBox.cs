@@ -409,7 +409,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             // X and Y are a tile's pixel position, colCount is the column it takes and rowCount its row.
             int X, Y;
-            int row, column, rowCount;
+            int rowCount;
             int colCount = 0;
             int itemWidth;
             int itemHeight;
@@ -419,7 +419,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             int marginImageWidth;
 
             /*instantiate items and begin column counter*/
-            column = rowCount = colCount = X = Y = 0;
+            rowCount = colCount = X = Y = 0;
 
             /*specify margins*/
             itemHeight = iGrpImageHeight;
