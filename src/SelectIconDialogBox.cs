@@ -563,20 +563,20 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             // Windows file name, so it cannot break a path apart.
             StringBuilder imageFileList = new StringBuilder();
             char[] split = { '|' };
-            string[] temporaryArray;
+            string[] folderFiles;
             string extension = null;
             // Throws when the folder is missing; DisplayIconsFromPath catches that.
-            temporaryArray = Directory.GetFiles(localpath);
+            folderFiles = Directory.GetFiles(localpath);
             // Sorting fixes the tile order, which is also the order of ImagePath.
-            Array.Sort(temporaryArray, 0, temporaryArray.Length);
-            int matches;
-            for (matches = 0; matches < temporaryArray.Length; matches++)
+            Array.Sort(folderFiles, 0, folderFiles.Length);
+            int fileIndex;
+            for (fileIndex = 0; fileIndex < folderFiles.Length; fileIndex++)
             {
                 // Strip away hidden files
                 try
                 {
                     // Hidden files are skipped and so get no tile.
-                    if ((FileAttributes.Hidden & File.GetAttributes((string)temporaryArray[matches])) == FileAttributes.Hidden)
+                    if ((FileAttributes.Hidden & File.GetAttributes((string)folderFiles[fileIndex])) == FileAttributes.Hidden)
                     {
                         continue;
                     }
@@ -587,7 +587,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     continue;
                 }
 
-                extension = System.IO.Path.GetExtension(temporaryArray[matches]);
+                extension = System.IO.Path.GetExtension(folderFiles[fileIndex]);
 
                 // The comparison is case-blind, so .JPG matches; .jpeg and .tiff do not, and such
                 // files are skipped.
@@ -598,7 +598,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     case ".bmp":
                     case ".gif":
                     case ".png":
-                        imageFileList.Append(temporaryArray[matches]);
+                        imageFileList.Append(folderFiles[fileIndex]);
                         // Appends the single '|' held in the array, so the list always ends with a
                         // separator.
                         imageFileList.Append(split);
@@ -611,7 +611,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             }
             // For a.jpg and b.png the builder holds "a.jpg|b.png|"; the trailing '|' is removed so
             // the split gives two paths and no empty entry. With no match, null is returned.
-            if (matches > 0 && imageFileList.Length > 0)
+            if (fileIndex > 0 && imageFileList.Length > 0)
             {
                 imageFileList.Remove(imageFileList.Length - 1, 1);
                 return imageFileList.ToString().Split(split);
