@@ -576,7 +576,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 try
                 {
                     // Hidden files are skipped and so get no tile.
-                    if ((FileAttributes.Hidden & File.GetAttributes((string)folderFiles[fileIndex])) == FileAttributes.Hidden)
+                    if ((FileAttributes.Hidden & File.GetAttributes(folderFiles[fileIndex])) == FileAttributes.Hidden)
                     {
                         continue;
                     }
