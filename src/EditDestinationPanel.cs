@@ -1488,7 +1488,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// 
 		/// </summary>
 		/// 
-		private bool CheckIfShortcutNameAlreadyExists(string ShortcutTextBox)
+		private bool CheckIfShortcutNameAlreadyExists(string shortcutName)
 		{
 			string settingsDir = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
 			XmlDocument Doc = new XmlDocument();
@@ -1509,7 +1509,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						switch (child.Name)
 						{
 							case "Destination_Name":
-								if (0 == String.Compare(child.InnerText, ShortcutTextBox))
+								if (0 == String.Compare(child.InnerText, shortcutName))
 								{
 									return true;
 								}
