@@ -1225,9 +1225,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 		}
 
-		private void ShowIcon(string strPath)
+		private void ShowIcon(string iconPath)
 		{
-			string iconPath = strPath;
 			picEditDestinationIconImage.Visible = true;
             // The thumbnail format comes from the text after the last ".", in upper case, so
             // "a.jpg" gives "JPG". A path with no dot passes the whole path as the format.
