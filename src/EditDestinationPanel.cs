@@ -1140,10 +1140,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 										// does no harm.
 										Doc.DocumentElement.InsertBefore(xfrag, destNode);
 
-										XmlNode tmp = destNode.ParentNode;
+										XmlNode parentNode = destNode.ParentNode;
 										if (destNode != null)
 										{
-											tmp.RemoveChild(destNode);
+											parentNode.RemoveChild(destNode);
 										}
 										Doc.Save(settingsDir + @"\Destinations.xml");
 										done = true;
