@@ -917,7 +917,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				if (j < emailAddList.Count)
 				{
-					((Panel)this.pnlCrtDestEmailPanel.Controls[j]).Location = new Point(coordinateX, coordinateY);
+					this.pnlCrtDestEmailPanel.Controls[j].Location = new Point(coordinateX, coordinateY);
 				}
 				else
 				{
