@@ -1130,8 +1130,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         string strPath  = cm.GetPath( MacroStrings.UserLocalAppDataDir );
                         string strPath1 = strPath +@"\..\help\" ;
 
-                        TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
-                        Transition ( this , e1 ) ;
+                        TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
+                        Transition ( this , ea ) ;
                     }
                 }
             }
@@ -1169,8 +1169,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     else if ( lblTempLabel.Name == "_CreateShortcutLink" )
                     {
                         _SessionObject._NewDestination = true ;
-                        TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "", "" );
-                        Transition ( this , e1 ) ;
+                        TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "", "" );
+                        Transition ( this , ea ) ;
                     }
                 }
             }
@@ -1286,8 +1286,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     _SessionObject._NewDestination = true ;
                     _SessionObject._Initial = true;				
 
-                    TransEventArgs e1 = new TransEventArgs ( Transitions.editDestSave , true , "" , "" );
-                    Transition ( this , e1 ) ;                    
+                    TransEventArgs ea = new TransEventArgs ( Transitions.editDestSave , true , "" , "" );
+                    Transition ( this , ea ) ;                    
                 }
             }
 
@@ -1306,8 +1306,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             _SessionObject._DestIconPath = destList[iDestContextMenuPopUpIndex].strIconPath ;
             _SessionObject._DestinationName = destList[iDestContextMenuPopUpIndex].lblDestinationName.Text ;
             _SessionObject._NewDestination = false ;			
-            TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
-            Transition ( this , e1) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
+            Transition ( this , ea) ;
         }
         #endregion
 
@@ -1462,8 +1462,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             WelcomeCtrlArea.iCreateShortcutClick = true;
             _SessionObject._NewDestination = true ;
-            TransEventArgs ttt = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
-            Transition ( this , ttt ) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
+            Transition ( this , ea ) ;
         }
 
         private void TourLink_Click(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -1498,8 +1498,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             WelcomeCtrlArea.iCreateShortcutClick = true;
             _SessionObject._NewDestination = true ;
-            TransEventArgs ttt = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
-            Transition ( this , ttt ) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
+            Transition ( this , ea ) ;
         }
 
         private void ShowDestinationPanel_Load(object sender, System.EventArgs e)
