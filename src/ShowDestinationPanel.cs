@@ -549,11 +549,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if ( xmlDoc != null )
                 {
                     #region read dest xml
-                    XmlNodeList destList ;
+                    XmlNodeList destNodeList ;
                     XmlNode nodeRoot = xmlDoc.DocumentElement;
 
-                    destList = nodeRoot.SelectNodes ( "descendant::Destination" );
-                    foreach ( XmlNode node in destList )
+                    destNodeList = nodeRoot.SelectNodes ( "descendant::Destination" );
+                    foreach ( XmlNode node in destNodeList )
                     {
                         Destination dest = new Destination () ;
                         dest.frame.Width = iDestinationFrameWidth ;
@@ -1247,12 +1247,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
                 if ( xmlDoc != null )
                 {
-                    XmlNodeList destList ;
+                    XmlNodeList destNodeList ;
                     XmlNode nodeRoot = xmlDoc.DocumentElement;
                     bool bFound = false ;
 
-                    destList = nodeRoot.SelectNodes ( "descendant::Destination" );
-                    foreach ( XmlNode node in destList )
+                    destNodeList = nodeRoot.SelectNodes ( "descendant::Destination" );
+                    foreach ( XmlNode node in destNodeList )
                     {
                         XmlNodeList destSetNodeList = node.ChildNodes;
                         foreach ( XmlNode nodeDestSetting in destSetNodeList )
