@@ -595,7 +595,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         dest.lblDestinationName.AllowDrop = true ;
                         dest.lblDestinationName.Width = iDestinationNameWidth ;
                         dest.lblDestinationName.Height = iDestinationNameHeight;
-                        dest.lblDestinationName.Location = new System.Drawing.Point ( 0 , 108 );
+                        dest.lblDestinationName.Location = new System.Drawing.Point ( iDestinationLabelRelativeLocX , iDestinationLabelRelativeLocY );
                         dest.lblDestinationName.DoubleClick +=new System.EventHandler(this.dest_lblDestinationName_DoubleClick);
                         dest.lblDestinationName.DragEnter +=new System.Windows.Forms.DragEventHandler(this.pnlDestinationHolder1_DragEnter);
                         dest.lblDestinationName.DragLeave +=new System.EventHandler(this.pnlDestinationHolder1_DragLeave);
