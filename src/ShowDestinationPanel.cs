@@ -1102,7 +1102,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             for ( int i = 0 ; i < emptyList.Count ; i ++ )
             {
-                if ( emptyList[i].outerPanel == (Panel)sender )
+                if ( emptyList[i].outerPanel == sender )
                 {
                     Label lblTempLabel = emptyList[i].lblDestinationName ;					
                     if ( lblTempLabel.Name == "Demo" )
@@ -1144,7 +1144,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
        
             for ( int i = 0 ; i < emptyList.Count ; i ++ )
             {
-                if ( emptyList[i].lblDestinationName == (Label)sender )
+                if ( emptyList[i].lblDestinationName == sender )
                 {
                     Label lblTempLabel = emptyList[i].lblDestinationName ;					
                     if ( lblTempLabel.Name == "Demo" )
@@ -1217,7 +1217,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             for ( int i = 0 ; i < destList.Count ; i ++ )
             {
-                if ( destList[i].menu == (System.Windows.Forms.PictureBox)sender )
+                if ( destList[i].menu == sender )
                 {
                     iDestContextMenuPopUpIndex = i ;
                     this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( destList[i].outerPanel.Width-20, destList[i].outerPanel.Height-5));
@@ -1384,7 +1384,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].outerPanel == (Panel)sender )
+                    if ( destList[i].outerPanel == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( e.X,e.Y ));
@@ -1396,7 +1396,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].outerPanel == (Panel)sender )
+                    if ( destList[i].outerPanel == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
                     }
@@ -1410,7 +1410,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].picDestIcon == (System.Windows.Forms.PictureBox)sender )
+                    if ( destList[i].picDestIcon == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].picDestIcon, new System.Drawing.Point ( e.X,e.Y ));
@@ -1423,7 +1423,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 _SessionObject._Type = _SessionObject._HPISAPI.GetServiceClassInfo (0).Services[0].ServiceType;
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].picDestIcon == (System.Windows.Forms.PictureBox)sender )
+                    if ( destList[i].picDestIcon == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
 
@@ -1438,7 +1438,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].lblDestinationName == (Label)sender )
+                    if ( destList[i].lblDestinationName == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].lblDestinationName, new System.Drawing.Point ( e.X,e.Y ));
@@ -1450,7 +1450,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].lblDestinationName == (Label)sender )
+                    if ( destList[i].lblDestinationName == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
                     }
