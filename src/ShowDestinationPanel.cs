@@ -830,7 +830,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             dest.picDestIcon.Width = 0 ;
             dest.picDestIcon.Height = 0 ;
             
-            IXVEVO.CUE.Gallery.InstantShareResources.Resources isres = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
             dest.lblDestinationName.Text = _isResources.StringResourceManager.GetString(label);
             dest.lblDestinationName.Name = name ;
 
@@ -884,7 +883,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             dest.picDestIcon.Width = 0 ;
             dest.picDestIcon.Height = 0 ;
             
-            IXVEVO.CUE.Gallery.InstantShareResources.Resources isres = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
             
             dest.lblDestinationName.Text = _isResources.StringResourceManager.GetString("Shrek-BtnNewDestination");          
            
