@@ -724,7 +724,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
                     DestCol.Sort ( new DestinationComparer ( SortDirection.Ascending ) );
 					
-                    SortDestinationCollectionByDestinationName();
+                    MoveDestinationCollectionToList();
                     #endregion
                 }
             }
@@ -737,8 +737,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         }
         #endregion
         // **************************************************************************
-        #region method SortDestinationCollectionByDestinationName
-        private void SortDestinationCollectionByDestinationName()
+        #region method MoveDestinationCollectionToList
+        private void MoveDestinationCollectionToList()
         {
             for ( int iLoop = 0 ; iLoop < DestCol.Count ; iLoop ++ )
             {
