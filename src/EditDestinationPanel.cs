@@ -917,7 +917,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
 				if (j < emailAddList.Count)
 				{
-					((Panel)this.pnlCrtDestEmailPanel.Controls[j]).Location = new Point(coordinateX, coordinateY);
+					this.pnlCrtDestEmailPanel.Controls[j].Location = new Point(coordinateX, coordinateY);
 				}
 				else
 				{
@@ -1140,10 +1140,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 										// does no harm.
 										Doc.DocumentElement.InsertBefore(xfrag, destNode);
 
-										XmlNode tmp = destNode.ParentNode;
+										XmlNode parentNode = destNode.ParentNode;
 										if (destNode != null)
 										{
-											tmp.RemoveChild(destNode);
+											parentNode.RemoveChild(destNode);
 										}
 										Doc.Save(settingsDir + @"\Destinations.xml");
 										done = true;
@@ -1225,9 +1225,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 		}
 
-		private void ShowIcon(string strPath)
+		private void ShowIcon(string iconPath)
 		{
-			string iconPath = strPath;
 			picEditDestinationIconImage.Visible = true;
             // The thumbnail format comes from the text after the last ".", in upper case, so
             // "a.jpg" gives "JPG". A path with no dot passes the whole path as the format.
@@ -1488,7 +1487,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// 
 		/// </summary>
 		/// 
-		private bool CheckIfShortcutNameAlreadyExists(string ShortcutTextBox)
+		private bool CheckIfShortcutNameAlreadyExists(string shortcutName)
 		{
 			string settingsDir = _ContextManager.GetPath(MacroStrings.UserLocalAppDataDir);
 			XmlDocument Doc = new XmlDocument();
@@ -1509,7 +1508,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 						switch (child.Name)
 						{
 							case "Destination_Name":
-								if (0 == String.Compare(child.InnerText, ShortcutTextBox))
+								if (0 == String.Compare(child.InnerText, shortcutName))
 								{
 									return true;
 								}

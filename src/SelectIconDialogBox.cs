@@ -2,7 +2,7 @@
  * Fills a scrolling grid with thumbnails of the image files in an InstantShare folder under the
  * shared data directory, and lets the user either click one of those tiles or browse for a picture
  * file. Both routes go through ShowSelectedImageInPersonalizePicBox, which draws a thumbnail in
- * the preview panel, enables OK and writes the path into the text box. SelectedImageCount holds
+ * the preview panel, enables OK and writes the path into the text box. SelectedImageIndex holds
  * the clicked tile's index, or -1 for none, and that index is also used to read ImagePath. On OK
  * the chosen file is opened as a check: on success SelectedImage gets the path and the form
  * closes, and on failure an error is shown and DialogResult is set to None so the dialog stays
@@ -42,7 +42,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// Index of the highlighted tile, used both in _IconGroupBox.Controls and in ImagePath, so
         /// it relies on tiles being added in ImagePath order; -1 means no tile is selected.
         /// </summary>
-        private int SelectedImageCount;
+        private int SelectedImageIndex;
         /// <summary>
         /// Read by the caller after the dialog closes: null after Cancel, and set only when the OK
         /// check opens the chosen file.
@@ -108,15 +108,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             ImagePath=null;
             // -1 means no grid tile is selected, so OK stays disabled until a tile is clicked or a
             // file is browsed.
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
             DisplayIconsFromPath();
         }
 
         /// <summary>
         /// Construtor with a currently selected image path.
         /// </summary>
-        /// <param name="ImageExists">the path of the currently selected icon</param>
-        public SelectIconDialogBox(string ImageExists)
+        /// <param name="currentIconPath">the path of the currently selected icon</param>
+        public SelectIconDialogBox(string currentIconPath)
         {
             // Same order as the default constructor: controls first, then SetupUI to create the
             // preview box.
@@ -126,7 +126,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             // Previews the current icon before the grid is built; when the file exists this
             // enables OK and fills the path box, so the browse option, checked by default, is
             // ready to accept it, and a missing file leaves OK disabled.
-            ShowSelectedImageInPersonalizePicBox(ImageExists);
+            ShowSelectedImageInPersonalizePicBox(currentIconPath);
             DisplayIconsFromPath();
         }
 
@@ -407,10 +407,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// <param name="imgPath">It takes the image path as input</param>
         private void AddImagesToGroupPanel(string[] imgPath)
         {
-            // X and Y are a tile's pixel position, xxx is the column it takes and yyy its row.
+            // X and Y are a tile's pixel position, colCount is the column it takes and rowCount its row.
             int X, Y;
-            int row, column, yyy;
-            int xxx = 0;
+            int rowCount;
+            int colCount = 0;
             int itemWidth;
             int itemHeight;
             int marginHeight;
@@ -419,7 +419,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             int marginImageWidth;
 
             /*instantiate items and begin column counter*/
-            column = yyy = xxx = X = Y = 0;
+            rowCount = colCount = X = Y = 0;
 
             /*specify margins*/
             itemHeight = iGrpImageHeight;
@@ -438,26 +438,26 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             for (int i = 0; i < imgPath.Length; i++)
             {
                 // we have a image to place, find the next open column
-                X = (xxx * (itemWidth + marginWidth) + 15);
+                X = (colCount * (itemWidth + marginWidth) + 15);
                 // Wrap test, keeping 16 pixels clear at the right. For a 300-pixel-wide panel,
                 // columns sit at X = 15, 101 and 187; the fourth tile would sit at 273, and 273 +
-                // 76 = 349 > 284, so it moves to X = 15 on the next row and xxx becomes 1, putting
+                // 76 = 349 > 284, so it moves to X = 15 on the next row and colCount becomes 1, putting
                 // the following tile at 101.
                 if ((X + (iGrpImageWidth)) > (_IconGroupBox.Width - 16))
                 {
-                    yyy++;
+                    rowCount++;
                     X = 15;
                     // 1 rather than 0 because the wrapped tile has already taken column 0 of the
                     // new row.
-                    xxx = 1;
+                    colCount = 1;
                 }
                 else
                 {
-                    xxx++;
+                    colCount++;
                 }
 
                 // Row pitch: rows 0, 1 and 2 sit at Y = 15, 85 and 155.
-                Y = (yyy * (itemHeight + marginHeight) + 15);
+                Y = (rowCount * (itemHeight + marginHeight) + 15);
 
                 // When an image fails to load or thumbnail, the catch skips it: no tile is added
                 // and its path leaves ImagePath, so later tiles keep indexing their own files.
@@ -478,9 +478,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     {
                         // Landscape layout: fixed offset (6, 7) and a thumbnail bounded by 47 high
                         // and 67 wide.
-                        int xxxLoc = 6, yyyLoc = 7;
+                        int xLoc = 6, yLoc = 7;
                         int calculatedWidth = 67, calculatedHeight = 47;
-                        objSpd.picSelectIconForDest.Location = new Point(xxxLoc, yyyLoc);
+                        objSpd.picSelectIconForDest.Location = new Point(xLoc, yLoc);
                         // The thumbnail helper gets the path, the upper-cased text after the last
                         // dot (photo.jpg gives JPG), then the height and width bound, in that
                         // order.
@@ -538,7 +538,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     objSpd.picSelectIconForDestPanel.Click += new System.EventHandler(this.picSelectIconForDest_Click);
                     objSpd.picSelectIconForDest.Click += new System.EventHandler(this.picSelectIconForDest_Click);
                     // Only the panel goes into the grid; the order of these adds is the order
-                    // SelectedImageCount indexes.
+                    // SelectedImageIndex indexes.
                     _IconGroupBox.Controls.Add(objSpd.picSelectIconForDestPanel);
                 }
                 catch
@@ -563,20 +563,20 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             // Windows file name, so it cannot break a path apart.
             StringBuilder imageFileList = new StringBuilder();
             char[] split = { '|' };
-            string[] temporaryArray;
+            string[] folderFiles;
             string extension = null;
             // Throws when the folder is missing; DisplayIconsFromPath catches that.
-            temporaryArray = Directory.GetFiles(localpath);
+            folderFiles = Directory.GetFiles(localpath);
             // Sorting fixes the tile order, which is also the order of ImagePath.
-            Array.Sort(temporaryArray, 0, temporaryArray.Length);
-            int matches;
-            for (matches = 0; matches < temporaryArray.Length; matches++)
+            Array.Sort(folderFiles, 0, folderFiles.Length);
+            int fileIndex;
+            for (fileIndex = 0; fileIndex < folderFiles.Length; fileIndex++)
             {
                 // Strip away hidden files
                 try
                 {
                     // Hidden files are skipped and so get no tile.
-                    if ((FileAttributes.Hidden & File.GetAttributes((string)temporaryArray[matches])) == FileAttributes.Hidden)
+                    if ((FileAttributes.Hidden & File.GetAttributes(folderFiles[fileIndex])) == FileAttributes.Hidden)
                     {
                         continue;
                     }
@@ -587,7 +587,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     continue;
                 }
 
-                extension = System.IO.Path.GetExtension(temporaryArray[matches]);
+                extension = System.IO.Path.GetExtension(folderFiles[fileIndex]);
 
                 // The comparison is case-blind, so .JPG matches; .jpeg and .tiff do not, and such
                 // files are skipped.
@@ -598,7 +598,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     case ".bmp":
                     case ".gif":
                     case ".png":
-                        imageFileList.Append(temporaryArray[matches]);
+                        imageFileList.Append(folderFiles[fileIndex]);
                         // Appends the single '|' held in the array, so the list always ends with a
                         // separator.
                         imageFileList.Append(split);
@@ -611,7 +611,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             }
             // For a.jpg and b.png the builder holds "a.jpg|b.png|"; the trailing '|' is removed so
             // the split gives two paths and no empty entry. With no match, null is returned.
-            if (matches > 0 && imageFileList.Length > 0)
+            if (fileIndex > 0 && imageFileList.Length > 0)
             {
                 imageFileList.Remove(imageFileList.Length - 1, 1);
                 return imageFileList.ToString().Split(split);
@@ -652,9 +652,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (((Panel)_IconGroupBox.Controls[itemCount]) == sender ||
                     ((PictureBox)(((Panel)_IconGroupBox.Controls[itemCount])).Controls[0]) == sender)
                 {
-                    if (SelectedImageCount != (-1))
+                    if (SelectedImageIndex != (-1))
                     {
-                        ((Panel)_IconGroupBox.Controls[SelectedImageCount]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
+                        ((Panel)_IconGroupBox.Controls[SelectedImageIndex]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("White");
                     }
 
                     // This handler is the place that accepts a grid tile, so OK is enabled here.
@@ -662,7 +662,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     ((Panel)_IconGroupBox.Controls[itemCount]).BackColor = IXVEVO.CUE.Skinning.OneVoiceSkin.Skin.GetColor("Color8");
 
                     // Stored before the preview so OK later opens ImagePath at this index.
-                    SelectedImageCount = itemCount;
+                    SelectedImageIndex = itemCount;
                     ShowSelectedImageInPersonalizePicBox(ImagePath[itemCount]);
                     // Must come after the preview, which writes the path into this box; clearing
                     // it keeps a grid choice from being read as a browsed file.
@@ -808,10 +808,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     // shown with the exception's message and keeps the dialog open.
                     try
                     {
-                        System.IO.File.OpenRead(ImagePath[SelectedImageCount]).Close();
-                        if (SelectedImageCount != (-1))
+                        System.IO.File.OpenRead(ImagePath[SelectedImageIndex]).Close();
+                        if (SelectedImageIndex != (-1))
                         {
-                            SelectedImage = ImagePath[SelectedImageCount];
+                            SelectedImage = ImagePath[SelectedImageIndex];
                         }
                         Close();
                     }
@@ -849,7 +849,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 }
             }
             picPersonalizeImage.Image = null;
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
 
             _OKBtn.Enabled = false;
         }
@@ -895,7 +895,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         /// </summary>
         private void _ChooseIconRadioBtn_Click(object sender, System.EventArgs e)
         {
-            SelectedImageCount = (-1);
+            SelectedImageIndex = (-1);
             _OKBtn.Enabled = false;
         }
         #endregion Personalized Selection Screen Chooose Selction of the next screen Radio Button
@@ -910,7 +910,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         private void ShowSelectedImageInPersonalizePicBox(string ImgPath)
         {
             // Landscape offset and bound, matching the landscape tiles in the grid.
-            int xxxLoc = 6, yyyLoc = 7;
+            int xLoc = 6, yLoc = 7;
             int calculatedWidth = 67, calculatedHeight = 47;
             int marginImageHeight = 5, marginImageWidth = 5;
             Bitmap bmpTemp = null;
@@ -925,7 +925,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 // Landscape: thumbnail bounded by 47 high and 67 wide at offset (6, 7).
                 if (bmpTemp.Width > bmpTemp.Height) // picture is in landscape mode.
                 {
-                    picPersonalizeImage.Location = new Point(xxxLoc, yyyLoc);
+                    picPersonalizeImage.Location = new Point(xLoc, yLoc);
                     picPersonalizeImage.Image = Image.FromStream(CommonFunctions.CreateThumbNail(ImgPath,ImgPath.Substring(ImgPath.LastIndexOf(".") + 1).ToUpper(), calculatedHeight, calculatedWidth));
                     picPersonalizeImage.Size = new Size(picPersonalizeImage.Image.Width, picPersonalizeImage.Image.Height);
                 }

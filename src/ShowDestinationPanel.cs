@@ -549,11 +549,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if ( xmlDoc != null )
                 {
                     #region read dest xml
-                    XmlNodeList destList ;
+                    XmlNodeList destNodeList ;
                     XmlNode nodeRoot = xmlDoc.DocumentElement;
 
-                    destList = nodeRoot.SelectNodes ( "descendant::Destination" );
-                    foreach ( XmlNode node in destList )
+                    destNodeList = nodeRoot.SelectNodes ( "descendant::Destination" );
+                    foreach ( XmlNode node in destNodeList )
                     {
                         Destination dest = new Destination () ;
                         dest.frame.Width = iDestinationFrameWidth ;
@@ -595,7 +595,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         dest.lblDestinationName.AllowDrop = true ;
                         dest.lblDestinationName.Width = iDestinationNameWidth ;
                         dest.lblDestinationName.Height = iDestinationNameHeight;
-                        dest.lblDestinationName.Location = new System.Drawing.Point ( 0 , 108 );
+                        dest.lblDestinationName.Location = new System.Drawing.Point ( iDestinationLabelRelativeLocX , iDestinationLabelRelativeLocY );
                         dest.lblDestinationName.DoubleClick +=new System.EventHandler(this.dest_lblDestinationName_DoubleClick);
                         dest.lblDestinationName.DragEnter +=new System.Windows.Forms.DragEventHandler(this.pnlDestinationHolder1_DragEnter);
                         dest.lblDestinationName.DragLeave +=new System.EventHandler(this.pnlDestinationHolder1_DragLeave);
@@ -724,7 +724,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
                     DestCol.Sort ( new DestinationComparer ( SortDirection.Ascending ) );
 					
-                    SortDestinationCollectionByDestinationName();
+                    MoveDestinationCollectionToList();
                     #endregion
                 }
             }
@@ -737,8 +737,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         }
         #endregion
         // **************************************************************************
-        #region method SortDestinationCollectionByDestinationName
-        private void SortDestinationCollectionByDestinationName()
+        #region method MoveDestinationCollectionToList
+        private void MoveDestinationCollectionToList()
         {
             for ( int iLoop = 0 ; iLoop < DestCol.Count ; iLoop ++ )
             {
@@ -830,7 +830,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             dest.picDestIcon.Width = 0 ;
             dest.picDestIcon.Height = 0 ;
             
-            IXVEVO.CUE.Gallery.InstantShareResources.Resources isres = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
             dest.lblDestinationName.Text = _isResources.StringResourceManager.GetString(label);
             dest.lblDestinationName.Name = name ;
 
@@ -884,7 +883,6 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             dest.picDestIcon.Width = 0 ;
             dest.picDestIcon.Height = 0 ;
             
-            IXVEVO.CUE.Gallery.InstantShareResources.Resources isres = new IXVEVO.CUE.Gallery.InstantShareResources.Resources();
             
             dest.lblDestinationName.Text = _isResources.StringResourceManager.GetString("Shrek-BtnNewDestination");          
            
@@ -1102,7 +1100,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             for ( int i = 0 ; i < emptyList.Count ; i ++ )
             {
-                if ( emptyList[i].outerPanel == (Panel)sender )
+                if ( emptyList[i].outerPanel == sender )
                 {
                     Label lblTempLabel = emptyList[i].lblDestinationName ;					
                     if ( lblTempLabel.Name == "Demo" )
@@ -1130,8 +1128,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                         string strPath  = cm.GetPath( MacroStrings.UserLocalAppDataDir );
                         string strPath1 = strPath +@"\..\help\" ;
 
-                        TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
-                        Transition ( this , e1 ) ;
+                        TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
+                        Transition ( this , ea ) ;
                     }
                 }
             }
@@ -1144,7 +1142,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
        
             for ( int i = 0 ; i < emptyList.Count ; i ++ )
             {
-                if ( emptyList[i].lblDestinationName == (Label)sender )
+                if ( emptyList[i].lblDestinationName == sender )
                 {
                     Label lblTempLabel = emptyList[i].lblDestinationName ;					
                     if ( lblTempLabel.Name == "Demo" )
@@ -1169,8 +1167,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     else if ( lblTempLabel.Name == "_CreateShortcutLink" )
                     {
                         _SessionObject._NewDestination = true ;
-                        TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "", "" );
-                        Transition ( this , e1 ) ;
+                        TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "", "" );
+                        Transition ( this , ea ) ;
                     }
                 }
             }
@@ -1217,7 +1215,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             for ( int i = 0 ; i < destList.Count ; i ++ )
             {
-                if ( destList[i].menu == (System.Windows.Forms.PictureBox)sender )
+                if ( destList[i].menu == sender )
                 {
                     iDestContextMenuPopUpIndex = i ;
                     this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( destList[i].outerPanel.Width-20, destList[i].outerPanel.Height-5));
@@ -1247,12 +1245,12 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
                 if ( xmlDoc != null )
                 {
-                    XmlNodeList destList ;
+                    XmlNodeList destNodeList ;
                     XmlNode nodeRoot = xmlDoc.DocumentElement;
                     bool bFound = false ;
 
-                    destList = nodeRoot.SelectNodes ( "descendant::Destination" );
-                    foreach ( XmlNode node in destList )
+                    destNodeList = nodeRoot.SelectNodes ( "descendant::Destination" );
+                    foreach ( XmlNode node in destNodeList )
                     {
                         XmlNodeList destSetNodeList = node.ChildNodes;
                         foreach ( XmlNode nodeDestSetting in destSetNodeList )
@@ -1286,8 +1284,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                     _SessionObject._NewDestination = true ;
                     _SessionObject._Initial = true;				
 
-                    TransEventArgs e1 = new TransEventArgs ( Transitions.editDestSave , true , "" , "" );
-                    Transition ( this , e1 ) ;                    
+                    TransEventArgs ea = new TransEventArgs ( Transitions.editDestSave , true , "" , "" );
+                    Transition ( this , ea ) ;                    
                 }
             }
 
@@ -1306,8 +1304,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             _SessionObject._DestIconPath = destList[iDestContextMenuPopUpIndex].strIconPath ;
             _SessionObject._DestinationName = destList[iDestContextMenuPopUpIndex].lblDestinationName.Text ;
             _SessionObject._NewDestination = false ;			
-            TransEventArgs e1 = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
-            Transition ( this , e1) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "");
+            Transition ( this , ea) ;
         }
         #endregion
 
@@ -1384,7 +1382,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].outerPanel == (Panel)sender )
+                    if ( destList[i].outerPanel == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].outerPanel, new System.Drawing.Point ( e.X,e.Y ));
@@ -1396,7 +1394,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].outerPanel == (Panel)sender )
+                    if ( destList[i].outerPanel == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
                     }
@@ -1410,7 +1408,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].picDestIcon == (System.Windows.Forms.PictureBox)sender )
+                    if ( destList[i].picDestIcon == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].picDestIcon, new System.Drawing.Point ( e.X,e.Y ));
@@ -1423,7 +1421,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 _SessionObject._Type = _SessionObject._HPISAPI.GetServiceClassInfo (0).Services[0].ServiceType;
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].picDestIcon == (System.Windows.Forms.PictureBox)sender )
+                    if ( destList[i].picDestIcon == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
 
@@ -1438,7 +1436,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].lblDestinationName == (Label)sender )
+                    if ( destList[i].lblDestinationName == sender )
                     {
                         iDestContextMenuPopUpIndex = i ;
                         this._TextContextMenu.Show(destList[i].lblDestinationName, new System.Drawing.Point ( e.X,e.Y ));
@@ -1450,7 +1448,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             {
                 for ( int i = 0 ; i < destList.Count ; i ++ )
                 {
-                    if ( destList[i].lblDestinationName == (Label)sender )
+                    if ( destList[i].lblDestinationName == sender )
                     {			
                         ShowEditDestinationScreen ( destList[i] ) ;
                     }
@@ -1462,8 +1460,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             WelcomeCtrlArea.iCreateShortcutClick = true;
             _SessionObject._NewDestination = true ;
-            TransEventArgs ttt = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
-            Transition ( this , ttt ) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
+            Transition ( this , ea ) ;
         }
 
         private void TourLink_Click(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -1498,8 +1496,8 @@ namespace IXVEVO.CUE.Gallery.InstantShare
         {
             WelcomeCtrlArea.iCreateShortcutClick = true;
             _SessionObject._NewDestination = true ;
-            TransEventArgs ttt = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
-            Transition ( this , ttt ) ;
+            TransEventArgs ea = new TransEventArgs ( Transitions.showDestNew , true , "" , "" );
+            Transition ( this , ea ) ;
         }
 
         private void ShowDestinationPanel_Load(object sender, System.EventArgs e)
