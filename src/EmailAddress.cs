@@ -812,11 +812,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
             chkConfirmDialog.Text = _isResources.StringResourceManager.GetString("Shrek-LabelConfirmDialog");
         }
 
-        private void DisplayPrefData(XmlDocument xmlDestinationListReader)
+        private void DisplayPrefData(XmlDocument xmlConfig)
         {
             // Only the first Preferences element under an instantShareConfig element, at any
             // depth, is read. If none exists, both boxes keep their current state.
-            XmlNode root = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/Preferences");
+            XmlNode root = xmlConfig.SelectSingleNode("descendant::instantShareConfig/Preferences");
 
             if (root != null)
             {

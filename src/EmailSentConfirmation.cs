@@ -219,22 +219,22 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private void _EmailConfirmCheckbox_CheckedChanged(object sender, System.EventArgs e)
 		{
 			string strConfigFile = GetDefaultConfigFile();
-			XmlDocument xmlDestinationList = new XmlDocument();
+			XmlDocument xmlConfig = new XmlDocument();
 			// With no resolver, loading the file never fetches external DTDs or entities.
-			xmlDestinationList.XmlResolver = null;
+			xmlConfig.XmlResolver = null;
 			try  
 			{
-				xmlDestinationList.Load(strConfigFile);
-				XmlNode node = xmlDestinationList.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
+				xmlConfig.Load(strConfigFile);
+				XmlNode node = xmlConfig.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
 				// A config without the node first gets the default Preferences block, with the
 				// region left empty as in the shipped defaults; the node is then set like any other.
 				if ( node == null )
 				{
-					WriteDefaultPrefDataToXml(xmlDestinationList, strConfigFile, "");
-					node = xmlDestinationList.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
+					WriteDefaultPrefDataToXml(xmlConfig, strConfigFile, "");
+					node = xmlConfig.SelectSingleNode("descendant::instantShareConfig/Preferences/DisplayEmailConfirmation");
 				}
 				node.InnerText =  _EmailConfirmCheckbox.Checked ? "False" : "True";
-				xmlDestinationList.Save(strConfigFile);
+				xmlConfig.Save(strConfigFile);
 
 			}
 			catch(XmlException)
@@ -253,7 +253,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// other preferences at their defaults. It parses that into a fragment of the same
 		/// document, appends it under instantShareConfig and saves.
 		/// </summary>
-		private void WriteDefaultPrefDataToXml(XmlDocument xmlDestinationListReader, string strConfigFilePath, string region)
+		private void WriteDefaultPrefDataToXml(XmlDocument xmlConfig, string strConfigFilePath, string region)
 		{
 			string strPrefNode = "<Preferences>" +
 				"<HTMLEmailFormat>HTML</HTMLEmailFormat>" + 
@@ -265,15 +265,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				"</Preferences>";
 			
 
-			XmlDocumentFragment docFrag = xmlDestinationListReader.CreateDocumentFragment();
+			XmlDocumentFragment docFrag = xmlConfig.CreateDocumentFragment();
 			docFrag.InnerXml = strPrefNode;
 
 			// If no instantShareConfig element exists this is null and AppendChild throws, which
 			// the caller's catch absorbs, leaving the file unsaved.
-			XmlNode isConfig = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig");
+			XmlNode isConfig = xmlConfig.SelectSingleNode("descendant::instantShareConfig");
 			isConfig.AppendChild(docFrag);
 
-			xmlDestinationListReader.Save(strConfigFilePath);
+			xmlConfig.Save(strConfigFilePath);
 		}
 
 

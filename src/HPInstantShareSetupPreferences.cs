@@ -91,9 +91,9 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// anywhere in the document. If that element is absent, or a child is absent, the checkbox
 		/// keeps its designer default.
 		/// </summary>
-		private void DisplayPrefData(XmlDocument xmlDestinationListReader)
+		private void DisplayPrefData(XmlDocument xmlConfig)
 		{
-            XmlNode uSNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings");
+            XmlNode uSNode = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings");
             if (uSNode != null)
             {
                 XmlNodeList childNodes = uSNode.ChildNodes;

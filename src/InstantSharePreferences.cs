@@ -70,7 +70,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		/// GetPageData call replaces it with a newly loaded copy, so it is always the document
 		/// given to the most recently built page.
 		/// </summary>
-		private XmlDocument xmlDestinationListReader;
+		private XmlDocument xmlConfig;
 		/// <summary>
 		/// Path returned by GetDefaultConfigFile; UpdateData saves the document back to this path.
 		/// </summary>
@@ -553,15 +553,15 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			switch (pageID)
 			{
 				case (int) Pages.EmailFormat:
-					_EmailFormatPreferences = new EmailFormatPreferences(xmlDestinationListReader);
+					_EmailFormatPreferences = new EmailFormatPreferences(xmlConfig);
 					return _EmailFormatPreferences;
 
 				case (int) Pages.OnlineServices:
-					_OnlineServicesPreferences = new OnlineServicesPreferences(xmlDestinationListReader);
+					_OnlineServicesPreferences = new OnlineServicesPreferences(xmlConfig);
 					return _OnlineServicesPreferences;
 
 				case (int) Pages.HPInstantShareSetup:
-					_HPInstantShareSetupPreferences = new HPInstantShareSetupPreferences(xmlDestinationListReader);
+					_HPInstantShareSetupPreferences = new HPInstantShareSetupPreferences(xmlConfig);
 					return _HPInstantShareSetupPreferences;
 			}
 			// Any other ID yields null.
@@ -587,25 +587,25 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 											_HPInstantShareSetupPreferences.PromptGoOnline +
 											"</GoOnline></Preferences>";
 
-				XmlDocumentFragment _DataFragment = xmlDestinationListReader.CreateDocumentFragment();
+				XmlDocumentFragment _DataFragment = xmlConfig.CreateDocumentFragment();
 				// The text is parsed here, so markup that isn't well formed throws before the old
 				// Preferences element is removed.
 				_DataFragment.InnerXml = _strPreferences;
 
 				// Remove the old Preferences and populate with new info 
-				XmlNode _PreferencesNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/Preferences"); 
+				XmlNode _PreferencesNode = xmlConfig.SelectSingleNode("descendant::instantShareConfig/Preferences"); 
 				XmlNode parentNode = _PreferencesNode.ParentNode;
 				// A missing Preferences element leaves _PreferencesNode null and throws here,
 				// before anything is saved.
 				parentNode.RemoveChild(_PreferencesNode);
 				
-				XmlNode _InstantShareConfigNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig"); 
+				XmlNode _InstantShareConfigNode = xmlConfig.SelectSingleNode("descendant::instantShareConfig"); 
 				// The new Preferences element goes at the end of instantShareConfig, wherever the
 				// old one stood.
 				_InstantShareConfigNode.AppendChild(_DataFragment);
 
 				// we need to update the config file to persist this user pref.
-				XmlNode _OnlinePrefNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowGoOnline"); 
+				XmlNode _OnlinePrefNode = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowGoOnline"); 
 				
 				// The stored flag is the inverse of the page option: prompting to go online writes
 				// False to dontShowGoOnline.
@@ -615,10 +615,10 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 					_OnlinePrefNode.InnerText = Boolean.TrueString;
 
 				// now the default app welcome page preference
-				XmlNode _WelcomePrefNode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupWelcome"); 
-				XmlNode _WelcomeApp = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupAppWelcome"); 
-				XmlNode _WelcomeCam = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupCamWelcome"); 
-				XmlNode _WelcomeRemPrint = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
+				XmlNode _WelcomePrefNode = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupWelcome"); 
+				XmlNode _WelcomeApp = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupAppWelcome"); 
+				XmlNode _WelcomeCam = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowSetupCamWelcome"); 
+				XmlNode _WelcomeRemPrint = xmlConfig.SelectSingleNode("descendant::instantShareConfig/userSettings/dontShowRemPrintWelcome"); 
 
 				// One page option drives four welcome flags together, each set to the inverse of
 				// DisplayInstantShareSetup.
@@ -638,7 +638,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				}
 				// Saving comes before the refresh, so the choices persist even if the service-list
 				// refresh fails.
-				xmlDestinationListReader.Save(strConfigFilePath);
+				xmlConfig.Save(strConfigFilePath);
 				// Refresh Service List to get new flyouts
 				if(_OnlineServicesPreferences.RegionSelectionChanged)
 				{
@@ -722,11 +722,11 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 		private void SetupPrefData()
 		{
 			strConfigFilePath = GetDefaultConfigFile();
-			xmlDestinationListReader = new XmlDocument();
+			xmlConfig = new XmlDocument();
 			// Load throws if the file is missing or malformed, and GetPageData, and through it the
 			// constructor, passes that exception on.
-			xmlDestinationListReader.Load(strConfigFilePath);
-			XmlNode Prefsnode = xmlDestinationListReader.SelectSingleNode("descendant::instantShareConfig/Preferences");
+			xmlConfig.Load(strConfigFilePath);
+			XmlNode Prefsnode = xmlConfig.SelectSingleNode("descendant::instantShareConfig/Preferences");
 
 		}
 		

@@ -147,7 +147,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 				this.cmbSelectRegionCombo.Items.Add(myCountries.Key.ToString());
 			} 
 		}
-		void DisplayPrefData(XmlDocument xmlDestinationListReader)
+		void DisplayPrefData(XmlDocument xmlConfig)
 		{
 			//reading the selected country.
 			using(RegistryKey reg = Registry.LocalMachine.OpenSubKey(_REG_PATH_REMOTE))

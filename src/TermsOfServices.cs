@@ -518,7 +518,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 			}
 		}
 
-		private void WriteDefaultPrefDataToXml(XmlDocument xmlDestinationListReader, string strConfigFilePath, string region)
+		private void WriteDefaultPrefDataToXml(XmlDocument xmlConfig, string strConfigFilePath, string region)
 		{
 		}
 
