@@ -1023,17 +1023,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (destList[i].picDestIcon == sender)
                 {
                     string[] paths = (string[]) e.Data.GetData ( System.Windows.Forms.DataFormats.FileDrop );
-                    // A dropped file that is no picture has no thumbnail and gives its message.
-                    try
-                    {
-                        this.ShowComposeEmailScreen ( destList [i] ,
-                                    (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
-                                    ImageDragDropHeight,ImageDragDropWidth))  , paths[0] );
-                    }
-                    catch
-                    {
-                        MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
-                    }
+                    this.ShowComposeEmailScreenForDroppedFile ( destList [i] , paths );
                     return ;
                 }
             }
@@ -1048,17 +1038,7 @@ namespace IXVEVO.CUE.Gallery.InstantShare
                 if (destList[i].lblDestinationName == sender)
                 {							
                     string[] paths = (string[]) e.Data.GetData ( System.Windows.Forms.DataFormats.FileDrop );
-                    // A dropped file that is no picture has no thumbnail and gives its message.
-                    try
-                    {
-                        this.ShowComposeEmailScreen ( destList [i] , 
-                            (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
-                            ImageDragDropHeight,ImageDragDropWidth))  , paths[0]  );
-                    }
-                    catch
-                    {
-                        MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
-                    }
+                    this.ShowComposeEmailScreenForDroppedFile ( destList [i] , paths );
                     return ;
                 }
             }
@@ -1078,6 +1058,22 @@ namespace IXVEVO.CUE.Gallery.InstantShare
 
             TransEventArgs e = new TransEventArgs ( Transitions.showDestExecDest , true , "" , "");
             Transition ( this , e ) ;
+        }
+        #endregion
+        #region method ShowComposeEmailScreenForDroppedFile
+        private void ShowComposeEmailScreenForDroppedFile ( Destination dest , string[] paths )
+        {
+            // A dropped file that is no picture has no thumbnail and gives its message.
+            try
+            {
+                this.ShowComposeEmailScreen ( dest ,
+                    (Bitmap) System.Drawing.Image.FromStream ( CommonFunctions.CreateThumbNail ( paths[0] , paths[0].Substring(paths[0].LastIndexOf(".")+1).ToUpper(),
+                    ImageDragDropHeight,ImageDragDropWidth))  , paths[0] );
+            }
+            catch
+            {
+                MessageDialog.Show(_isResources.StringResourceManager.GetString("Shrek-ErrorInvalidImageFormat"));
+            }
         }
         #endregion
         #region mehod ShowComposeEmailScreen
